@@ -1,0 +1,29 @@
+using System.Collections.Generic;
+using Models.HR;
+using SST.ExtensionMethods.Paging;
+
+namespace BLL.HR._IAppServices
+{
+    /// <summary>
+    /// Basis search uses its own BasisSearchDto instead of the quick search used by most services
+    /// here.
+    /// </summary>
+    public interface IBasisAppService : ILogData
+    {
+        BasisDto GetById(int id);
+        IList<BasisGridDto> GetAll();
+        PagingResult<BasisGridDto> GetAllSearch(BasisSearchDto search);
+
+        int Save(BasisSaveDto model, int? id);
+
+        int Remove(int id);
+
+        /// <summary>
+        /// The next serial is an int here, not text.
+        /// </summary>
+        int GetNextSerial();
+
+        IList<BasisListDto> GetList();
+        IList<BasisListDto> GetListEmployeeProfile();
+    }
+}

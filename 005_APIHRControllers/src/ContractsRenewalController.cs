@@ -1,0 +1,169 @@
+using BLL.HR._IAppServices;
+using Microsoft.AspNetCore.Mvc;
+using SharedKernel.Global.Dto;
+using SharedKernel.Global.Exceptions;
+using SharedKernel.Global.Filters;
+using static Models.HR.Shared;
+using DALTATO.ApiCoreBase;
+using DALTATO.ExtensionMethods.Paging;
+using DALTATO.Integration;
+using System.Net;
+
+namespace API.HR.Controllers
+{
+    public class ContractsRenewalController : DALTATOControllerBaseController
+    {
+        private readonly IContractsRenewalAppService _appService;
+
+        public ContractsRenewalController(
+            IContractsRenewalAppService appService,
+            Microsoft.Extensions.Configuration.IConfiguration configuration, IIntegrationManagerForCore integrationManager) : base(configuration, integrationManager)
+        {
+            this._appService = appService;
+        }
+
+        [HttpGet]
+        public async Task<IActionResult> GetContractsRenewal()
+        {
+            try
+            {
+                var response = _appService.GetAll();
+                return base.GetOk(response);
+            }
+            catch (Exception ex)
+            {
+                var response = await DALTATOException.GetException(ex, "");
+                return response;
+            }
+        }
+
+        [HttpGet("{id}")]
+        [DALTATOPermissionAction(new int[] { 4378 })]
+        public async Task<IActionResult> Get(int id)
+        {
+            try
+            {
+                var response = _appService.GetById(id);
+                return base.GetOk(response);
+            }
+            catch (Exception ex)
+            {
+                var response = await DALTATOException.GetException(ex, "");
+                return response;
+            }
+        }
+
+        [HttpPut("{id}")]
+        [DALTATOPermissionAction(new int[] { 4378, 4380 })]
+        public async Task<IActionResult> Put(int id, Models.HR.ContractsRenewalSaveDto value)
+        {
+            value.Audit = CreateModifyDto.CreateFactory(
+                this.ActionBy,
+                this.ActionDate,
+                SharedKernel.Global.FillOptions.Modify);
+
+            try
+            {
+                _appService.LogData = DAL.HR.LogData.CreateLogData(base.IPAddress, base.ActionBy, base.MenuCode, base.WinUserName, base.IsAuditingDataEnabled);
+                _appService.Save(value, id);
+                return base.GetOk(value);
+            }
+            catch (Exception ex)
+            {
+                var result = await DALTATOException.GetException(ex, "");
+                return result;
+            }
+        }
+
+        [HttpPost]
+        [DALTATOPermissionAction(new int[] { 4377, 4380 })]
+        public async Task<IActionResult> Post([FromBody] Models.HR.ContractsRenewalSaveDto value)
+        {
+            value.Audit = CreateModifyDto.CreateFactory(
+                this.ActionBy,
+                this.ActionDate,
+                SharedKernel.Global.FillOptions.Create);
+
+            try
+            {
+                _appService.LogData = DAL.HR.LogData.CreateLogData(base.IPAddress, base.ActionBy, base.MenuCode, base.WinUserName, base.IsAuditingDataEnabled);
+                _appService.Save(value);
+                return base.GetOk(value);
+            }
+            catch (Exception ex)
+            {
+                var response = await DALTATOException.GetException(ex, "");
+                return response;
+            }
+        }
+
+        [HttpPost]
+        [Route("SaveDocumentationDone")]
+        [DALTATOPermissionAction(new int[] { 4394 })]
+        public async Task<IActionResult> SaveDocumentationDone(List<int> contractsRenewalCodes)
+        {
+            try
+            {
+                _appService.LogData = DAL.HR.LogData.CreateLogData(base.IPAddress, base.ActionBy, base.MenuCode, base.WinUserName, base.IsAuditingDataEnabled);                
+                _appService.SaveDocumentationDone(contractsRenewalCodes, this.ActionBy, this.ActionDate);
+                return base.GetOk(HttpStatusCode.OK);
+            }
+            catch (Exception ex)
+            {
+                var response = await DALTATOException.GetException(ex, "");
+                return response;
+            }
+        }
+
+        [HttpDelete("{id}")]
+        [DALTATOPermissionAction(new int[] { 4379 })]
+        public async Task<IActionResult> Delete(int id)
+        {
+            try
+            {
+                _appService.LogData = DAL.HR.LogData.CreateLogData(base.IPAddress, base.ActionBy, base.MenuCode, base.WinUserName, base.IsAuditingDataEnabled);
+                _appService.Remove(id);
+                return base.GetOk(HttpStatusCode.OK);
+            }
+            catch (Exception ex)
+            {
+                var result = await DALTATOException.GetException(ex, "");
+                return result;
+            }
+        }
+
+        [HttpPost]
+        [Route("GetContractsRenewalSearch")]
+        [DALTATOPermissionAction(new int[] { 4376 })]
+        public async Task<IActionResult> GetContractsRenewalSearch(Models.HR.ContractsRenewalSearchDto search)
+        {
+            try
+            {
+                search.SrchUserId = this.ActionBy;
+                PagingResult<Models.HR.ContractsRenewalGridDto> response = _appService.GetAllSearch(search);
+                return base.GetOk(response);
+            }
+            catch (Exception ex)
+            {
+                var response = await DALTATOException.GetException(ex, "");
+                return response;
+            }
+        }
+
+        [HttpGet]
+        [Route("GetContractsRenewalByEmployeeCode")]
+        public async Task<IActionResult> GetContractsRenewalByEmployeeCode(int employeeCode)
+        {
+            try
+            {
+                var response = _appService.GetContractsRenewalByEmployeeCode(employeeCode);
+                return base.GetOk(response);
+            }
+            catch (Exception ex)
+            {
+                var response = await DALTATOException.GetException(ex, "");
+                return response;
+            }
+        }
+    }
+}

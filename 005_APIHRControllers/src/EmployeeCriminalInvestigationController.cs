@@ -1,0 +1,135 @@
+using BLL.HR._IAppServices;
+using DAL.HR.Entities;
+using Microsoft.AspNetCore.Mvc;
+using DALTATO.ApiCoreBase;
+using Models.HR;
+using SharedKernel.Global.Exceptions;
+using DALTATO.ExtensionMethods.Paging;
+using DALTATO.Integration;
+using System.Net;
+using SharedKernel.Global.Filters;
+using SharedKernel.Global.Dto;
+
+namespace API.HR.Controllers
+{
+    public class EmployeeCriminalInvestigationController : DALTATOControllerBaseController
+    {
+        private readonly IEmployeeCriminalInvestigationAppService _appService;
+
+        public EmployeeCriminalInvestigationController(
+            IEmployeeCriminalInvestigationAppService appService,
+            Microsoft.Extensions.Configuration.IConfiguration configuration, IIntegrationManagerForCore integrationManager) : base(configuration, integrationManager)
+        {
+            this._appService = appService;
+        }
+
+        [HttpGet]
+        public async Task<IActionResult> GetEmployeeCriminalInvestigation()
+        {
+            try
+            {
+                var response = _appService.GetAll();
+                return base.GetOk(response);
+            }
+            catch (Exception ex)
+            {
+                var response = await DALTATOException.GetException(ex, "");
+                return response;
+            }
+        }
+
+        [HttpGet("{id}")]
+        [DALTATOPermissionAction(new int[] { 4404 })]
+        public async Task<IActionResult> Get(int id)
+        {
+            try
+            {
+                var response = _appService.GetById(id);
+                return base.GetOk(response);
+            }
+            catch (Exception ex)
+            {
+                var response = await DALTATOException.GetException(ex, "");
+                return response;
+            }
+        }
+
+        [HttpPut("{id}")]
+        [DALTATOPermissionAction(new int[] { 4404, 4406 })]
+        public async Task<IActionResult> Put(int id, Models.HR.EmployeeCriminalInvestigationSaveDto value)
+        {
+            value.Audit = CreateModifyDto.CreateFactory(
+                this.ActionBy,
+                this.ActionDate,
+                SharedKernel.Global.FillOptions.Modify);
+
+            try
+            {
+                _appService.LogData = DAL.HR.LogData.CreateLogData(base.IPAddress, base.ActionBy, base.MenuCode, base.WinUserName, base.IsAuditingDataEnabled);
+                _appService.Save(value, id);
+                return base.GetOk(value);
+            }
+            catch (Exception ex)
+            {
+                var result = await DALTATOException.GetException(ex, "");
+                return result;
+            }
+        }
+
+        [HttpPost]
+        [DALTATOPermissionAction(new int[] { 4403, 4406 })]        
+        public async Task<IActionResult> Post([FromBody] Models.HR.EmployeeCriminalInvestigationSaveDto value)
+        {
+            value.Audit = CreateModifyDto.CreateFactory(
+                this.ActionBy,
+                this.ActionDate,
+                SharedKernel.Global.FillOptions.Create);
+
+            try
+            {
+                _appService.LogData = DAL.HR.LogData.CreateLogData(base.IPAddress, base.ActionBy, base.MenuCode, base.WinUserName, base.IsAuditingDataEnabled);
+                _appService.Save(value);
+                return base.GetOk(value);
+            }
+            catch (Exception ex)
+            {
+                var response = await DALTATOException.GetException(ex, "");
+                return response;
+            }
+        }
+
+        [HttpDelete("{id}")]
+        [DALTATOPermissionAction(new int[] { 4404 })]
+        public async Task<IActionResult> Delete(int id)
+        {
+            try
+            {
+                _appService.LogData = DAL.HR.LogData.CreateLogData(base.IPAddress, base.ActionBy, base.MenuCode, base.WinUserName, base.IsAuditingDataEnabled);
+                _appService.Remove(id);
+                return base.GetOk(HttpStatusCode.OK);
+            }
+            catch (Exception ex)
+            {
+                var result = await DALTATOException.GetException(ex, "");
+                return result;
+            }
+        }
+
+        [HttpPost]
+        [Route("GetEmployeeCriminalInvestigationSearch")]
+        [DALTATOPermissionAction(new int[] { 4402 })]
+        public async Task<IActionResult> GetEmployeeCriminalInvestigationSearch(Models.HR.EmployeeCriminalInvestigationSearchDto search)
+        {
+            try
+            {
+                PagingResult<Models.HR.EmployeeCriminalInvestigationGridDto> response = _appService.GetAllSearch(search);
+                return base.GetOk(response);
+            }
+            catch (Exception ex)
+            {
+                var response = await DALTATOException.GetException(ex, "");
+                return response;
+            }
+        }
+    }
+}

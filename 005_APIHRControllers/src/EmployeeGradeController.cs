@@ -1,0 +1,150 @@
+using DAL.HR;
+using Microsoft.AspNetCore.Http;
+using Microsoft.AspNetCore.Mvc;
+using BLL.HR._IAppServices.BasicData.HumanResource;
+using Microsoft.Extensions.Configuration;
+using Models.HR.BasicData.HumanResource;
+using SharedKernel.Global;
+using SharedKernel.Global.Dto;
+using SharedKernel.Global.Filters;
+using SharedKernel.Global.Exceptions;
+using Microsoft.AspNetCore.Authorization;
+using System.Net;
+using DALTATO.ExtensionMethods.Paging;
+using DALTATO.Integration;
+using DALTATO.ApiCoreBase;
+
+namespace API.HR.Controllers
+{
+    public class EmployeeGradeController : DALTATOControllerBaseController
+    {
+        private readonly IEmployeeGradeAppService _appService;
+
+        public EmployeeGradeController(IEmployeeGradeAppService appService, IConfiguration configuration, IIntegrationManagerForCore integrationManager) : base(configuration, integrationManager)
+        {
+            this._appService = appService;
+        }
+
+        [DALTATOPermissionActionAttribute(4414)]
+        [HttpGet]
+        public async Task<IActionResult> GetEmployeeGrade()
+        {
+            try
+            {
+                var result = this._appService.GetAll();
+                return GetOk(result);
+            }
+            catch (System.Exception e)
+            {
+                ObjectResult result = await DALTATOException.GetException(e);
+                return result;
+            }
+        }
+
+        [HttpGet]
+        [Route("GetList")]
+        public async Task<IActionResult> GetList()
+        {
+            try
+            {
+                var result = this._appService.GetList();
+                return GetOk(result);
+            }
+            catch (System.Exception e)
+            {
+                ObjectResult result = await DALTATOException.GetException(e);
+                return result;
+            }
+        }
+        [DALTATOPermissionActionAttribute(4416)]
+        [HttpGet("{id}")]
+        public async Task<IActionResult> Get(int id)
+        {
+
+            try
+            {
+                var result = this._appService.GetById(id);
+                return GetOk(result);
+            }
+            catch (System.Exception e)
+            {
+                ObjectResult result = await DALTATOException.GetException(e);
+                return result;
+            }
+        }
+
+        [DALTATOPermissionActionAttribute(4416, 4418)]
+        [HttpPut("{id}")]
+        public async Task<IActionResult> Put(int id, EmployeeGradeDto value)
+        {
+            value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, FillOptions.Edition);
+            try
+            {   
+                this._appService.LogData = LogData.CreateLogData(IPAddress, ActionBy, MenuCode, WinUserName, IsAuditingDataEnabled);
+                _appService.Save(value, id);
+                return GetOk(value);
+            }
+            catch (System.Exception e)
+            {
+                ObjectResult result = await DALTATOException.GetException(e);
+                return result;
+            }
+        }
+
+        [DALTATOPermissionActionAttribute(4415, 4418)]
+        [HttpPost]
+        public async Task<IActionResult> Post([FromBody] EmployeeGradeDto value)
+        {
+
+            value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, FillOptions.Insertion);
+            try
+            {
+                this._appService.LogData = LogData.CreateLogData(IPAddress, ActionBy, MenuCode, WinUserName, IsAuditingDataEnabled);
+                _appService.Save(value);
+                return GetOk(value);
+            }
+            catch (System.Exception e)
+            {
+                ObjectResult result = await DALTATOException.GetException(e);
+                return result;
+            }
+        }
+
+        [DALTATOPermissionActionAttribute(4417)]
+        [HttpDelete("{id}")]
+        public async Task<IActionResult> Delete(byte id)
+        {
+
+            try
+            {
+                this._appService.LogData = LogData.CreateLogData(IPAddress, ActionBy, MenuCode, WinUserName, IsAuditingDataEnabled);
+        
+                _appService.Remove(id);
+                return GetOk(HttpStatusCode.OK);
+            }
+            catch (System.Exception e)
+            {
+                ObjectResult result = await DALTATOException.GetException(e);
+                return result;
+            }
+        }
+
+        [DALTATOPermissionActionAttribute(4414)]
+        [HttpPost]
+        [Route("GetEmployeeGradeSearch")]
+        public async Task<IActionResult> GetEmployeeGradeSearch(QuickSearchDto search)
+        {
+            try
+            {
+                var result = this._appService.GetAllSearch(search);
+                return GetOk(result);
+            }
+            catch (System.Exception e)
+            {
+                ObjectResult result = await DALTATOException.GetException(e);
+                return result;
+            }
+        }
+
+    }
+}

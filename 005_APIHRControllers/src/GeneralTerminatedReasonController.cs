@@ -1,0 +1,160 @@
+using DAL.HR;
+using Microsoft.AspNetCore.Http;
+using Microsoft.AspNetCore.Mvc;
+using BLL.HR._IAppServices;
+using Microsoft.Extensions.Configuration;
+using Models.HR;
+using SharedKernel.Global;
+using SharedKernel.Global.Dto;
+using SharedKernel.Global.Filters;
+using SharedKernel.Global.Exceptions;
+using Microsoft.AspNetCore.Authorization;
+using System.Net;
+using DALTATO.ExtensionMethods.Paging;
+using DALTATO.Integration;
+using DALTATO.ApiCoreBase;
+
+namespace API.HR.Controllers
+{
+    public class GeneralTerminatedReasonController : DALTATOControllerBaseController
+    {
+        private readonly IGeneralTerminatedReasonAppService _appService;
+
+        public GeneralTerminatedReasonController(IGeneralTerminatedReasonAppService appService, IConfiguration configuration, IIntegrationManagerForCore integrationManager) : base(configuration, integrationManager)
+        {
+            this._appService = appService;
+        }
+
+        [HttpGet]
+        public async Task<IActionResult> GetGeneralTerminatedReason()
+        {
+            try
+            {
+                var result = this._appService.GetAll();
+                return GetOk(result);
+            }
+            catch (System.Exception e)
+            {
+                ObjectResult result = await DALTATOException.GetException(e);
+                return result;
+            }
+        }
+
+        [HttpGet]
+        [Route("GetList")]
+        public async Task<IActionResult> GetList()
+        {
+            try
+            {
+                var result = this._appService.GetList();
+                return GetOk(result);
+            }
+            catch (System.Exception e)
+            {
+                ObjectResult result = await DALTATOException.GetException(e);
+                return result;
+            }
+        }
+
+        [HttpGet("{id}")]
+        public async Task<IActionResult> Get(int id)
+        {
+
+            try
+            {
+                var result = this._appService.GetById(id);
+                return GetOk(result);
+            }
+            catch (System.Exception e)
+            {
+                ObjectResult result = await DALTATOException.GetException(e);
+                return result;
+            }
+        }
+
+        [HttpPut("{id}")]
+        public async Task<IActionResult> Put(int id, GeneralTerminatedReasonDto value)
+        {
+            value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, FillOptions.Edition);
+            try
+            {
+                this._appService.LogData = LogData.CreateLogData(IPAddress, ActionBy, MenuCode, WinUserName, IsAuditingDataEnabled);
+                _appService.Save(value, id);
+                return GetOk(value);
+            }
+            catch (System.Exception e)
+            {
+                ObjectResult result = await DALTATOException.GetException(e);
+                return result;
+            }
+        }
+
+        [HttpPost]
+        public async Task<IActionResult> Post([FromBody] GeneralTerminatedReasonDto value)
+        {
+
+            value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, FillOptions.Insertion);
+            try
+            {
+                this._appService.LogData = LogData.CreateLogData(IPAddress, ActionBy, MenuCode, WinUserName, IsAuditingDataEnabled);
+                _appService.Save(value);
+                return GetOk(value);
+            }
+            catch (System.Exception e)
+            {
+                ObjectResult result = await DALTATOException.GetException(e);
+                return result;
+            }
+        }
+
+        [HttpDelete("{id}")]
+        public async Task<IActionResult> Delete(int id)
+        {
+
+            try
+            {
+                this._appService.LogData = LogData.CreateLogData(IPAddress, ActionBy, MenuCode, WinUserName, IsAuditingDataEnabled);
+
+                _appService.Remove(id);
+                return GetOk(HttpStatusCode.OK);
+            }
+            catch (System.Exception e)
+            {
+                ObjectResult result = await DALTATOException.GetException(e);
+                return result;
+            }
+        }
+
+        [HttpPost]
+        [Route("GetGeneralTerminatedReasonSearch")]
+        public async Task<IActionResult> GetGeneralTerminatedReasonSearch(QuickSearchDto search)
+        {
+            try
+            {
+                var result = this._appService.GetAllSearch(search);
+                return GetOk(result);
+            }
+            catch (System.Exception e)
+            {
+                ObjectResult result = await DALTATOException.GetException(e);
+                return result;
+            }
+        }
+        [Route("GetNextSerialGeneralTerminatedReason")]
+        [HttpGet]
+        public async Task<IActionResult> GetNextSerialGeneralTerminatedReason()
+        {
+            try
+            {
+
+                var result = this._appService.GetNextSerial();
+                return GetOk(result);
+            }
+            catch (System.Exception e)
+            {
+                ObjectResult result = await DALTATOException.GetException(e);
+                return result;
+            }
+        }
+    }
+}

@@ -1,0 +1,155 @@
+using Microsoft.AspNetCore.Http;
+using Microsoft.AspNetCore.Mvc;
+using Microsoft.Extensions.Configuration;
+using SharedKernel.Global;
+using SharedKernel.Global.Dto;
+using SharedKernel.Global.Exceptions;
+using SharedKernel.Global.Filters;
+using DALTATO.ApiCoreBase;
+using DALTATO.ExtensionMethods.Extensions;
+using DALTATO.ExtensionMethods.Media;
+using DALTATO.Integration;
+using System;
+using System.Net;
+using System.Threading.Tasks;
+
+namespace API.HR.Controllers
+{
+    public class UniversityController : DALTATOControllerBaseController
+    {
+        private readonly BLL.HR._IAppServices.IUniversityAppService _appService;
+        public UniversityController(BLL.HR._IAppServices.IUniversityAppService appService, IConfiguration configuration, IIntegrationManagerForCore integrationManager) : base(configuration, integrationManager)
+        {
+            _appService = appService;
+        }
+
+        [DALTATOPermissionAction(new int[] { 4171, })]
+        [HttpGet]
+        public async Task<IActionResult> GetUniversity()
+        {
+            try
+            {
+                var res = _appService.GetAll();
+                return GetOk(res);
+            }
+            catch (Exception ex)
+            {
+                return await DALTATOException.GetException(ex);
+            }
+        }
+
+        [HttpGet]
+        [Route("GetList")]
+        public async Task<IActionResult> GetList()
+        {
+            try
+            {
+                var res = _appService.GetList();
+                return GetOk(res);
+            }
+            catch (Exception ex)
+            {
+                return await DALTATOException.GetException(ex);
+            }
+        }
+
+        [DALTATOPermissionAction(new int[] { 4173 })]
+        [HttpGet("{id}")]
+        public async Task<IActionResult> Get(int id)
+        {
+            try
+            {
+                var res = _appService.GetById(id);
+                return GetOk(res);
+            }
+            catch (Exception ex)
+            {
+                return await DALTATOException.GetException(ex);
+            }
+        }
+
+        [DALTATOPermissionAction(new int[] { 4173, 4175 })]
+        [HttpPut("{id}")]
+        public async Task<IActionResult> Put(int id, Models.HR.UniversityDto value)
+        {
+            value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, FillOptions.ModifyOnly);
+
+            try
+            {
+                _appService.LogData = DAL.HR.LogData.CreateLogData(IPAddress, ActionBy, MenuCode, WinUserName, IsAuditingDataEnabled);
+                _appService.Save(value, id);
+                return GetOk(value);
+            }
+            catch (Exception ex)
+            {
+                return await DALTATOException.GetException(ex);
+            }
+        }
+
+        [DALTATOPermissionAction(new int[] { 4172, 4175 })]
+        [HttpPost]
+        public async Task<IActionResult> Post([FromBody] Models.HR.UniversityDto value)
+        {
+            value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, FillOptions.CreateOnly);
+            try
+            {
+                _appService.LogData = DAL.HR.LogData.CreateLogData(IPAddress, ActionBy, MenuCode, WinUserName, IsAuditingDataEnabled);
+
+                _appService.Save(value);
+                return GetOk(value);
+            }
+            catch (Exception ex)
+            {
+                return await DALTATOException.GetException(ex);
+            }
+        }
+
+        [DALTATOPermissionAction(new int[] { 4174 })]
+        [HttpDelete("{id}")]
+        public async Task<IActionResult> Delete(int id)
+        {
+            try
+            {
+                _appService.LogData = DAL.HR.LogData.CreateLogData(IPAddress, ActionBy, MenuCode, WinUserName, IsAuditingDataEnabled);
+                _appService.Remove(id);
+
+                return GetOk(HttpStatusCode.OK);
+            }
+            catch (Exception ex)
+            {
+                return await DALTATOException.GetException(ex);
+            }
+        }
+
+        [DALTATOPermissionAction(new int[] { 4171, })]
+        [HttpPost]
+        [Route("GetUniversitySearch")]
+        public async Task<IActionResult> GetUniversitySearch(QuickSearchDto search)
+        {
+            try
+            {
+                var res = _appService.GetAllSearch(search);
+                return GetOk(res);
+            }
+            catch (Exception ex)
+            {
+                return await DALTATOException.GetException(ex);
+            }
+        }
+
+        [HttpGet]
+        [Route("GetNextSerialUniversity")]
+        public async Task<IActionResult> GetNextSerial()
+        {
+            try
+            {
+                var serial = _appService.GetNextSerial();
+                return GetOk(serial);
+            }
+            catch (Exception ex)
+            {
+                return await DALTATOException.GetException(ex);
+            }
+        }
+    }
+}
