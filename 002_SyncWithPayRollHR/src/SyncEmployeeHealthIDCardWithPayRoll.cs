@@ -8,7 +8,7 @@ using Dapper;
 using DAL.HR.ApplicationContext;
 using DAL.HR.Entities;
 using System.Data.SqlClient;
-using SST.Dapper;
+using DALTATO.Dapper;
 using System;
 using System.Data;
 using System.Linq;

@@ -6,7 +6,7 @@
  * discarded. isAdd is used as given, with no existence check.
  */
 using DAL.HR.Entities;
-using SST.Dapper;
+using DALTATO.Dapper;
 using System;
 using System.Data;
 using System.Threading.Tasks;

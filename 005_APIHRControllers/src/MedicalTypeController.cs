@@ -3,25 +3,25 @@
  * one service method and passes the result to the base controller's GetOk. Reads go straight to
  * the service. Writes follow a fixed order: they stamp the DTO's Audit from the base controller's
  * ActionBy and ActionDate, then set the service's LogData from request details, then call Save or
- * Remove. Any exception raised inside a try block is handed to SSTException.GetException, and the
+ * Remove. Any exception raised inside a try block is handed to DALTATOException.GetException, and the
  * action returns that result.
  */
 using Microsoft.AspNetCore.Mvc;
-using SST.ApiCoreBase;
+using DALTATO.ApiCoreBase;
 using BLL.HR._IAppServices;
 using Microsoft.Extensions.Configuration;
 using Models.HR;
 using System.Threading.Tasks;
 using DAL.HR;
 using System.Net;
-using SST.Integration;
+using DALTATO.Integration;
 using SharedKernel.Global.Dto;
 using SharedKernel.Global.Exceptions;
 using SharedKernel.Global.Filters;
 
 namespace API.HR.Controllers
 {
-    public class MedicalTypeController : SSTControllerBaseController
+    public class MedicalTypeController : DALTATOControllerBaseController
     {
         /// <summary>
         /// Every action calls this injected service, and the write actions also assign its LogData
@@ -40,7 +40,7 @@ namespace API.HR.Controllers
             _appService = appService;
         }
 
-        [SSTPermissionAction(new[] { 4121 })]
+        [DALTATOPermissionAction(new[] { 4121 })]
         [HttpGet]
         public async Task<IActionResult> GetMedicalType()
         {
@@ -55,7 +55,7 @@ namespace API.HR.Controllers
             {
                 // GetException turns the exception into an IActionResult, which is returned
                 // instead of the exception being rethrown.
-                var err = await SSTException.GetException(ex);
+                var err = await DALTATOException.GetException(ex);
                 return err;
             }
         }
@@ -71,12 +71,12 @@ namespace API.HR.Controllers
             }
             catch (System.Exception ex)
             {
-                var err = await SSTException.GetException(ex);
+                var err = await DALTATOException.GetException(ex);
                 return err;
             }
         }
 
-        [SSTPermissionAction(new[] { 4123 })]
+        [DALTATOPermissionAction(new[] { 4123 })]
         [HttpGet("{id}")]
         public async Task<IActionResult> Get(int id)
         {
@@ -88,7 +88,7 @@ namespace API.HR.Controllers
             }
             catch (System.Exception ex)
             {
-                var err = await SSTException.GetException(ex);
+                var err = await DALTATOException.GetException(ex);
                 return err;
             }
         }
@@ -97,7 +97,7 @@ namespace API.HR.Controllers
         /// This permission list repeats the single-record read code and adds a second code that
         /// Post also lists.
         /// </summary>
-        [SSTPermissionAction(new[] { 4123, 4125 })]
+        [DALTATOPermissionAction(new[] { 4123, 4125 })]
         [HttpPut("{id}")]
         public async Task<IActionResult> Put(int id, MedicalTypeDto value)
         {
@@ -121,12 +121,12 @@ namespace API.HR.Controllers
             }
             catch (System.Exception ex)
             {
-                var err = await SSTException.GetException(ex);
+                var err = await DALTATOException.GetException(ex);
                 return err;
             }
         }
 
-        [SSTPermissionAction(new[] { 4122, 4125 })]
+        [DALTATOPermissionAction(new[] { 4122, 4125 })]
         [HttpPost]
         public async Task<IActionResult> Post([FromBody] MedicalTypeDto value)
         {
@@ -142,12 +142,12 @@ namespace API.HR.Controllers
             }
             catch (System.Exception ex)
             {
-                var err = await SSTException.GetException(ex);
+                var err = await DALTATOException.GetException(ex);
                 return err;
             }
         }
 
-        [SSTPermissionAction(new[] { 4124 })]
+        [DALTATOPermissionAction(new[] { 4124 })]
         [HttpDelete("{id}")]
         public async Task<IActionResult> Delete(int id)
         {
@@ -161,7 +161,7 @@ namespace API.HR.Controllers
             }
             catch (System.Exception ex)
             {
-                var err = await SSTException.GetException(ex);
+                var err = await DALTATOException.GetException(ex);
                 return err;
             }
         }
@@ -172,7 +172,7 @@ namespace API.HR.Controllers
         /// Carries the same permission code as GetMedicalType, so whatever allows the full list
         /// also allows searching it.
         /// </summary>
-        [SSTPermissionAction(new[] { 4121 })]
+        [DALTATOPermissionAction(new[] { 4121 })]
         [HttpPost]
         [Route("GetMedicalTypeSearch")]
         public async Task<IActionResult> GetMedicalTypeSearch(QuickSearchDto search)
@@ -186,7 +186,7 @@ namespace API.HR.Controllers
             }
             catch (System.Exception ex)
             {
-                var err = await SSTException.GetException(ex);
+                var err = await DALTATOException.GetException(ex);
                 return err;
             }
         }

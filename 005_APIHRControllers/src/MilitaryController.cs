@@ -4,7 +4,7 @@
  * service method inside a try block and wraps the outcome with the base controller's GetOk. A
  * write runs in a set order: it stamps the DTO's Audit, sets the service's LogData from request
  * details, then calls Save or Remove. Failures never escape as exceptions, because each catch
- * returns whatever SSTException.GetException builds from the error.
+ * returns whatever DALTATOException.GetException builds from the error.
  */
 using Microsoft.AspNetCore.Mvc;
 using BLL.HR._IAppServices;
@@ -14,15 +14,15 @@ using System.Threading.Tasks;
 using DAL.HR;
 using System.Net;
 using System.Collections.Generic;
-using SST.ApiCoreBase;
-using SST.Integration;
+using DALTATO.ApiCoreBase;
+using DALTATO.Integration;
 using SharedKernel.Global.Dto;
 using SharedKernel.Global.Exceptions;
 using SharedKernel.Global.Filters;
 
 namespace API.HR.Controllers
 {
-    public class MilitaryController : SSTControllerBaseController
+    public class MilitaryController : DALTATOControllerBaseController
     {
         /// <summary>
         /// This single injected service backs all actions. The write actions set its LogData
@@ -40,7 +40,7 @@ namespace API.HR.Controllers
             _appService = appService;
         }
 
-        [SSTPermissionAction(new[] { 4103 })]
+        [DALTATOPermissionAction(new[] { 4103 })]
         [HttpGet]
         public async Task<IActionResult> GetMilitary()
         {
@@ -55,7 +55,7 @@ namespace API.HR.Controllers
             {
                 // The awaited helper converts any caught exception into the IActionResult that is
                 // returned.
-                var err = await SSTException.GetException(ex);
+                var err = await DALTATOException.GetException(ex);
                 return err;
             }
         }
@@ -71,12 +71,12 @@ namespace API.HR.Controllers
             }
             catch (System.Exception ex)
             {
-                var err = await SSTException.GetException(ex);
+                var err = await DALTATOException.GetException(ex);
                 return err;
             }
         }
 
-        [SSTPermissionAction(new[] { 4105 })]
+        [DALTATOPermissionAction(new[] { 4105 })]
         [HttpGet("{id}")]
         public async Task<IActionResult> Get(byte id)
         {
@@ -88,12 +88,12 @@ namespace API.HR.Controllers
             }
             catch (System.Exception ex)
             {
-                var err = await SSTException.GetException(ex);
+                var err = await DALTATOException.GetException(ex);
                 return err;
             }
         }
 
-        [SSTPermissionAction(new[] { 4105, 4107 })]
+        [DALTATOPermissionAction(new[] { 4105, 4107 })]
         [HttpPut("{id}")]
         public async Task<IActionResult> Put(byte id, MilitaryDto value)
         {
@@ -118,12 +118,12 @@ namespace API.HR.Controllers
             }
             catch (System.Exception ex)
             {
-                var err = await SSTException.GetException(ex);
+                var err = await DALTATOException.GetException(ex);
                 return err;
             }
         }
 
-        [SSTPermissionAction(new[] { 4104, 4107 })]
+        [DALTATOPermissionAction(new[] { 4104, 4107 })]
         [HttpPost]
         public async Task<IActionResult> Post([FromBody] MilitaryDto value)
         {
@@ -139,12 +139,12 @@ namespace API.HR.Controllers
             }
             catch (System.Exception ex)
             {
-                var err = await SSTException.GetException(ex);
+                var err = await DALTATOException.GetException(ex);
                 return err;
             }
         }
 
-        [SSTPermissionAction(new[] { 4106 })]
+        [DALTATOPermissionAction(new[] { 4106 })]
         [HttpDelete("{id}")]
         public async Task<IActionResult> Delete(byte id)
         {
@@ -159,7 +159,7 @@ namespace API.HR.Controllers
             }
             catch (System.Exception ex)
             {
-                var err = await SSTException.GetException(ex);
+                var err = await DALTATOException.GetException(ex);
                 return err;
             }
         }
@@ -170,7 +170,7 @@ namespace API.HR.Controllers
         /// Shares its permission code with GetMilitary, so the right to view the full list also
         /// allows searching it.
         /// </summary>
-        [SSTPermissionAction(new[] { 4103 })]
+        [DALTATOPermissionAction(new[] { 4103 })]
         [HttpPost]
         [Route("GetMilitarySearch")]
         public async Task<IActionResult> GetMilitarySearch(QuickSearchDto search)
@@ -184,7 +184,7 @@ namespace API.HR.Controllers
             }
             catch (System.Exception ex)
             {
-                var err = await SSTException.GetException(ex);
+                var err = await DALTATOException.GetException(ex);
                 return err;
             }
         }
@@ -201,7 +201,7 @@ namespace API.HR.Controllers
             }
             catch (System.Exception ex)
             {
-                var err = await SSTException.GetException(ex);
+                var err = await DALTATOException.GetException(ex);
                 return err;
             }
         }

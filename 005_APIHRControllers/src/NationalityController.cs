@@ -4,10 +4,10 @@
  * one synchronous service call and returns it through the base controller's GetOk. Creates and
  * updates first set the DTO's Audit stamp from the base controller's ActionBy and ActionDate, and
  * all writes set the service's LogData before calling it. A catch in every action turns any
- * exception into the response built by SSTException.GetException.
+ * exception into the response built by DALTATOException.GetException.
  */
 using Microsoft.AspNetCore.Mvc;
-using SST.ApiCoreBase;
+using DALTATO.ApiCoreBase;
 using BLL.HR._IAppServices;
 using Microsoft.Extensions.Configuration;
 using Models.HR;
@@ -16,14 +16,14 @@ using DAL.HR;
 using System.Net;
 using System.Collections.Generic;
 
-using SST.Integration;
+using DALTATO.Integration;
 using SharedKernel.Global.Dto;
 using SharedKernel.Global.Exceptions;
 using SharedKernel.Global.Filters;
 
 namespace API.HR.Controllers
 {
-    public class NationalityController : SSTControllerBaseController
+    public class NationalityController : DALTATOControllerBaseController
     {
         /// <summary>
         /// All actions share this service. Writes assign its LogData property immediately before
@@ -41,7 +41,7 @@ namespace API.HR.Controllers
             _appService = appService;
         }
 
-        [SSTPermissionAction(new[] { 4109 })]
+        [DALTATOPermissionAction(new[] { 4109 })]
         [HttpGet]
         public async Task<IActionResult> GetNationality()
         {
@@ -55,7 +55,7 @@ namespace API.HR.Controllers
             {
                 // When anything in the try throws, this helper builds the IActionResult that is
                 // returned in its place.
-                var err = await SSTException.GetException(ex);
+                var err = await DALTATOException.GetException(ex);
                 return err;
             }
         }
@@ -71,12 +71,12 @@ namespace API.HR.Controllers
             }
             catch (System.Exception ex)
             {
-                var err = await SSTException.GetException(ex);
+                var err = await DALTATOException.GetException(ex);
                 return err;
             }
         }
 
-        [SSTPermissionAction(new[] { 4111 })]
+        [DALTATOPermissionAction(new[] { 4111 })]
         [HttpGet("{id}")]
         public async Task<IActionResult> Get(byte id)
         {
@@ -88,7 +88,7 @@ namespace API.HR.Controllers
             }
             catch (System.Exception ex)
             {
-                var err = await SSTException.GetException(ex);
+                var err = await DALTATOException.GetException(ex);
                 return err;
             }
         }
@@ -97,7 +97,7 @@ namespace API.HR.Controllers
         /// This permission list repeats the single-record read code and adds one more code, which
         /// Post's list shares.
         /// </summary>
-        [SSTPermissionAction(new[] { 4111, 4113 })]
+        [DALTATOPermissionAction(new[] { 4111, 4113 })]
         [HttpPut("{id}")]
         public async Task<IActionResult> Put(byte id, NationalityDto value)
         {
@@ -120,12 +120,12 @@ namespace API.HR.Controllers
             }
             catch (System.Exception ex)
             {
-                var err = await SSTException.GetException(ex);
+                var err = await DALTATOException.GetException(ex);
                 return err;
             }
         }
 
-        [SSTPermissionAction(new[] { 4110, 4113 })]
+        [DALTATOPermissionAction(new[] { 4110, 4113 })]
         [HttpPost]
         public async Task<IActionResult> Post([FromBody] NationalityDto value)
         {
@@ -141,12 +141,12 @@ namespace API.HR.Controllers
             }
             catch (System.Exception ex)
             {
-                var err = await SSTException.GetException(ex);
+                var err = await DALTATOException.GetException(ex);
                 return err;
             }
         }
 
-        [SSTPermissionAction(new[] { 4112 })]
+        [DALTATOPermissionAction(new[] { 4112 })]
         [HttpDelete("{id}")]
         public async Task<IActionResult> Delete(byte id)
         {
@@ -160,7 +160,7 @@ namespace API.HR.Controllers
             }
             catch (System.Exception ex)
             {
-                var err = await SSTException.GetException(ex);
+                var err = await DALTATOException.GetException(ex);
                 return err;
             }
         }
@@ -170,7 +170,7 @@ namespace API.HR.Controllers
         /// <summary>
         /// Guarded by the same code as GetNationality, so list access also grants search access.
         /// </summary>
-        [SSTPermissionAction(new[] { 4109 })]
+        [DALTATOPermissionAction(new[] { 4109 })]
         [HttpPost]
         [Route("GetNationalitySearch")]
         public async Task<IActionResult> GetNationalitySearch(QuickSearchDto search)
@@ -184,7 +184,7 @@ namespace API.HR.Controllers
             }
             catch (System.Exception ex)
             {
-                var err = await SSTException.GetException(ex);
+                var err = await DALTATOException.GetException(ex);
                 return err;
             }
         }
@@ -202,7 +202,7 @@ namespace API.HR.Controllers
             }
             catch (System.Exception ex)
             {
-                var err = await SSTException.GetException(ex);
+                var err = await DALTATOException.GetException(ex);
                 return err;
             }
         }

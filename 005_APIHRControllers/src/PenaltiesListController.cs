@@ -4,10 +4,10 @@
  * returns entries with descriptions. Every action performs a single synchronous service call
  * inside a try and returns its result through the base controller's GetOk. Writes stamp the DTO's
  * Audit, then set the service's LogData, then call Save or Remove, in that order. Any exception in
- * the try is converted by SSTException.GetException into the returned response.
+ * the try is converted by DALTATOException.GetException into the returned response.
  */
 using Microsoft.AspNetCore.Mvc;
-using SST.ApiCoreBase;
+using DALTATO.ApiCoreBase;
 using BLL.HR._IAppServices;
 using Microsoft.Extensions.Configuration;
 using Models.HR;
@@ -17,11 +17,11 @@ using System.Net;
 using SharedKernel.Global.Dto;
 using SharedKernel.Global.Exceptions;
 using SharedKernel.Global.Filters;
-using SST.Integration;
+using DALTATO.Integration;
 
 namespace API.HR.Controllers
 {
-    public class PenaltiesListController : SSTControllerBaseController
+    public class PenaltiesListController : DALTATOControllerBaseController
     {
         /// <summary>
         /// This service instance backs every action. Writes set its LogData property just before
@@ -40,7 +40,7 @@ namespace API.HR.Controllers
             _appService = appService;
         }
 
-        [SSTPermissionAction(new[] { 4037 })]
+        [DALTATOPermissionAction(new[] { 4037 })]
         [HttpGet]
         public async Task<IActionResult> GetPenaltiesList()
         {
@@ -55,7 +55,7 @@ namespace API.HR.Controllers
             {
                 // The exception is not rethrown; the IActionResult from GetException becomes the
                 // response.
-                var err = await SSTException.GetException(ex);
+                var err = await DALTATOException.GetException(ex);
                 return err;
             }
         }
@@ -71,12 +71,12 @@ namespace API.HR.Controllers
             }
             catch (System.Exception ex)
             {
-                var err = await SSTException.GetException(ex);
+                var err = await DALTATOException.GetException(ex);
                 return err;
             }
         }
 
-        [SSTPermissionAction(new[] { 4039 })]
+        [DALTATOPermissionAction(new[] { 4039 })]
         [HttpGet("{id}")]
         public async Task<IActionResult> Get(byte id)
         {
@@ -90,7 +90,7 @@ namespace API.HR.Controllers
             }
             catch (System.Exception ex)
             {
-                var err = await SSTException.GetException(ex);
+                var err = await DALTATOException.GetException(ex);
                 return err;
             }
         }
@@ -98,7 +98,7 @@ namespace API.HR.Controllers
         /// <summary>
         /// Lists the lookup permission code together with a second code that also appears on Post.
         /// </summary>
-        [SSTPermissionAction(new[] { 4039, 4041 })]
+        [DALTATOPermissionAction(new[] { 4039, 4041 })]
         [HttpPut("{id}")]
         public async Task<IActionResult> Put(byte id, PenaltiesListDto value)
         {
@@ -122,12 +122,12 @@ namespace API.HR.Controllers
             }
             catch (System.Exception ex)
             {
-                var err = await SSTException.GetException(ex);
+                var err = await DALTATOException.GetException(ex);
                 return err;
             }
         }
 
-        [SSTPermissionAction(new[] { 4038, 4041 })]
+        [DALTATOPermissionAction(new[] { 4038, 4041 })]
         [HttpPost]
         public async Task<IActionResult> Post([FromBody] PenaltiesListDto value)
         {
@@ -143,12 +143,12 @@ namespace API.HR.Controllers
             }
             catch (System.Exception ex)
             {
-                var err = await SSTException.GetException(ex);
+                var err = await DALTATOException.GetException(ex);
                 return err;
             }
         }
 
-        [SSTPermissionAction(new[] { 4040 })]
+        [DALTATOPermissionAction(new[] { 4040 })]
         [HttpDelete("{id}")]
         public async Task<IActionResult> Delete(byte id)
         {
@@ -163,7 +163,7 @@ namespace API.HR.Controllers
             }
             catch (System.Exception ex)
             {
-                var err = await SSTException.GetException(ex);
+                var err = await DALTATOException.GetException(ex);
                 return err;
             }
         }
@@ -174,7 +174,7 @@ namespace API.HR.Controllers
         /// Uses the same permission code as GetPenaltiesList, so anyone allowed to list entries may
         /// also search them.
         /// </summary>
-        [SSTPermissionAction(new[] { 4037 })]
+        [DALTATOPermissionAction(new[] { 4037 })]
         [HttpPost]
         [Route("GetPenaltiesListSearch")]
         public async Task<IActionResult> GetPenaltiesListSearch(QuickSearchDto search)
@@ -188,7 +188,7 @@ namespace API.HR.Controllers
             }
             catch (System.Exception ex)
             {
-                var err = await SSTException.GetException(ex);
+                var err = await DALTATOException.GetException(ex);
                 return err;
             }
         }
@@ -206,7 +206,7 @@ namespace API.HR.Controllers
             }
             catch (System.Exception ex)
             {
-                var err = await SSTException.GetException(ex);
+                var err = await DALTATOException.GetException(ex);
                 return err;
             }
         }
@@ -224,7 +224,7 @@ namespace API.HR.Controllers
             }
             catch (System.Exception ex)
             {
-                var err = await SSTException.GetException(ex);
+                var err = await DALTATOException.GetException(ex);
                 return err;
             }
         }

@@ -6,7 +6,7 @@ using DAL.HR.IRepositories.Personal;
 using DAL.HR.Entities;
 using DAL.HR.Model;
 using Microsoft.EntityFrameworkCore;
-using SST.ExtensionMethods;
+using DALTATO.ExtensionMethods;
 using SharedKernel.HR;
 
 namespace DAL.HR.Repositories
@@ -247,7 +247,7 @@ namespace DAL.HR.Repositories
         {
             // Paged searches are always sorted by PromotionDate, newest first.
             if (search.PagingRequest != null)
-                search.SetSortByCustomColumn("PromotionDate", SST.ExtensionMethods.Paging.SortDirection.desc);
+                search.SetSortByCustomColumn("PromotionDate", DALTATO.ExtensionMethods.Paging.SortDirection.desc);
 
             IQueryable<Promotion> qf = _context.Promotions.AsNoTracking().AsQueryable();
             if (!search.IsQuickSearch)

@@ -10,9 +10,9 @@ using DAL.HR;
 using Models.HR;
 using Models.HR.Resource;
 using SharedKernel.Global.Dto;
-using SST.Exceptions;
-using SST.ExtensionMethods;
-using SST.ExtensionMethods.Paging;
+using DALTATO.Exceptions;
+using DALTATO.ExtensionMethods;
+using DALTATO.ExtensionMethods.Paging;
 
 namespace BLL.HR.AppServices
 {

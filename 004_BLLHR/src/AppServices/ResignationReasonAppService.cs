@@ -13,9 +13,9 @@ using DAL.HR.IRepositories;
 using Models.HR;
 using Models.HR.Resource;
 using SharedKernel.Global.Dto;
-using SST.ExtensionMethods;
-using SST.ExtensionMethods.Paging;
-using SST.Exceptions;
+using DALTATO.ExtensionMethods;
+using DALTATO.ExtensionMethods.Paging;
+using DALTATO.Exceptions;
 using System.Linq;
 
 

@@ -12,10 +12,10 @@ using DAL.HR.Repositories;
 using Models.HR;
 using Models.HR.Resource;
 using SharedKernel.Global.Dto;
-using SST.ExtensionMethods.Paging;
-using SST.Exceptions;
+using DALTATO.ExtensionMethods.Paging;
+using DALTATO.Exceptions;
 using BLL.HR._IAppServices;
-using SST.ExtensionMethods;
+using DALTATO.ExtensionMethods;
 
 namespace BLL.HR.AppServices
 {

@@ -1,6 +1,6 @@
 using Models.HR;
 using System.Collections.Generic;
-using SST.ExtensionMethods.Paging;
+using DALTATO.ExtensionMethods.Paging;
 using SharedKernel.Global.Dto;
 
 namespace BLL.HR._IAppServices

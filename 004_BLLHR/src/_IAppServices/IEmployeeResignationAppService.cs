@@ -1,6 +1,6 @@
 using Models.HR;
 using Models.HR.Personal;
-using SST.ExtensionMethods.Paging;
+using DALTATO.ExtensionMethods.Paging;
 using System;
 
 namespace BLL.HR._IAppServices

@@ -15,16 +15,16 @@ using SharedKernel.HR.Helper;
 using AutoMapper;
 using Newtonsoft.Json;
 using SharedKernel.Global.Models;
-using SST.ArchitectureBase.BLL;
-using SST.ArchitectureBase.DAL;
-using SST.ArchitectureBase.DAL.Entities;
-using SST.ArchitectureBase.DTO;
-using SST.ArchitectureBase.Identity.SessionService;
-using SST.Dapper;
-using SST.Exceptions;
-using SST.ExtensionMethods;
-using SST.Firebase;
-using SST.Firebase.Models;
+using DALTATO.ArchitectureBase.BLL;
+using DALTATO.ArchitectureBase.DAL;
+using DALTATO.ArchitectureBase.DAL.Entities;
+using DALTATO.ArchitectureBase.DTO;
+using DALTATO.ArchitectureBase.Identity.SessionService;
+using DALTATO.Dapper;
+using DALTATO.Exceptions;
+using DALTATO.ExtensionMethods;
+using DALTATO.Firebase;
+using DALTATO.Firebase.Models;
 
 namespace BLL.HR.AppServices.Chat
 {

@@ -8,15 +8,15 @@ using DAL.HR.IRepositories;
 using DAL.HR.Model;
 using Microsoft.EntityFrameworkCore;
 using SharedKernel.Global.Helper;
-using SST.Dapper;
-using SST.ExtensionMethods.Paging;
-using SST.Tafqit;
+using DALTATO.Dapper;
+using DALTATO.ExtensionMethods.Paging;
+using DALTATO.Tafqit;
 using Models.HR.Resource;
 using Models.HR.BasicData.HumanResource;
 using Models.HR.BasicData.Payroll;
 using Models.HR.Personal;
 using SharedKernel.Global;
-using SST.Exceptions;
+using DALTATO.Exceptions;
 using SyncWithPayRoll.HR;
 
 namespace BLL.HR.AppServices.Personal

@@ -11,16 +11,16 @@ using Models.HR.Resource;
 using SharedKernel.Global;
 using SharedKernel.Global.Dto;
 using SharedKernel.Global.Resource;
-using SST.ExtensionMethods;
-using SST.ExtensionMethods.Paging;
-using SST.Tafqit;
+using DALTATO.ExtensionMethods;
+using DALTATO.ExtensionMethods.Paging;
+using DALTATO.Tafqit;
 using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Linq;
 using System.Transactions;
 using BLL.HR._IAppServices;
-using SST.Exceptions;
+using DALTATO.Exceptions;
 
 namespace BLL.HR.AppServices.Personal;
 

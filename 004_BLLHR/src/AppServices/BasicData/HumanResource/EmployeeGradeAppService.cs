@@ -3,13 +3,13 @@ using DAL.HR.Entities;
 using Models.HR.BasicData.HumanResource;
 using Models.HR.Resource;
 using SharedKernel.Global.Dto;
-using SST.ExtensionMethods;
-using SST.ExtensionMethods.Paging;
+using DALTATO.ExtensionMethods;
+using DALTATO.ExtensionMethods.Paging;
 using System.Collections.Generic;
 using System.Linq;
 using BLL.HR._IAppServices;
 using BLL.HR._IAppServices.BasicData.HumanResource;
-using SST.Exceptions;
+using DALTATO.Exceptions;
 using DAL.HR;
 
 namespace BLL.HR.AppServices.BasicData.HumanResource;
