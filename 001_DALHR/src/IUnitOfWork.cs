@@ -1,5 +1,3 @@
-using DAL.DataContext;
-using DAL.Extensions;
 using DAL.HR.Entities;
 using DAL.HR.IRepositories;
 using DAL.HR.IRepositories.Attendance;

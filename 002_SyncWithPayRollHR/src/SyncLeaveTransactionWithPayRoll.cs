@@ -8,7 +8,6 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Text;
 using System.Threading.Tasks;
-using static Models.ConstsModel.Payroll.Settings;
 
 namespace SyncWithPayRoll.HR;
 

@@ -5,16 +5,13 @@
  * assign LogData on the service, then call Save or Remove. Inside every try block, any exception
  * goes to DALTATOException.GetException, and its awaited result becomes the HTTP response.
  */
-using BLL.HR._AppServices;
 using BLL.HR._IAppServices;
-using DAL.HR._ModelFactory;
 using DAL.HR;
 using Microsoft.AspNetCore.Mvc;
 using Models.HR;
 using SharedKernel.Global.Exceptions;
 using SharedKernel.Global.Filters;
 using DALTATO.ApiCoreBase;
-using static ExtensionMethods.DTOsValidations;
 using System.Net;
 using SharedKernel.Global.Dto;
 using Microsoft.Extensions.Configuration;

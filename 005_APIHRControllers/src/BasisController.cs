@@ -5,18 +5,14 @@
  * whose SrchUserId is forced to the acting user before the service sees it, and one extra route
  * lists employee profiles through the same service.
  */
-using BLL.HR._AppServices;
 using BLL.HR._IAppServices;
-using DAL.HR._ModelFactory;
 using DAL.HR;
 using Microsoft.AspNetCore.Mvc;
 using Models.HR;
-using Models.HR.Remote;
 using SharedKernel.Global.Exceptions;
 using SharedKernel.Global.Filters;
 using DALTATO.ApiCoreBase;
 using System.Net;
-using static ExtensionMethods.DTOsValidations;
 using SharedKernel.Global.Dto;
 using Microsoft.Extensions.Configuration;
 using DALTATO.Integration;

@@ -5,16 +5,13 @@
  * service, then call Save or Remove, so every change is recorded with the acting user. Any
  * exception inside a try block becomes the response produced by DALTATOException.GetException.
  */
-using BLL.HR._AppServices;
 using BLL.HR._IAppServices;
-using DAL.HR._ModelFactory;
 using DAL.HR;
 using Microsoft.AspNetCore.Mvc;
 using Models.HR;
 using SharedKernel.Global.Exceptions;
 using SharedKernel.Global.Filters;
 using DALTATO.ApiCoreBase;
-using static ExtensionMethods.DTOsValidations;
 using System.Net;
 using SharedKernel.Global.Dto;
 using Microsoft.Extensions.Configuration;

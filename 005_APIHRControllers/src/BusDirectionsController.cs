@@ -6,8 +6,6 @@ using SharedKernel.Global.Dto;
 using SharedKernel.Global.Exceptions;
 using SharedKernel.Global.Filters;
 using DALTATO.ApiCoreBase;
-using DALTATO.ExtensionMethods.Extensions;
-using DALTATO.ExtensionMethods.Media;
 using DALTATO.Integration;
 using System;
 using System.Net;

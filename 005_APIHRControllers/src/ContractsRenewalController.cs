@@ -3,7 +3,6 @@ using Microsoft.AspNetCore.Mvc;
 using SharedKernel.Global.Dto;
 using SharedKernel.Global.Exceptions;
 using SharedKernel.Global.Filters;
-using static Models.HR.Shared;
 using DALTATO.ApiCoreBase;
 using DALTATO.ExtensionMethods.Paging;
 using DALTATO.Integration;

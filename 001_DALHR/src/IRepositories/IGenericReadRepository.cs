@@ -1,4 +1,3 @@
-using DAL.DataContext;
 using System.Linq.Expressions;
 
 namespace DAL.HR.IRepositories

@@ -1,4 +1,3 @@
-using DAL.DataContext;
 
 namespace DAL.HR.IRepositories
 {

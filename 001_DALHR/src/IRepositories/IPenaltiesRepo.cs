@@ -1,8 +1,6 @@
 using DAL.HR.Entities;
 using DAL.HR.Model;
-using DALTATO.ArchitectureBase.Enums;
 using DALTATO.ArchitectureBase.IRepositories;
-using DALTATO.Extensions;
 
 namespace DAL.HR.IRepositories
 {

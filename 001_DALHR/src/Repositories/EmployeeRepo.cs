@@ -4,7 +4,6 @@ using SharedKernel.Global.Entities;
 using SharedKernel.HR;
 using DAL.HR.ApplicationContext;
 using DAL.HR.Entities;
-using DAL.HR.Enums;
 using DAL.HR.IRepositories.Personal;
 using DAL.HR.Model;
 using DALTATO.Dapper;

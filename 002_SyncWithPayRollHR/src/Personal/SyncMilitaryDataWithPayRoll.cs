@@ -6,7 +6,6 @@ using System.Data.SqlClient;
 using System.Text;
 using System.Threading.Tasks;
 using Dapper;
-using static Models.ConstsModel.Payroll.Settings;
 
 namespace SyncWithPayRoll.HR.Personal;
 

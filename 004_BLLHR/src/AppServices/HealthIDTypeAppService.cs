@@ -15,7 +15,6 @@ using SharedKernel.Global.Dto;
 using DALTATO.ExtensionMethods;
 using DALTATO.ExtensionMethods.Paging;
 using DALTATO.Exceptions;
-using SyncWithPayRoll.HR.Models;
 namespace BLL.HR.AppServices
 {
 

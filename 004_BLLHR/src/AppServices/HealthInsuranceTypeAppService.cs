@@ -16,7 +16,6 @@ using SharedKernel.Global.Dto;
 using DALTATO.ExtensionMethods;
 using DALTATO.ExtensionMethods.Paging;
 using DALTATO.Exceptions;
-using SyncWithPayRoll.HR.Models;
 
 namespace BLL.HR.AppServices
 {

@@ -1,4 +1,3 @@
-using SharedKernel.HR.Enum;
 using System.Collections.Generic;
 using Models.HR;
 using System;

@@ -8,7 +8,6 @@ using SharedKernel.Global.Exceptions;
 using SharedKernel.Global.Filters;
 using DALTATO.ApiCoreBase;
 using DALTATO.Integration;
-using DALTATO.Integration.SharedModels.Permission;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -10,7 +10,6 @@ using SharedKernel.Global.Exceptions;
 using SharedKernel.Global.Filters;
 using DALTATO.ApiCoreBase;
 using DALTATO.Integration;
-using DALTATO.Integration.SharedModels.Permission;
 using System;
 using System.Threading.Tasks;
 using API.HR.Hubs;

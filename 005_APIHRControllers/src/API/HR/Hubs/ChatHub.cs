@@ -1,5 +1,4 @@
 using BLL.HR._IAppServices.Chat;
-using BLL.HR.Enums;
 using Microsoft.AspNetCore.SignalR;
 using Models.HR.Chat;
 using SharedKernel.HR;
