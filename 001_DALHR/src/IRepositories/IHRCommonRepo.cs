@@ -18,7 +18,7 @@ namespace DAL.HR.IRepositories
         int GetNextClosingYear();
         int GetNextClosingMonth(int year);
         List<string> GetUserFcmToken(int userId);
-        List<string> GetUserFcmTokenByEmployeeCode(int employeeCode);
+        List<string> GetUserFcmTokenByEmployeeCode(int receiverEmployeeCode);
         bool CheckClosingPeriod(int year, int month);
     }
 }

@@ -82,6 +82,9 @@ namespace DAL.HR.Repositories
                 _context.Entry(p.EmployeesExtend).CurrentValues.SetValues(entity.EmployeesExtend);
 
             if (entity.SocialInsurance != null)
+                if (p.SocialInsurance == null)
+                    p.SocialInsurance = entity.SocialInsurance;
+                else
                 UpdateSocialInsurance(p.SocialInsurance!, entity.SocialInsurance);
 
             #region Salary Details...
@@ -159,9 +162,12 @@ namespace DAL.HR.Repositories
 
         public Employee GetById(int id)
         {
-            // Returns null when no employee has this code.
+            // Returns null when no employee has this code. The related rows come with it.
             return _context.Employees
                 .AsNoTracking()
+                .Include(e => e.EmployeesExtend)
+                .Include(e => e.SocialInsurance)
+                .Include(e => e.SalaryDetails).ThenInclude(s => s.BandCodeNavigation)
                 .FirstOrDefault(p => p.EmployeeCode == id)!;
         }
         public List<Employee> GetByIds(List<int> ids)
@@ -174,6 +180,7 @@ namespace DAL.HR.Repositories
             if (entity.EmployeesExtend != null)
                 _context.EmployeesExtends.Remove(entity.EmployeesExtend);
 
+            if (entity.SocialInsurance != null)
             _context.SocialInsurances.Remove(entity.SocialInsurance!);
             _context.SalaryDetails.RemoveRange(entity.SalaryDetails);
             _context.Employees.Remove(entity);

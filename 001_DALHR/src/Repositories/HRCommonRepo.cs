@@ -206,13 +206,13 @@ public class HRCommonRepo : IHRCommonRepo
     }
 
 
-    public List<string> GetUserFcmTokenByEmployeeCode(int employeeCode)
+    public List<string> GetUserFcmTokenByEmployeeCode(int receiverEmployeeCode)
     {
         // When no user has this employee code, FirstOrDefault gives 0, and tokens are then looked
         // up for user code 0.
         var securityuserCode = DapperDataLayer.Query<int>(ConnectionManager.BranchConnectionString,
             "SELECT SecurityUserCode from SecurityUser where EmployeeCode=@EmployeeCode",
-            new Dictionary<string, object> { { "EmployeeCode", employeeCode } })
+            new Dictionary<string, object> { { "EmployeeCode", receiverEmployeeCode } })
             .FirstOrDefault();      
         return DapperDataLayer.Query<string>(ConnectionManager.BranchConnectionString,
              "Select Token from MobileToken where SecurityUserCode=@SecurityUserCode",

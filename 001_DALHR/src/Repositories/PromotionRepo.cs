@@ -162,7 +162,7 @@ namespace DAL.HR.Repositories
 
         public void Edit(Promotion entity)
         {
-            var dbEntity = _context.Promotions.FirstOrDefault(e => e.PromotionCode == entity.PromotionCode);
+            var dbEntity = _context.Promotions.Include(e => e.SalaryDetailOlds).FirstOrDefault(e => e.PromotionCode == entity.PromotionCode);
             _context.Entry(dbEntity).Reference(p => p.Audit).Load();
             //update audit fields 
             entity.Audit.CreatedBy = dbEntity.Audit.CreatedBy;
@@ -171,6 +171,9 @@ namespace DAL.HR.Repositories
             entity.Closed = dbEntity.Closed;
             entity.IsEditable = dbEntity.IsEditable;
 
+            // The employee is put back to the stored Old values first, so they are captured again
+            // rather than this promotion's own New values.
+            SetEmployee(dbEntity, false);
             SetEmployee(entity, true);
 
             if (entity.SalaryDetailOlds.Count > 0)
@@ -240,7 +243,7 @@ namespace DAL.HR.Repositories
 
         public Promotion GetById(int id)
         {
-            return _context.Promotions.AsNoTracking().FirstOrDefault(p => p.PromotionCode == id);
+            return _context.Promotions.AsNoTracking().Include(p => p.SalaryDetailOlds).FirstOrDefault(p => p.PromotionCode == id);
         }
 
         public IQueryable<Promotion> SearchPromotions(SearchPromotionModel search)
@@ -298,7 +301,7 @@ namespace DAL.HR.Repositories
             // Puts the employee back to the Old values saved when the promotion was applied.
             SetEmployee(entity, false);
 
-
+            var storedOlds = entity.SalaryDetailOlds.ToList();
             if (entity.SalaryDetailOlds.Count > 0)
             {
                 _context.SalaryDetails.Where(s => s.EmployeeCode == entity.EmployeeCode).ToList().ForEach(p =>
@@ -326,7 +329,7 @@ namespace DAL.HR.Repositories
                         });
                     }
                 });
-                _context.SalaryDetailsOld.RemoveRange(entity.SalaryDetailOlds);
+                _context.SalaryDetailsOld.RemoveRange(storedOlds);
             }
             _context.Promotions.Remove(entity);
             // Once this promotion is gone, the newest earlier unclosed promotion for the same

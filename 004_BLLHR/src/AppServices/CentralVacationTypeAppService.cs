@@ -3,7 +3,7 @@
  * CentralVacationTypeRepository and return grid DTOs, list DTOs, or the same
  * CentralVacationTypeDto shape that Save accepts. Writes copy LogData onto the unit of work, stage
  * the mapped entity and persist it with one Commit. Save rejects a reused serial on insert, and
- * GetNextSerial derives its suggestion from VacationTypeRepository.
+ * GetNextSerial derives its suggestion from CentralVacationTypeRepository.
  */
 using AutoMapper;
 using DAL.HR;
@@ -117,8 +117,8 @@ namespace BLL.HR.AppServices
         public string GetNextSerial()
         {
             // Adds one to what GetMaxSerialNumber returns for the Serial selector on
-            // VacationTypeRepository and returns it as text. Example: a returned 9 gives "10".
-            return (_unitOfWork.VacationTypeRepository.GetMaxSerialNumber(x => x.Serial) + 1).ToString();
+            // CentralVacationTypeRepository and returns it as text. Example: a returned 9 gives "10".
+            return (_unitOfWork.CentralVacationTypeRepository.GetMaxSerialNumber(x => x.Serial) + 1).ToString();
         }
 
     }

@@ -32,7 +32,7 @@ namespace BLL.HR._IAppServices
         /// <param name="model">BankAccountType model</param>
         /// <param name="id">ID</param>
         /// <returns>Row affected</returns>
-        int Save(BankAccountTypeDto model, int? id);
+        int Save(BankAccountTypeDto model, int? id = null);
         /// <summary>
         /// Remove BankAccountType by Id
         /// </summary>

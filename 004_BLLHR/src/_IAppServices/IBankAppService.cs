@@ -32,7 +32,7 @@ namespace BLL.HR._IAppServices
         /// <param name="model">Bank model</param>
         /// <param name="id">ID</param>
         /// <returns>Row affected</returns>
-        int Save(BankDto model, byte? id);
+        int Save(BankDto model, byte? id = null);
         /// <summary>
         /// Remove Bank by Id
         /// </summary>

@@ -14,7 +14,7 @@ namespace BLL.HR._IAppServices
         IList<BasisGridDto> GetAll();
         PagingResult<BasisGridDto> GetAllSearch(BasisSearchDto search);
 
-        int Save(BasisSaveDto model, int? id);
+        int Save(BasisSaveDto model, int? id = null);
 
         int Remove(int id);
 

@@ -32,7 +32,7 @@ namespace BLL.HR._IAppServices
         /// <param name="model">BonusGift model</param>
         /// <param name="id">ID</param>
         /// <returns>Row affected</returns>
-        int Save(BonusGiftDto model, int? id);
+        int Save(BonusGiftDto model, int? id = null);
         /// <summary>
         /// Remove BonusGift by Id
         /// </summary>

@@ -32,7 +32,7 @@ namespace BLL.HR._IAppServices
         /// <param name="model">BonusType model</param>
         /// <param name="id">ID</param>
         /// <returns>Row affected</returns>
-        int Save(BonusTypeDto model, int? id);
+        int Save(BonusTypeDto model, int? id = null);
         /// <summary>
         /// Remove BonusType by Id
         /// </summary>

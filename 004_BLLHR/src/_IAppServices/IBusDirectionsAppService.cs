@@ -32,7 +32,7 @@ namespace BLL.HR._IAppServices
         /// <param name="model">BusDirections model</param>
         /// <param name="id">ID</param>
         /// <returns>Row affected</returns>
-        int Save(BusDirectionsDto model, int? id);
+        int Save(BusDirectionsDto model, int? id = null);
         /// <summary>
         /// Remove BusDirections by Id
         /// </summary>

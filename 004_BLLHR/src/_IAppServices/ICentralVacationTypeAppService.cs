@@ -32,7 +32,7 @@ namespace BLL.HR._IAppServices
         /// <param name="model">CentralVacationType model</param>
         /// <param name="id">ID</param>
         /// <returns>Row affected</returns>
-        int Save(CentralVacationTypeDto model, int? id);
+        int Save(CentralVacationTypeDto model, int? id = null);
         /// <summary>
         /// Remove CentralVacationType by Id
         /// </summary>

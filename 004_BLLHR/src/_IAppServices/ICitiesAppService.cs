@@ -32,7 +32,7 @@ namespace BLL.HR._IAppServices
         /// <param name="model">Cities model</param>
         /// <param name="id">ID</param>
         /// <returns>Row affected</returns>
-        int Save(CitiesDto model, int? id);
+        int Save(CitiesDto model, int? id = null);
         /// <summary>
         /// Remove Cities by Id
         /// </summary>

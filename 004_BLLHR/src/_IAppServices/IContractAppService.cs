@@ -32,7 +32,7 @@ namespace BLL.HR._IAppServices
         /// <param name="model">Contract model</param>
         /// <param name="id">ID</param>
         /// <returns>Row affected</returns>
-        int Save(ContractDto model, byte? id);
+        int Save(ContractDto model, byte? id = null);
         /// <summary>
         /// Remove Contract by Id
         /// </summary>

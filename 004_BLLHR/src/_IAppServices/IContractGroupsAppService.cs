@@ -32,7 +32,7 @@ namespace BLL.HR._IAppServices
         /// <param name="model">ContractGroups model</param>
         /// <param name="id">ID</param>
         /// <returns>Row affected</returns>
-        int Save(SubContractGroupsDto model, int? id);
+        int Save(SubContractGroupsDto model, int? id = null);
         /// <summary>
         /// Remove ContractGroups by Id
         /// </summary>

@@ -32,7 +32,7 @@ namespace BLL.HR._IAppServices
         /// <param name="model">Currency model</param>
         /// <param name="id">ID</param>
         /// <returns>Row affected</returns>
-        int Save(CurrencyDto model, byte? id);
+        int Save(CurrencyDto model, byte? id = null);
         /// <summary>
         /// Remove Currency by Id
         /// </summary>

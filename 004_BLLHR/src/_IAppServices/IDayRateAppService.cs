@@ -32,7 +32,7 @@ namespace BLL.HR._IAppServices
         /// <param name="model">DayRate model</param>
         /// <param name="id">ID</param>
         /// <returns>Row affected</returns>
-        int Save(DayRateDto model, byte? id);
+        int Save(DayRateDto model, byte? id = null);
         /// <summary>
         /// Remove DayRate by Id
         /// </summary>

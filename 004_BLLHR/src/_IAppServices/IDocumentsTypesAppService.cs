@@ -32,7 +32,7 @@ namespace BLL.HR._IAppServices
         /// <param name="model">DocumentsTypes model</param>
         /// <param name="id">ID</param>
         /// <returns>Row affected</returns>
-        int Save(DocumentsTypesDto model, int? id);
+        int Save(DocumentsTypesDto model, int? id = null);
         /// <summary>
         /// Remove DocumentsTypes by Id
         /// </summary>

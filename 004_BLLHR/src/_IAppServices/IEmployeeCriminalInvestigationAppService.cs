@@ -34,7 +34,7 @@ namespace BLL.HR._IAppServices
         /// </summary>
         /// <param name="model">The EmployeeCriminalInvestigation DTO to save.</param>
         /// <param name="id">The ID of the EmployeeCriminalInvestigation record to update, or null to create a new one.</param>
-        int Save(EmployeeCriminalInvestigationSaveDto model, int? id);
+        int Save(EmployeeCriminalInvestigationSaveDto model, int? id = null);
 
         /// <summary>
         /// Removes an EmployeeCriminalInvestigation record by its ID.

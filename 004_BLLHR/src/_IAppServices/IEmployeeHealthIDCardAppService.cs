@@ -34,7 +34,7 @@ namespace BLL.HR._IAppServices
         /// </summary>
         /// <param name="model">The EmployeeHealthIDCard DTO to save.</param>
         /// <param name="id">The ID of the EmployeeHealthIDCard record to update, or null to create a new one.</param>
-        int Save(EmployeeHealthIDCardSaveDto model, int? id);
+        int Save(EmployeeHealthIDCardSaveDto model, int? id = null);
 
         /// <summary>
         /// Removes an EmployeeHealthIDCard record by its ID.

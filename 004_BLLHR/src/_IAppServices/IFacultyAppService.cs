@@ -32,7 +32,7 @@ namespace BLL.HR._IAppServices
         /// <param name="model">Faculty model</param>
         /// <param name="id">ID</param>
         /// <returns>Row affected</returns>
-        int Save(FacultyDto model, short? id);
+        int Save(FacultyDto model, short? id = null);
         /// <summary>
         /// Remove Faculty by Id
         /// </summary>

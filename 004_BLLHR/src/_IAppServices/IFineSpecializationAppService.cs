@@ -32,7 +32,7 @@ namespace BLL.HR._IAppServices
         /// <param name="model">FineSpecialization model</param>
         /// <param name="id">ID</param>
         /// <returns>Row affected</returns>
-        int Save(FineSpecializationDto model, int? id);
+        int Save(FineSpecializationDto model, int? id = null);
         /// <summary>
         /// Remove FineSpecialization by Id
         /// </summary>

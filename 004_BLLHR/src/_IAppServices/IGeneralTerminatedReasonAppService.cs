@@ -32,7 +32,7 @@ namespace BLL.HR._IAppServices
         /// <param name="model">GeneralTerminatedReason model</param>
         /// <param name="id">ID</param>
         /// <returns>Row affected</returns>
-        int Save(GeneralTerminatedReasonDto model, int? id);
+        int Save(GeneralTerminatedReasonDto model, int? id = null);
         /// <summary>
         /// Remove GeneralTerminatedReason by Id
         /// </summary>

@@ -32,7 +32,7 @@ namespace BLL.HR._IAppServices
         /// <param name="model">Grade model</param>
         /// <param name="id">ID</param>
         /// <returns>Row affected</returns>
-        int Save(GradeDto model, int? id);
+        int Save(GradeDto model, int? id = null);
         /// <summary>
         /// Remove Grade by Id
         /// </summary>

@@ -32,7 +32,7 @@ namespace BLL.HR._IAppServices
         /// <param name="model">Guest model</param>
         /// <param name="id">ID</param>
         /// <returns>Row affected</returns>
-        int Save(GuestDto model, byte? id);
+        int Save(GuestDto model, byte? id = null);
         /// <summary>
         /// Remove Guest by Id
         /// </summary>

@@ -32,7 +32,7 @@ namespace BLL.HR._IAppServices
         /// <param name="model">HealthIDType model</param>
         /// <param name="id">ID</param>
         /// <returns>Row affected</returns>
-        int Save(HealthIDTypeDto model, int? id);
+        int Save(HealthIDTypeDto model, int? id = null);
         /// <summary>
         /// Remove HealthIDType by Id
         /// </summary>

@@ -32,7 +32,7 @@ namespace BLL.HR._IAppServices
         /// <param name="model">HealthInsuranceType model</param>
         /// <param name="id">ID</param>
         /// <returns>Row affected</returns>
-        int Save(HealthInsuranceTypeDto model, int? id);
+        int Save(HealthInsuranceTypeDto model, int? id = null);
         /// <summary>
         /// Remove HealthInsuranceType by Id
         /// </summary>

@@ -41,7 +41,7 @@ namespace BLL.HR._IAppServices
         /// <param name="model">The HolidaysMap data transfer object to save.</param>
         /// <param name="id">The identifier of the HolidaysMap record to update, or null to add a new record.</param>
         /// <returns>The status code indicating the result of the operation.</returns>
-        int Save(HolidaysMapDto model, long? id);
+        int Save(HolidaysMapDto model, long? id = null);
 
         /// <summary>
         /// Removes a HolidaysMap record by its identifier.

@@ -32,7 +32,7 @@ namespace BLL.HR._IAppServices
         /// <param name="model">InstallmentType model</param>
         /// <param name="id">ID</param>
         /// <returns>Row affected</returns>
-        int Save(InstallmentTypeDto model, int? id);
+        int Save(InstallmentTypeDto model, int? id = null);
         /// <summary>
         /// Remove InstallmentType by Id
         /// </summary>

@@ -32,7 +32,7 @@ namespace BLL.HR._IAppServices
         /// <param name="model">InsurerTypes model</param>
         /// <param name="id">ID</param>
         /// <returns>Row affected</returns>
-        int Save(InsurerDto model, int? id);
+        int Save(InsurerDto model, int? id = null);
         /// <summary>
         /// Remove InsurerTypes by Id
         /// </summary>

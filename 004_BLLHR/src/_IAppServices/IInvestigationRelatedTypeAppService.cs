@@ -32,7 +32,7 @@ namespace BLL.HR._IAppServices
         /// <param name="model">InvestigationRelatedType model</param>
         /// <param name="id">ID</param>
         /// <returns>Row affected</returns>
-        int Save(InvestigationRelatedTypeDto model, int? id);
+        int Save(InvestigationRelatedTypeDto model, int? id = null);
         /// <summary>
         /// Remove InvestigationRelatedType by Id
         /// </summary>

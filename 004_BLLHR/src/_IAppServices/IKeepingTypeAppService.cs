@@ -32,7 +32,7 @@ namespace BLL.HR._IAppServices
         /// <param name="model">KeepingType model</param>
         /// <param name="id">ID</param>
         /// <returns>Row affected</returns>
-        int Save(KeepingTypeDto model, int? id);
+        int Save(KeepingTypeDto model, int? id = null);
         /// <summary>
         /// Remove KeepingType by Id
         /// </summary>

@@ -14,7 +14,7 @@ public interface ILanguageAppService : ILogData
     IList<LanguageGridDto> GetAll();
     PagingResult<LanguageGridDto> GetAllSearch(QuickSearchDto search);
     IList<LanguageListDto> GetList();
-    int Save(LanguageDto model, int? id);
+    int Save(LanguageDto model, int? id = null);
     int Remove(int id);
     string GetNextSerial();
 }

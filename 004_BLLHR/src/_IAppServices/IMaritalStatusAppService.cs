@@ -14,7 +14,7 @@ public interface IMaritalStatusAppService : ILogData
     IList<MaritalStatusGridDto> GetAll();
     PagingResult<MaritalStatusGridDto> GetAllSearch(QuickSearchDto search);
     IList<MaritalStatusListDto> GetList();
-    int Save(MaritalStatusDto model, byte? id);
+    int Save(MaritalStatusDto model, byte? id = null);
     int Remove(byte id);
     string GetNextSerial();
 }

@@ -14,6 +14,6 @@ public interface IMedicalTypeAppService : ILogData
     IList<MedicalTypeDto> GetAll();
     PagingResult<MedicalTypeGridDto> GetAllSearch(QuickSearchDto search);
     IList<MedicalTypeListDto> GetList();
-    int Save(MedicalTypeDto model, int? id);
+    int Save(MedicalTypeDto model, int? id = null);
     int Remove(int id);
 }

@@ -15,7 +15,7 @@ public interface IMilitaryAppService : ILogData
     IList<MilitaryGridDto> GetAll();
     PagingResult<MilitaryGridDto> GetAllSearch(QuickSearchDto search);
     IList<MilitaryListDto> GetList();
-    int Save(MilitaryDto model, byte? id);
+    int Save(MilitaryDto model, byte? id = null);
     int Remove(byte id);
     string GetNextSerial();
 }

@@ -14,7 +14,7 @@ public interface INationalityAppService : ILogData
     IList<NationalityGridDto> GetAll();
     PagingResult<NationalityGridDto> GetAllSearch(QuickSearchDto search);
     IList<NationalityListDto> GetList();
-    int Save(NationalityDto model, byte? id);
+    int Save(NationalityDto model, byte? id = null);
     int Remove(byte id);
     string GetNextSerial();
 }

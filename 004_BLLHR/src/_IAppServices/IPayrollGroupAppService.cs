@@ -11,7 +11,7 @@ public interface IPayrollGroupAppService : ILogData
     IList<PayrollGroupGridDto> GetAll();
     PagingResult<PayrollGroupGridDto> GetAllSearch(QuickSearchDto search);
     IList<PayrollGroupListDto> GetList();
-    int Save(PayrollGroupDto model, int? id);
+    int Save(PayrollGroupDto model, int? id = null);
     int Remove(int id);
     /// <summary>
     /// The serial is a string while keys are int, so convert it before comparing or using it as an

@@ -14,7 +14,7 @@ public interface IPenaltiesListService : ILogData
     IList<PenaltiesListGridDto> GetAll();
     PagingResult<PenaltiesListGridDto> GetAllSearch(QuickSearchDto search);
     IList<PenaltiesListListDto> GetList();
-    int Save(PenaltiesListDto model, short? id);
+    int Save(PenaltiesListDto model, short? id = null);
     int Remove(short id);
     string GetNextSerial();
     List<PenaltiesListWithDescriptionDto> GetPenaltiesListWithDescription();

@@ -15,7 +15,7 @@ public interface IPenaltyCategoriesAppService : ILogData
     IList<PenaltyCategoriesGridDto> GetAll();
     PagingResult<PenaltyCategoriesGridDto> GetAllSearch(QuickSearchDto search);
     IList<PenaltyCategoriesListDto> GetList();
-    int Save(PenaltyCategoriesDto model, int? id);
+    int Save(PenaltyCategoriesDto model, int? id = null);
     int Remove(int id);
     string GetNextSerial();
 }

@@ -11,7 +11,7 @@ public interface IPensionAppService : ILogData
     IList<PensionGridDto> GetAll();
     PagingResult<PensionGridDto> GetAllSearch(QuickSearchDto search);
     IList<PensionListDto> GetList();
-    int Save(PensionDto model, int? id);
+    int Save(PensionDto model, int? id = null);
     int Remove(int id);
     /// <summary>
     /// Returns a string serial though keys are int, so parse it before comparing.

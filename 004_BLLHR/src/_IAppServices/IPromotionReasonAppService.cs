@@ -14,6 +14,6 @@ public interface IPromotionReasonAppService : ILogData
     IList<PromotionReasonListDto> GetAll();
     PagingResult<PromotionReasonGridDto> GetAllSearch(QuickSearchDto search);
     IList<PromotionReasonListDto> GetList();
-    int Save(PromotionReasonDto model, byte? id);
+    int Save(PromotionReasonDto model, byte? id = null);
     int Remove(byte id);
 }

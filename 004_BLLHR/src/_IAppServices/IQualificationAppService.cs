@@ -11,7 +11,7 @@ public interface IQualificationAppService : ILogData
     IList<QualificationGridDto> GetAll();
     PagingResult<QualificationGridDto> GetAllSearch(QuickSearchDto search);
     IList<QualificationListDto> GetList();
-    int Save(QualificationDto model, int? id);
+    int Save(QualificationDto model, int? id = null);
     int Remove(int id);
     /// <summary>
     /// The serial is a string while keys are int, so convert it before using it as an id.

@@ -14,7 +14,7 @@ public interface IRelativeTypesAppService : ILogData
     IList<RelativeTypesGridDto> GetAll();
     PagingResult<RelativeTypesGridDto> GetAllSearch(QuickSearchDto search);
     IList<RelativeTypesListDto> GetList();
-    int Save(RelativeTypesDto model, int? id);
+    int Save(RelativeTypesDto model, int? id = null);
     int Remove(int id);
     string GetNextSerial();
 }

@@ -14,6 +14,6 @@ public interface IReligionAppService : ILogData
     /// GetList returns the full ReligionDto, not a lighter list DTO, and byte keys cap at 255.
     /// </summary>
     IList<ReligionDto> GetList();
-    int Save(ReligionDto model, byte? id);
+    int Save(ReligionDto model, byte? id = null);
     int Remove(byte id);
 }

@@ -14,7 +14,7 @@ public interface IResignationReasonAppService : ILogData
     IList<ResignationReasonGridDto> GetAll();
     PagingResult<ResignationReasonGridDto> GetAllSearch(QuickSearchDto search);
     IList<ResignationReasonListDto> GetList();
-    int Save(ResignationReasonSaveDto model, byte? id);
+    int Save(ResignationReasonSaveDto model, byte? id = null);
     int Remove(byte id);
     string GetNextSerial();
 }

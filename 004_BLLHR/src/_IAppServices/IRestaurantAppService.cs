@@ -14,6 +14,6 @@ public interface IRestaurantAppService : ILogData
     /// </summary>
     PagingResult<RestaurantListDto> GetAllSearch(QuickSearchDto search);
     IList<RestaurantListDto> GetList();
-    int Save(RestaurantDto model, int? id);
+    int Save(RestaurantDto model, int? id = null);
     int Remove(int id);
 }

@@ -14,7 +14,7 @@ public interface ISpecializationAppService : ILogData
     IList<SpecializationGridDto> GetAll();
     PagingResult<SpecializationGridDto> GetAllSearch(QuickSearchDto search);
     IList<SpecializationListDto> GetList();
-    int Save(SpecializationDto model, int? id);
+    int Save(SpecializationDto model, int? id = null);
     int Remove(int id);
     string GetNextSerial();
 }

@@ -11,7 +11,7 @@ public interface ITaxSheetAppService : ILogData
     IList<TaxSheetGridDto> GetAll();
     PagingResult<TaxSheetGridDto> GetAllSearch(QuickSearchDto search);
     IList<TaxSheetListDto> GetList();
-    int Save(TaxSheetDto model, int? id);
+    int Save(TaxSheetDto model, int? id = null);
     int Remove(int id);
     string GetNextSerial();
     List<LookupDto> GetTaxSheetTemplate();

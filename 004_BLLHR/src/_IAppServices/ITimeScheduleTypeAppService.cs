@@ -11,7 +11,7 @@ public interface ITimeScheduleTypeAppService : ILogData
     IList<TimeScheduleTypeGridDto> GetAll();
     PagingResult<TimeScheduleTypeGridDto> GetAllSearch(QuickSearchDto search);
     IList<TimeScheduleTypeListDto> GetList();
-    int Save(TimeScheduleTypeDto model, int? id);
+    int Save(TimeScheduleTypeDto model, int? id = null);
     int Remove(int id);
     /// <summary>
     /// The serial is a string though ids are int, so the two are not interchangeable.

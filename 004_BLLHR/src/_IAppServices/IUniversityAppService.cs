@@ -14,7 +14,7 @@ public interface IUniversityAppService : ILogData
     IList<UniversityGridDto> GetAll();
     PagingResult<UniversityGridDto> GetAllSearch(QuickSearchDto search);
     IList<UniversityListDto> GetList();
-    int Save(UniversityDto model, int? id);
+    int Save(UniversityDto model, int? id = null);
     int Remove(int id);
     string GetNextSerial();
 }

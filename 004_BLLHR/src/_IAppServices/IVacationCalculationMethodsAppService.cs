@@ -14,7 +14,7 @@ public interface IVacationCalculationMethodsAppService : ILogData
     IList<VacationCalculationMethodsGridDto> GetAll();
     PagingResult<VacationCalculationMethodsGridDto> GetAllSearch(QuickSearchDto search);
     IList<VacationCalculationMethodsListDto> GetList();
-    int Save(VacationCalculationMethodsDto model, byte? id);
+    int Save(VacationCalculationMethodsDto model, byte? id = null);
     int Remove(byte id);
     string GetNextSerial();
 }

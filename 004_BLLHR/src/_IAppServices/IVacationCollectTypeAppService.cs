@@ -14,7 +14,7 @@ public interface IVacationCollectTypeAppService : ILogData
     IList<VacationCollectTypeGridDto> GetAll();
     PagingResult<VacationCollectTypeGridDto> GetAllSearch(QuickSearchDto search);
     IList<VacationCollectTypeListDto> GetList();
-    int Save(VacationCollectTypeDto model, byte? id);
+    int Save(VacationCollectTypeDto model, byte? id = null);
     int Remove(byte id);
     string GetNextSerial();
 }

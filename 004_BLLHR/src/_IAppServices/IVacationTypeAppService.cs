@@ -14,7 +14,7 @@ public interface IVacationTypeAppService : ILogData
     IList<VacationTypeGridDto> GetAll();
     PagingResult<VacationTypeGridDto> GetAllSearch(QuickSearchDto search);
     IList<VacationTypeListDto> GetList();
-    int Save(VacationTypeDto model, byte? id);
+    int Save(VacationTypeDto model, byte? id = null);
     int Remove(byte id);
     string GetNextSerial();
 }

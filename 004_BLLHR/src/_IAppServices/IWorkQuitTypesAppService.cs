@@ -14,7 +14,7 @@ public interface IWorkQuitTypesAppService : ILogData
 	IList<WorkQuitTypesGridDto> GetAll();
 	PagingResult<WorkQuitTypesGridDto> GetAllSearch(QuickSearchDto search);
 	IList<WorkQuitTypesListDto> GetList();
-	int Save(WorkQuitTypesDto model, int? id);
+	int Save(WorkQuitTypesDto model, int? id = null);
 	int Remove(int id);
 	string GetNextSerial();
 }

@@ -75,7 +75,6 @@ public class AttendanceSheetRepo : IAttendanceSheetRepo<TimeSheet>, IDisposable
                 // values.
                 entity.Serial = qd.Serial;
                 entity.SectionCode = qd.SectionCode;
-                _context.Entry(qd.Audit).CurrentValues.SetValues(entity.Audit);
                 qd.C01 = entity.C01;
                 qd.C02 = entity.C02;
                 qd.C03 = entity.C03;
@@ -216,14 +215,15 @@ public class AttendanceSheetRepo : IAttendanceSheetRepo<TimeSheet>, IDisposable
             parameters.Add("DivisionCode", search.DivisionCode);
         }
         // When the setting is on, employees who resigned during the period are still listed; when
-        // it is off, only those resigning after EndDate are listed.
+        // it is off, only those resigning after EndDate are listed. Employees with no resignation
+        // date are always listed.
         if (displayResignationEmployee)
         {
-            q += " AND e.ResignationDate > @BeginDate";
+            q += " AND (e.ResignationDate IS NULL OR e.ResignationDate > @BeginDate)";
         }
         else
         {
-            q += " AND e.ResignationDate > @EndDate";
+            q += " AND (e.ResignationDate IS NULL OR e.ResignationDate > @EndDate)";
         }
         q += " ORDER BY e.EmployeeCode";
 
@@ -356,7 +356,7 @@ public class AttendanceSheetRepo : IAttendanceSheetRepo<TimeSheet>, IDisposable
     public List<int> GetEmployeeClosedAttandance(SearchTimeSheetModel search)
     {
         List<int> lst = [];
-        List<CloseAttendance> qd = _context.CloseAttendances.Where(p => search.SectionCodes.Contains(p.SectionCode) && p.Period == search.Month && p.PYear == search.Year).ToList() ?? [];
+        List<CloseAttendance> qd = _context.CloseAttendances.Include(p => p.CloseAttendanceDetail).Where(p => search.SectionCodes.Contains(p.SectionCode) && p.Period == search.Month && p.PYear == search.Year).ToList() ?? [];
         // With no close record for these sections and period, an empty list comes back, so
         // GetTimeSheets adds no exclusion.
         if (qd.Count == 0) return lst;

@@ -15,6 +15,6 @@ public interface IEmployeeGradeAppService  : ILogData
     PagingResult<EmployeeGradeGridDto> GetAllSearch(QuickSearchDto search);
 
     IList<EmployeeGradeListDto> GetList();
-    int Save(EmployeeGradeDto model, int? id);
+    int Save(EmployeeGradeDto model, int? id = null);
     int Remove(int id);
 }

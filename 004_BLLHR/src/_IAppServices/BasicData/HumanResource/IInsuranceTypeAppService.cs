@@ -15,7 +15,7 @@ public interface IInsuranceTypeAppService : ILogData
     /// </summary>
     PagingResult<InsuranceTypeGridDto> GetAllSearch(InsuranceTypeAPiSearchDto search);
     IList<InsuranceTypeListDto> GetList();
-    int Save(InsuranceTypeDto model, byte? id);
+    int Save(InsuranceTypeDto model, byte? id = null);
     int Remove(byte id);
     string GetNextSerial();
 }

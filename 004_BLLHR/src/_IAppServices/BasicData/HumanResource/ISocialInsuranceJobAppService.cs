@@ -16,6 +16,6 @@ public interface ISocialInsuranceJobAppService : ILogData
     PagingResult<SocialInsuranceJobGridDto> GetAllSearch(QuickSearchDto search);
 
     IList<SocialInsuranceJobListDto> GetList();
-    int Save(SocialInsuranceJobDto model, string? id);
+    int Save(SocialInsuranceJobDto model, string? id = null);
     int Remove(string id);
 }

@@ -1,0 +1,14 @@
+using SharedKernel.Global.Entities;
+
+namespace DAL.HR.Entities
+{
+    public class Pension
+    {
+        public int PensionCode { get; set; }
+        public string Name { get; set; }
+        public string Arabic_Name { get; set; }
+        public string Serial { get; set; }
+        public bool? Closed { get; set; }
+        public Audit Audit { get; set; }
+    }
+}

@@ -1,0 +1,12 @@
+using SharedKernel.Global.Entities;
+
+namespace DAL.HR.Entities.Personal;
+
+/// <summary>
+/// A change of an employee's marital status.
+/// </summary>
+public class ChangeMaritalStatus
+{
+    public int ChangeMaritalStatusCode { get; set; }
+    public Audit Audit { get; set; }
+}

@@ -1,0 +1,9 @@
+namespace DAL.HR.Entities
+{
+    public class SocialInsuranceJob
+    {
+        public string SocialInsuranceJobCode { get; set; }
+        public string Name { get; set; }
+        public string Arabic_Name { get; set; }
+    }
+}

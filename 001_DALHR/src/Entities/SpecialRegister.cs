@@ -1,0 +1,12 @@
+using SharedKernel.Global.Entities;
+
+namespace DAL.HR.Entities
+{
+    public class SpecialRegister
+    {
+        public byte SpecialRegisterCode { get; set; }
+        public string Name { get; set; }
+        public string Arabic_Name { get; set; }
+        public Audit Audit { get; set; }
+    }
+}

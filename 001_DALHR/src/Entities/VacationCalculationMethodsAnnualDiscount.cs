@@ -1,0 +1,7 @@
+namespace DAL.HR.Entities
+{
+    public class VacationCalculationMethodsAnnualDiscount
+    {
+        public int VacationCalculationMethodsAnnualDiscountCode { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace DAL.HR.Entities
+{
+    public class VacationCalculationMethodsDetail
+    {
+        public int VacationCalculationMethodsDetailCode { get; set; }
+    }
+}

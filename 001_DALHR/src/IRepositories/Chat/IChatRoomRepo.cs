@@ -1,0 +1,28 @@
+using DAL.HR.Entities;
+using DAL.HR.Entities.Chat;
+
+namespace DAL.HR.IRepositories.Chat
+{
+    /// <summary>
+    /// Chat rooms and their messages. Adds only stage; the caller commits.
+    /// </summary>
+    public interface IChatRoomRepo<T>
+    {
+        Task<T> GetChatRoomAsync(int partner1Code, int partner2Code);
+        Task<T> GetChatRoomAsync(int chatRoomCode);
+        Task AddChatRoomAsync(T chatRoom);
+        Task AddChatRoomMessageAsync(ICollection<ChatRoomMessage> messages);
+        void AddChatRoomMessage(ChatRoomMessage message);
+        IEnumerable<T> GetEmployeeChatRooms(int employeeCode);
+        /// <summary>
+        /// Marks the unread messages of the rooms loaded by this unit of work as read.
+        /// </summary>
+        Task UpdateChatRoomMessageReadAsync(DateTime readAt);
+        IQueryable<ChatRoomMessage> GetChatRoomMessages(int chatRoomCode);
+        /// <summary>
+        /// Returns the number of messages marked, 0 when the code matches none.
+        /// </summary>
+        Task<int> ReadMessageAsync(int chatRoomMessageCode, DateTime readAt);
+        Task<Employee> GetSenderAsync(int employeeCode);
+    }
+}

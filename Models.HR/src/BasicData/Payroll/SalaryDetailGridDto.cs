@@ -1,0 +1,29 @@
+namespace Models.HR.BasicData.Payroll;
+
+/// <summary>
+/// A salary line of an employee (the SalaryDetail columns); also the line type of the employee
+/// save and social insurance inputs.
+/// </summary>
+public class SalaryDetailGridDto
+{
+    public int SerialAuto { get; set; }
+    public int EmployeeCode { get; set; }
+    public int BandCode { get; set; }
+    public double? Amount { get; set; }
+    public string ArabicAmount { get; set; }
+    public string EnglishAmount { get; set; }
+    public byte? CurrencyCode { get; set; }
+    public double? CurrencyAmount { get; set; }
+    public int? BranchCode { get; set; }
+    public short? YearNo { get; set; }
+    public byte? PeriodNo { get; set; }
+    public double? TotalAmount { get; set; }
+    public string Remarks { get; set; }
+    public byte? ProcessSource { get; set; }
+    public byte? ProcessType { get; set; }
+    public int? ParentBand { get; set; }
+    public bool? CalcOnSalary { get; set; }
+    public bool? UsedInMonth { get; set; }
+    public bool? UsedInSalaryTemplate { get; set; }
+    public bool? Recurring { get; set; }
+}

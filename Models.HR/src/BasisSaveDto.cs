@@ -1,0 +1,8 @@
+using SharedKernel.Global.Dto;
+
+namespace Models.HR;
+
+public class BasisSaveDto : BasisDto
+{
+    public CreateModifyDto Audit { get; set; }
+}

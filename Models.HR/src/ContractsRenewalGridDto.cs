@@ -1,0 +1,21 @@
+namespace Models.HR;
+
+/// <summary>
+/// A renewal row for display: employee, position, contracts and dates are shown as text.
+/// </summary>
+public class ContractsRenewalGridDto
+{
+    public int ContractsRenewalCode { get; set; }
+    public int Serial { get; set; }
+    public string EmployeeCode { get; set; }
+    public string PositionCode { get; set; }
+    public string HiringDate { get; set; }
+    public bool DocumentationDone { get; set; }
+    public string RenewalDate { get; set; }
+    public string ContractDateOld { get; set; }
+    public string ContractDateNew { get; set; }
+    public string ContractExpireDateOld { get; set; }
+    public string ContractExpireDateNew { get; set; }
+    public string ContractCodeOld { get; set; }
+    public string ContractCodeNew { get; set; }
+}

@@ -1,0 +1,5 @@
+namespace DAL.HR.models;
+
+public class EmployeePenaltyComprehensiveDto : PenaltiesDto
+{
+}

@@ -1,0 +1,8 @@
+using SharedKernel.Global.Dto;
+
+namespace Models.HR;
+
+public class EmployeeCriminalInvestigationSearchDto : QuickSearchDto
+{
+    public int? SrchEmployeeCode { get; set; }
+}

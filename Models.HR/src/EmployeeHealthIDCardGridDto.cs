@@ -1,0 +1,5 @@
+namespace Models.HR;
+
+public class EmployeeHealthIDCardGridDto : EmployeeHealthIDCardDto
+{
+}

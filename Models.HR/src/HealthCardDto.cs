@@ -1,0 +1,20 @@
+namespace Models.HR;
+
+/// <summary>
+/// An employee's health card; the grid and save DTOs share these fields.
+/// </summary>
+public class HealthCardDto
+{
+    public int EmployeeCode { get; set; }
+    public string CardNumber { get; set; }
+    public DateTime? IssueDate { get; set; }
+    public DateTime? ExpireDate { get; set; }
+    public string IssuePlace { get; set; }
+    public string IssueDateHijri { get; set; }
+    public string ExpireDateHijri { get; set; }
+    public DateTime? EndTrainingDate { get; set; }
+    public string EndTrainingDateHijri { get; set; }
+    public string InvoiceNumber { get; set; }
+    public DateTime? InvoiceDate { get; set; }
+    public string InvoiceDateHijri { get; set; }
+}

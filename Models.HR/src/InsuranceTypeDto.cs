@@ -1,0 +1,47 @@
+using SharedKernel.Global.Dto;
+
+namespace Models.HR;
+
+public class InsuranceTypeGridDto
+{
+    public byte InsuranceCode { get; set; }
+    public string Name { get; set; }
+    public string Arabic_Name { get; set; }
+    public string Serial { get; set; }
+    public string Area { get; set; }
+    public string Office { get; set; }
+    public string CompanyName { get; set; }
+    public byte? MandatoryNationality { get; set; }
+    public byte? InsuranceLocal { get; set; }
+    public byte? SCCalculateWay { get; set; }
+    public bool? Closed { get; set; }
+    public double? PercentOfSC { get; set; }
+    public double? PercentOfPool { get; set; }
+    public double? ExemptionPercentage { get; set; }
+    public double? MaximumExemption { get; set; }
+    public double? MaximumInsuranceBasicSalary { get; set; }
+    public double? MinimumInsuranceBasicSalary { get; set; }
+    public double? BMAX { get; set; }
+    public double? BE { get; set; }
+    public double? BC { get; set; }
+    public double? MinimumBasic { get; set; }
+}
+
+public class InsuranceTypeListDto
+{
+    public byte InsuranceCode { get; set; }
+    public string Name { get; set; }
+    public string Arabic_Name { get; set; }
+}
+
+public class InsuranceTypeDto : InsuranceTypeGridDto
+{
+    public CreateModifyDto Audit { get; set; }
+}
+
+public class InsuranceTypeAPiSearchDto : QuickSearchDto
+{
+    public byte? ShrMandatoryNationality { get; set; }
+    public byte? ShrInsuranceLocal { get; set; }
+    public byte? ShrSCCalculateWay { get; set; }
+}

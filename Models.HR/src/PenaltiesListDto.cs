@@ -1,0 +1,38 @@
+using SharedKernel.Global.Dto;
+
+namespace Models.HR;
+
+public class PenaltiesListGridDto
+{
+    public short PenaltyCode { get; set; }
+    public string PenaltiesListSerial { get; set; }
+    public string Name { get; set; }
+    public string Arabic_Name { get; set; }
+    public bool? Closed { get; set; }
+    public bool? ShowInRequest { get; set; }
+    public string DescriptionArabic1 { get; set; }
+    public string DescriptionArabic2 { get; set; }
+    public string DescriptionArabic3 { get; set; }
+    public string DescriptionArabic4 { get; set; }
+    public string DescriptionEnglish1 { get; set; }
+    public string DescriptionEnglish2 { get; set; }
+    public string DescriptionEnglish3 { get; set; }
+    public string DescriptionEnglish4 { get; set; }
+}
+
+public class PenaltiesListListDto : PenaltiesListGridDto { }
+
+public class PenaltiesListDto : PenaltiesListGridDto
+{
+    public CreateModifyDto Audit { get; set; }
+}
+
+public class PenaltiesListWithDescriptionDto
+{
+    public short PenaltyCode { get; set; }
+    public string PenaltyName { get; set; }
+    public string Description1 { get; set; }
+    public string Description2 { get; set; }
+    public string Description3 { get; set; }
+    public string Description4 { get; set; }
+}

@@ -1,0 +1,5 @@
+namespace Models.HR.Personal;
+
+public class ChangeMaritalStatusSaveDto : ChangeMaritalStatusDto
+{
+}

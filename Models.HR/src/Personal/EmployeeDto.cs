@@ -1,0 +1,6 @@
+namespace Models.HR.Personal;
+
+public class EmployeeDto : EmployeeBaseDto
+{
+    public int EmployeeCode { get; set; }
+}

@@ -1,0 +1,42 @@
+// Stands in for the maker's framework: SharedKernel.Global core enums, entity audit and common resources.
+namespace SharedKernel.Global
+{
+    /// <summary>Which audit stamp CreateModifyDto.CreateFactory fills: the values before Modify are creation stamps, Modify and after are modification stamps.</summary>
+    public enum FillOptions
+    {
+        Add, Create, Created, Save, Insertion, Post, InsertOnly, ForAdd, AddOptions, CreateOnly, Null,
+        Modify, Edit, Edition, ModifyOnly, Put, ForModify, EditOptions, Obligatory
+    }
+
+    public enum Languages { Arabic, English }
+}
+
+namespace SharedKernel.Global.Enum
+{
+    /// <summary>Language value comparable with AppConfiguration.CurrentLanguage.</summary>
+    public static class Language
+    {
+        public const Languages Arabic = Languages.Arabic;
+    }
+}
+
+namespace SharedKernel.Global.Entities
+{
+    /// <summary>Owned audit stamp carried by entities.</summary>
+    [Microsoft.EntityFrameworkCore.Owned]
+    public class Audit
+    {
+        public int CreatedBy { get; set; }
+        public DateTime CreationDate { get; set; }
+        public int? ModifiedBy { get; set; }
+        public DateTime? ModificationDate { get; set; }
+    }
+}
+
+namespace SharedKernel.Global.Resource
+{
+    public static class CommonRes
+    {
+        public static string DataNotEditable => "This data can not be edited.";
+    }
+}
