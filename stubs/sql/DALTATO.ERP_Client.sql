@@ -1,4 +1,4 @@
--- Stands in for the ERP client database: the configured branch (BranchId 1) and its country setting. @Server is this database's folder.
+-- Stands in for the ERP client database: the configured branch (BranchId 1) and its country setting; @Server is the folder of this database.
 CREATE TABLE IF NOT EXISTS Branches (
   BranchId int PRIMARY KEY, PayrollServerName nvarchar(250), PayrollDataBaseName nvarchar(250),
   LogDatabaseName nvarchar(250), DCenterFolderName nvarchar(250), Serial int NOT NULL DEFAULT 0);

@@ -1,5 +1,4 @@
 using System.Net.Http.Json;
-using Microsoft.AspNetCore.Mvc.Testing;
 using Xunit;
 
 namespace HR.Tests;
@@ -9,8 +8,7 @@ public class WeatherForecastTests
     [Fact]
     public async Task GetAnswersFiveForecasts()
     {
-        using var factory = new WebApplicationFactory<Program>();
-        var forecasts = await factory.CreateClient().GetFromJsonAsync<List<API.HR.WeatherForecast>>("/WeatherForecast");
+        var forecasts = await TestApp.Instance.Client.GetFromJsonAsync<List<API.HR.WeatherForecast>>("/WeatherForecast");
         Assert.Equal(5, forecasts.Count);
     }
 }

@@ -329,7 +329,10 @@ namespace DAL.HR.Repositories
                         });
                     }
                 });
+                // Only the stored snapshot rows are removed; the lines added above were never
+                // saved, so they are dropped again.
                 _context.SalaryDetailsOld.RemoveRange(storedOlds);
+                entity.SalaryDetailOlds = storedOlds;
             }
             _context.Promotions.Remove(entity);
             // Once this promotion is gone, the newest earlier unclosed promotion for the same

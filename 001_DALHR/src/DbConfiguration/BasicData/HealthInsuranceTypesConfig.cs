@@ -12,8 +12,6 @@ namespace DAL.HR.DbConfiguration.BasicData
             builder.ToTable("HealthInsuranceTypes", DatabaseSettingsFields.Schema_dbo);
             builder.HasKey(e => e.HealthInsuranceTypeCode);
             builder.HasMany(e => e.HealthInsuranceFamilyNavigation).WithOne().HasForeignKey(e => e.HealthInsuranceTypeCode);
-            // Loaded with the type, so GetById shows the family rows and Remove removes them.
-            builder.Navigation(e => e.HealthInsuranceFamilyNavigation).AutoInclude();
             builder.OwnsAudit();
         }
     }

@@ -19,6 +19,7 @@ namespace DAL.HR.DbConfiguration.BasicData
             builder.ToTable("PromotionReasons", DatabaseSettingsFields.Schema_dbo);
 
             builder.HasKey(e => e.PromotionReasonCode);
+            builder.Property(e => e.PromotionReasonCode).ValueGeneratedOnAdd();
             builder.Property(c => c.Name).IsRequired().HasMaxLength(PropertiesLengthFields.NameMaxLength250);
             builder.Property(c => c.Arabic_Name).IsRequired().HasMaxLength(PropertiesLengthFields.Arabic_NameMaxLength250);
             // A false default matches the CLR default, so the database value and an omitted value

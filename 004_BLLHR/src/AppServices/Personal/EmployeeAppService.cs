@@ -357,6 +357,15 @@ namespace BLL.HR.AppServices.Personal
             return result;
         }
 
+        /// <summary>
+        /// Every salary line of every employee.
+        /// </summary>
+        public List<SalaryDetailGridDto> GetSalaryDetails()
+        {
+            var salaryDetails = _unitOfWork.EmployeeRepo.GetAllQueryable().SelectMany(p => p.SalaryDetails).ToList();
+            return _mapper.Map<List<SalaryDetailGridDto>>(salaryDetails);
+        }
+
         public double CalcMonthlyTax(double amount)
         {
             var taxCalculator = new TaxCalculationProcess(amount);

@@ -259,6 +259,11 @@ public class PromotionAppService : HRCommonAppService, IPromotionAppService, ILo
 
         return result;
     }
+    public PagingResult<PromotionSelectDto> SearchPromotions(DAL.HR.Model.SearchPromotionModel search)
+    {
+        var query = _unitOfWork.PromotionRepository.SearchPromotions(search);
+        return _mapper.Map<PagingResult<PromotionSelectDto>>(query.ToPagingResult(search.PagingRequest));
+    }
     public PromotionSelectDto GetPromotionForNew(int employeeCode)
     {
         return GetPromotion(0, employeeCode);
