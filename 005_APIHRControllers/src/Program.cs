@@ -1,5 +1,8 @@
+using API.HR.Hubs;
+using BLL.HR.Mapping;
 using DAL.HR;
 using DAL.HR.ApplicationContext;
+using DALTATO.Integration;
 
 var builder = WebApplication.CreateBuilder(args);
 var settings = builder.Configuration;
@@ -21,12 +24,22 @@ ConnectionManager.SetPayrollConnectionString();
 builder.Services.AddControllers();
 builder.Services.AddDbContext<HRContext>();
 builder.Services.AddScoped<IUnitOfWork, UnitOfWork>();
+// Every app service under the interfaces it implements (ILogData is their shared base, not a service).
+foreach (var service in typeof(CoreProfile).Assembly.GetTypes().Where(t => t.IsClass && !t.IsAbstract))
+    foreach (var contract in service.GetInterfaces().Where(i => i.Namespace.StartsWith("BLL.HR._IAppServices") && i.Name != "ILogData"))
+        builder.Services.AddScoped(contract, service);
+builder.Services.AddAutoMapper(cfg => { }, typeof(CoreProfile).Assembly);
+builder.Services.AddSingleton<IIntegrationManagerForCore, IntegrationManagerForCore>();
+builder.Services.AddHttpClient<WebNotifier>();
+builder.Services.AddSignalR();
 
 var app = builder.Build();
 
 using (var scope = app.Services.CreateScope())
     scope.ServiceProvider.GetRequiredService<HRContext>().Database.EnsureCreated();
 
+app.UseRequestLocalization(new RequestLocalizationOptions().SetDefaultCulture("en-US").AddSupportedCultures("en-US", "ar-EG").AddSupportedUICultures("en-US", "ar-EG"));
 app.MapControllers();
+app.MapHub<ChatHub>("/chatHub");
 
 app.Run();
