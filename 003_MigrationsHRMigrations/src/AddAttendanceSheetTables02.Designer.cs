@@ -19,8 +19,6 @@ namespace Migrations.HR.Migrations
 
         protected override void Up(MigrationBuilder migrationBuilder)
         {
-            migrationBuilder.EnsureSchema(Schema);
-
             migrationBuilder.CreateTable(
                 name: "TimeSheet",
                 schema: Schema,

@@ -57,7 +57,7 @@ namespace DAL.HR.Repositories
         /// </summary>
         public void Edit(TId id, T entity)
         {
-            var entry = _context.Entry(_set.Find(id));
+            var entry = _context.Entry(_set.Find(id) ?? throw new DALTATO.Exceptions.CustomException(SharedKernel.Global.Resource.CommonRes.NotExistdata));
             entry.CurrentValues.SetValues(entity);
             foreach (var owned in entry.References.Where(r => r.Metadata.TargetEntityType.IsOwned() && r.TargetEntry != null))
             {

@@ -5,7 +5,7 @@ namespace Models.HR.Resource;
 /// </summary>
 public static class HRCommonRes
 {
-    public static string NotExistdata => "The requested data does not exist";
+    public static string NotExistdata => SharedKernel.Global.Resource.CommonRes.NotExistdata;
     public static string SerialEnteredUsedBeforeLabel => "Serial {0} has been used before";
     public static string ManLabel => "Male";
     public static string WomanLabel => "Female";

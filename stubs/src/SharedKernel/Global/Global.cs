@@ -38,5 +38,6 @@ namespace SharedKernel.Global.Resource
     public static class CommonRes
     {
         public static string DataNotEditable => "This data can not be edited.";
+        public static string NotExistdata => "The requested data does not exist";
     }
 }
