@@ -53,12 +53,16 @@ namespace DAL.HR.Repositories
         public void AddRange(IEnumerable<T> entities) => _set.AddRange(entities);
 
         /// <summary>
-        /// Copies the incoming values, owned audit stamp included, onto the stored row.
+        /// Copies the incoming values, owned audit stamp included, onto the stored row with key id;
+        /// the key the incoming entity carries is not copied.
         /// </summary>
         public void Edit(TId id, T entity)
         {
             var entry = _context.Entry(_set.Find(id) ?? throw new DALTATO.Exceptions.CustomException(SharedKernel.Global.Resource.CommonRes.NotExistdata));
-            entry.CurrentValues.SetValues(entity);
+            var values = _context.Entry(entity).CurrentValues.Clone();
+            foreach (var key in entry.Metadata.FindPrimaryKey().Properties)
+                values[key] = entry.CurrentValues[key];
+            entry.CurrentValues.SetValues(values);
             foreach (var owned in entry.References.Where(r => r.Metadata.TargetEntityType.IsOwned() && r.TargetEntry != null))
             {
                 var incoming = owned.Metadata.PropertyInfo?.GetValue(entity);
