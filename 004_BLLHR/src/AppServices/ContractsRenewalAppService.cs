@@ -215,10 +215,10 @@ namespace BLL.HR.AppServices
             employee.ContractExpireDateHijri = ContractsRenewal.ContractExpireDateNewHijri ?? DateUtilities.ConvertDateToHijri(ContractsRenewal.ContractExpireDateNew, (byte)0);
             employee.ContractCode = ContractsRenewal.ContractCodeNew;
 
-            // On insert, ModifiedBy takes the model's CreatedBy; in both cases ModificationDate
-            // comes from the model. A null Audit on the model leaves both values null.
+            // On insert, the employee's modification stamp takes the model's creation stamp. A null
+            // Audit on the model leaves both values null.
             employee.Audit.ModifiedBy = id == null ? model?.Audit?.CreatedBy : model?.Audit?.ModifiedBy;
-            employee.Audit.ModificationDate = id == null ? model?.Audit?.ModificationDate : model?.Audit?.ModificationDate;
+            employee.Audit.ModificationDate = id == null ? model?.Audit?.CreationDate : model?.Audit?.ModificationDate;
 
             _unitOfWork.EmployeeRepo.UpdateEmployee(employee);
 

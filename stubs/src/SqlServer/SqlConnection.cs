@@ -40,6 +40,12 @@ namespace System.Data.SqlClient
         public override void Open()
         {
             base.Open();
+            // As SQL Server does, wait for another connection's write lock rather than fail at once.
+            using (var wait = CreateCommand())
+            {
+                wait.CommandText = "PRAGMA busy_timeout = 30000";
+                wait.ExecuteNonQuery();
+            }
             lock (Prepared)
                 if (!Prepared.Contains(DataSource))
                 {

@@ -7,10 +7,12 @@ namespace Microsoft.EntityFrameworkCore
     {
         /// <summary>
         /// The context owns a new SqlConnection for the string. After EnsureCreated has made the model's
-        /// tables, sql/&lt;Database&gt;.seed.sql (if present) adds the host-owned tables and rows.
+        /// tables, sql/&lt;Database&gt;.seed.sql (if present) adds the host-owned tables and rows. SQLite
+        /// cannot join a TransactionScope, so inside one each save commits on its own.
         /// </summary>
         public static DbContextOptionsBuilder UseSqlServer(this DbContextOptionsBuilder optionsBuilder, string connectionString) =>
             optionsBuilder.UseSqlite(new SqlConnection(connectionString), contextOwnsConnection: true)
+                .ConfigureWarnings(w => w.Ignore(Microsoft.EntityFrameworkCore.Diagnostics.RelationalEventId.AmbientTransactionWarning))
                 .UseSeeding((context, _) => Seed(context))
                 .UseAsyncSeeding((context, _, _) =>
                 {
