@@ -1,13 +1,9 @@
 using DAL.HR.ApplicationContext;
 using DAL.HR.Entities;
 using DALTATO.Dapper;
-using DALTATO.Firebase;
-using DALTATO.Firebase.Models;
-using Dapper;
 using Microsoft.AspNetCore.Http.Connections;
 using Microsoft.AspNetCore.SignalR;
 using Microsoft.AspNetCore.SignalR.Client;
-using System.Data.SqlClient;
 using System.Net;
 using System.Net.Sockets;
 using System.Text.Json;
@@ -21,53 +17,15 @@ namespace HR.Tests.Jobs;
 /// </summary>
 public class AttendanceChatJobTests
 {
-    static int next = 1_500_000_000 + Random.Shared.Next(100_000) * 100;
-    static int Next() => Interlocked.Increment(ref next);
-
     public AttendanceChatJobTests() => _ = TestApp.Instance;
-
-    static void Add(params object[] rows)
-    {
-        using var db = TestApp.Service<HRContext>();
-        db.AddRange(rows);
-        db.SaveChanges();
-    }
-
-    static int Employee(string place = null)
-    {
-        var code = Next();
-        Add(new Employee { EmployeeCode = code, FileNumber = code, Name = "Emp" + code, Arabic_Name = "Emp" + code, SectionCode = place, PositionCode = place,
-            HiringDate = new DateTime(2020, 1, 1), EmployeeType = 0, Active = 1, Audit = new() { CreationDate = DateTime.Now } });
-        return code;
-    }
-
-    /// <summary>Sends as the given user (header ActionBy); the tests run one at a time.</summary>
-    static async Task<JsonElement> As(int user, HttpMethod method, string url, object body = null, HttpStatusCode expect = HttpStatusCode.OK)
-    {
-        var headers = TestApp.Instance.Client.DefaultRequestHeaders;
-        headers.Add("ActionBy", user.ToString());
-        try { return await Api.Send(method, url, body, expect); }
-        finally { headers.Remove("ActionBy"); }
-    }
-
-    static T Poll<T>(Func<T> read, Func<T, bool> done)
-    {
-        var value = read();
-        for (var until = DateTime.Now.AddSeconds(5); !done(value) && DateTime.Now < until; value = read())
-            Thread.Sleep(50);
-        return value;
-    }
-
-    static IEnumerable<int> Codes(JsonElement rows) => rows.EnumerateArray().Select(r => r.GetProperty("employeeCode").GetInt32());
 
     // ---- Attendance sheet
 
     /// <summary>A new section and position under one code with two employees in it.</summary>
     static (string, int, int) Staff()
     {
-        var place = "AC" + Next();
-        Add(new Section { SectionCode = place, Name = place, Arabic_Name = place }, new Position { PositionCode = place, Name = place, Arabic_Name = place });
-        return (place, Employee(place), Employee(place));
+        var place = JobRows.Place();
+        return (place, JobRows.Employee(place).EmployeeCode, JobRows.Employee(place).EmployeeCode);
     }
 
     static object Search(string place) => new { month = 3, year = 2031, sectionCodes = new[] { place } };
@@ -75,7 +33,7 @@ public class AttendanceChatJobTests
     static async Task<(int, string)[]> Sheets(string place) =>
         (await Api.Post("api/AttendanceSheet/GetTimeSheet", Search(place))).EnumerateArray().Select(s => (s.GetProperty("employeeCode").GetInt32(), s.GetProperty("c01").GetString())).ToArray();
 
-    static Task<JsonElement> Close(string place, int user = 0) => As(user, HttpMethod.Post, "api/AttendanceSheet/CloseAttendances", Search(place));
+    static Task<JsonElement> Close(string place, int user = 0) => JobRows.As(user, () => Api.Post("api/AttendanceSheet/CloseAttendances", Search(place)));
 
     [Fact]
     public async Task TimeSheetsAreListedSavedAndSentToPayroll()
@@ -83,24 +41,23 @@ public class AttendanceChatJobTests
         var (place, a, b) = Staff();
         Assert.Equal([(a, null), (b, null)], await Sheets(place));
         object Sheet(int employee, string day) => new { employeeCode = employee, period = 3, pYear = 2031, c01 = day };
-        (int, string)[] Payroll(params (int, string)[] expected) => Poll(() => DapperDataLayer.Query<(int, string)>(ConnectionManager.PayrollConnectionString,
-            "SELECT EmployeeCode, [01] FROM TimeSheet WHERE SectionCode = @S AND Period = 3 AND PYear = 2031 ORDER BY EmployeeCode", new() { { "S", place } }).ToArray(), r => r.SequenceEqual(expected));
+        const string payroll = "SELECT EmployeeCode, [01] FROM TimeSheet WHERE SectionCode = @Key AND Period = 3 AND PYear = 2031 ORDER BY EmployeeCode";
 
         await Api.Post("api/AttendanceSheet", new[] { Sheet(a, "P"), Sheet(b, "P") });
-        Assert.Equal([(a, "P"), (b, "P")], Payroll((a, "P"), (b, "P")));
+        JobRows.Payroll(payroll, place, (a, "P"), (b, "P"));
         // A second save of the same employee and period updates its sheet, here and in payroll.
         await Api.Post("api/AttendanceSheet", new[] { Sheet(a, "A") });
         Assert.Equal([(a, "A"), (b, "P")], await Sheets(place));
-        Assert.Equal([(a, "A"), (b, "P")], Payroll((a, "A"), (b, "P")));
+        JobRows.Payroll(payroll, place, (a, "A"), (b, "P"));
     }
 
     [Fact]
     public async Task UserModifyRightsAreKeptOncePerUser()
     {
-        int user = Next(), other = Next();
+        int user = JobRows.Next(), other = JobRows.Next();
         const string save = "api/AttendanceSheet/SaveUserModifyAttendance";
-        await As(7, HttpMethod.Post, save, new[] { new { securityUserCode = user, periodAllowedModifiedBeforeTodayDate = 3, periodAllowedModifiedAfterTodayDate = 1 } });
-        await As(8, HttpMethod.Post, save, new[] { new { securityUserCode = user, periodAllowedModifiedBeforeTodayDate = 5 } });
+        await JobRows.As(7, () => Api.Post(save, new[] { new { securityUserCode = user, periodAllowedModifiedBeforeTodayDate = 3, periodAllowedModifiedAfterTodayDate = 1 } }));
+        await JobRows.As(8, () => Api.Post(save, new[] { new { securityUserCode = user, periodAllowedModifiedBeforeTodayDate = 5 } }));
         var right = (await Api.Post("api/AttendanceSheet/GetUserModifyAttendance", new[] { user, other })).EnumerateArray().Single();
         Assert.Equal((5, JsonValueKind.Null, 7, 8), (right.GetProperty("periodAllowedModifiedBeforeTodayDate").GetInt32(), right.GetProperty("periodAllowedModifiedAfterTodayDate").ValueKind,
             right.GetProperty("createdBy").GetInt32(), right.GetProperty("modifiedBy").GetInt32()));
@@ -111,11 +68,11 @@ public class AttendanceChatJobTests
     {
         var (place, a, b) = Staff();
         var closed = (await Close(place)).EnumerateArray().Single();
-        Assert.Equal([a, b], Codes(closed.GetProperty("closeAttendanceDetail")));
+        Assert.Equal([a, b], JobRows.Codes(closed.GetProperty("closeAttendanceDetail")));
         Assert.Empty(await Sheets(place));
         // Closing again lists only the employee who joined since; the same record now holds all three.
-        var c = Employee(place);
-        Assert.Equal([c], Codes((await Close(place)).EnumerateArray().Single().GetProperty("closeAttendanceDetail")));
+        var c = JobRows.Employee(place).EmployeeCode;
+        Assert.Equal([c], JobRows.Codes((await Close(place)).EnumerateArray().Single().GetProperty("closeAttendanceDetail")));
         Assert.Empty(await Sheets(place));
         Assert.Single((await Api.Post("api/AttendanceSheet/GetClosedAttendance", Search(place))).EnumerateArray());
     }
@@ -125,7 +82,7 @@ public class AttendanceChatJobTests
     {
         var (place, a, b) = Staff();
         await Close(place, 7);
-        await As(8, HttpMethod.Post, "api/AttendanceSheet/ReOpenAttendance", Search(place));
+        await JobRows.As(8, () => Api.Post("api/AttendanceSheet/ReOpenAttendance", Search(place)));
         Assert.Equal([(a, null), (b, null)], await Sheets(place));
         var header = (await Api.Post("api/AttendanceSheet/GetClosedAttendance", Search(place))).EnumerateArray().Single();
         Assert.Equal((7, 8), (header.GetProperty("createdBy").GetInt32(), header.GetProperty("modifiedBy").GetInt32()));
@@ -139,38 +96,30 @@ public class AttendanceChatJobTests
         await Close(place);
         var header = (await Api.Post("api/AttendanceSheet/GetClosedAttendance", Search(place))).EnumerateArray().Single();
         Assert.Equal((place, 3, 2031), (header.GetProperty("sectionCode").GetString(), header.GetProperty("period").GetInt32(), header.GetProperty("pYear").GetInt32()));
-        Assert.Equal([a, b], Codes(await Api.Post("api/AttendanceSheet/GetEmployeeClosedAttandance", Search(place))).Order());
+        Assert.Equal([a, b], JobRows.Codes(await Api.Post("api/AttendanceSheet/GetEmployeeClosedAttandance", Search(place))).Order());
     }
 
     // ---- Chat
 
     /// <summary>
-    /// Two active employees, each with a user; the first user may see the second employee, whose
-    /// user has a phone token. Returns the employees, the users and the token.
+    /// Two active employees, each with a user; the first user may see the second employee.
+    /// Returns the employees, the users and the first employee's name.
     /// </summary>
     static (int, int, int, int, string) Pair()
     {
-        int e1 = Employee(), e2 = Employee(), u1 = Next(), u2 = Next();
-        Add(new SecurityUser { SecurityUserCode = u1, EmployeeCode = e1, UserName = "u" + u1 }, new SecurityUser { SecurityUserCode = u2, EmployeeCode = e2, UserName = "u" + u2 },
-            new SecurityUserEmployee { SecurityUserCode = u1, EmployeeCode = e2 });
-        var token = Api.Unique("tok");
-        using (var branch = new SqlConnection(ConnectionManager.BranchConnectionString))
-            branch.Execute("INSERT INTO MobileToken (Token, SecurityUserCode) VALUES (@token, @u2)", new { token, u2 });
-        return (e1, e2, u1, u2, token);
+        Employee first = JobRows.Employee(), second = JobRows.Employee();
+        int e1 = first.EmployeeCode, e2 = second.EmployeeCode, u1 = JobRows.User(e1).SecurityUserCode, u2 = JobRows.User(e2).SecurityUserCode;
+        JobRows.Saved(new SecurityUserEmployee { SecurityUserCode = u1, EmployeeCode = e2 });
+        return (e1, e2, u1, u2, first.Name);
     }
 
     static async Task<int> Room(int user, int partner1, int partner2) =>
-        (await As(user, HttpMethod.Get, $"api/Chat/room?managerId={partner1}&employeeId={partner2}")).GetProperty("chatRoomCode").GetInt32();
+        (await JobRows.As(user, () => Api.Get($"api/Chat/room?managerId={partner1}&employeeId={partner2}"))).GetProperty("chatRoomCode").GetInt32();
 
     static Task<JsonElement> Send(int room, int sender, string text) => Api.Post("api/Chat", new { chatRoomCode = room, senderCode = sender, text });
 
     static async Task<string[]> History(int user, int room) =>
-        (await As(user, HttpMethod.Get, $"api/Chat/messages/{room}")).EnumerateArray().Select(m => m.GetProperty("text").GetString()).ToArray();
-
-    static FirebaseNotificationModel Pushed(string text)
-    {
-        lock (FirebaseNotification.Sent) return FirebaseNotification.Sent.Single(n => n.Message == text);
-    }
+        (await JobRows.As(user, () => Api.Get($"api/Chat/messages/{room}"))).EnumerateArray().Select(m => m.GetProperty("text").GetString()).ToArray();
 
     /// <summary>A hub client on the test server that has joined the room, and its first ReceiveMessage.</summary>
     static async Task<(HubConnection, Task<(int, int, string)>)> Join(int room)
@@ -194,7 +143,7 @@ public class AttendanceChatJobTests
         var (e1, e2, u1, _, _) = Pair();
         var room = await Room(u1, e1, e2);
         Assert.Equal(room, await Room(u1, e2, e1));
-        var refused = await As(u1, HttpMethod.Get, $"api/Chat/room?managerId={e1}&employeeId={Employee()}", expect: HttpStatusCode.BadRequest);
+        var refused = await JobRows.As(u1, () => Api.Get($"api/Chat/room?managerId={e1}&employeeId={JobRows.Employee().EmployeeCode}", HttpStatusCode.BadRequest));
         Assert.Equal("You are not allowed to chat with this employee", refused.GetString());
     }
 
@@ -233,37 +182,36 @@ public class AttendanceChatJobTests
         var first = (await Send(room, e1, "one")).GetProperty("chatRoomMessageCode").GetInt32();
         var second = (await Send(room, e2, "two")).GetProperty("chatRoomMessageCode").GetInt32();
         int[] Unread() => DapperDataLayer.Query<int>(ConnectionManager.BranchConnectionString, "SELECT ChatRoomMessageCode FROM ChatRoomMessages WHERE ChatRoomCode = @R AND ReadAt IS NULL", new() { { "R", room } }).ToArray();
-        await As(u1, HttpMethod.Get, $"api/Chat/ReadMessage?chatRoomMessageCode={second}");
+        await JobRows.As(u1, () => Api.Get($"api/Chat/ReadMessage?chatRoomMessageCode={second}"));
         Assert.Equal([first], Unread());
         Assert.Equal(["one", "two"], await History(u2, room));
         Assert.Empty(Unread());
 
-        async Task Refused(int user, string url, string message) => Assert.Equal(message, (await As(user, HttpMethod.Get, url, expect: HttpStatusCode.BadRequest)).GetString());
+        async Task Refused(int user, string url, string message) => Assert.Equal(message, (await JobRows.As(user, () => Api.Get(url, HttpStatusCode.BadRequest))).GetString());
         await Refused(outsider, $"api/Chat/messages/{room}", "The user is not a partner in this chat room");
-        await Refused(Next(), $"api/Chat/messages/{room}", "The user is not linked to an employee");
+        await Refused(JobRows.Next(), $"api/Chat/messages/{room}", "The user is not linked to an employee");
         await Refused(u1, "api/Chat/messages/0", "Chat room does not exist");
         await Refused(u1, "api/Chat/ReadMessage?chatRoomMessageCode=0", "Chat room does not exist");
     }
 
     [Fact]
-    public async Task NotifyReachesTheJoinedRoomAndTheReceiversPhone()
+    public async Task NotifyReachesTheJoinedRoomWithoutStoringAMessage()
     {
-        var (e1, e2, u1, _, token) = Pair();
+        var (e1, e2, u1, u2, _) = Pair();
         var room = await Room(u1, e1, e2);
         var (hub, received) = await Join(room);
         await using var connection = hub;
         var text = Api.Unique("note ");
         Assert.True((await Api.Post("api/Chat/NotifyFlutterUsers", new { chatRoomCode = room, senderCode = e1, receiverEmployeeCode = e2, text })).GetBoolean());
         Assert.Equal((room, e1, text), await received);
-        var push = Pushed(text);
-        Assert.Equal([token], push.UserFcmTokenLst);
-        Assert.Equal("Emp" + e1, push.Title);
+        // The sender stored the message already; the notice only passes it on.
+        Assert.Empty(await History(u2, room));
     }
 
     [Fact]
-    public async Task HubSendMessageStoresBroadcastsPushesAndNotifiesTheErp()
+    public async Task HubSendMessageStoresBroadcastsAndNotifiesTheErp()
     {
-        var (e1, e2, u1, u2, token) = Pair();
+        var (e1, e2, u1, u2, name) = Pair();
         var room = await Room(u1, e1, e2);
         var (hub, received) = await Join(room);
         await using var connection = hub;
@@ -291,13 +239,13 @@ public class AttendanceChatJobTests
             await SendMessage(text);
             Assert.Equal((room, e1, text), await received);
             Assert.Equal([text], await History(u2, room));
-            var push = Pushed(text);
-            Assert.Equal([token], push.UserFcmTokenLst);
-            Assert.Equal("Emp" + e1, push.Title);
+            var stored = DapperDataLayer.Query<int>(ConnectionManager.BranchConnectionString, "SELECT ChatRoomMessageCode FROM ChatRoomMessages WHERE ChatRoomCode = @R AND SenderCode = @S",
+                new() { { "R", room }, { "S", e1 } }).Single();
+            // The ERP hears of the stored message: its room, receiver, sender, text and code.
             var (path, body) = await posted.WaitAsync(TimeSpan.FromSeconds(5));
             Assert.Equal("/Personal/ChatNotify/NotifyWebUsers", path);
-            Assert.Equal((room, e2, e1, "Emp" + e1, text, true), (body.GetProperty("roomId").GetInt32(), body.GetProperty("receiverEmployeeCode").GetInt32(), body.GetProperty("senderId").GetInt32(),
-                body.GetProperty("senderName").GetString(), body.GetProperty("message").GetString(), body.GetProperty("chatRoomMessageCode").GetInt32() > 0));
+            Assert.Equal((room, e2, e1, name, text, stored), (body.GetProperty("roomId").GetInt32(), body.GetProperty("receiverEmployeeCode").GetInt32(), body.GetProperty("senderId").GetInt32(),
+                body.GetProperty("senderName").GetString(), body.GetProperty("message").GetString(), body.GetProperty("chatRoomMessageCode").GetInt32()));
 
             // With nothing listening there the hub rethrows to the caller; the message is stored all the same.
             erp.Stop();

@@ -43,6 +43,8 @@ public class LookupsIZJobTests
     [Fact]
     public Task RelativeTypesLookup() => LookupJob.Run("RelativeTypes", "relativeTypeCode", "GetRelativeTypesSearch", Serial);
     [Fact]
+    public Task ReligionLookup() => LookupJob.Run("Religion", "religionCode", "GetReligionsSearch", Named);
+    [Fact]
     public Task ResignationReasonLookup() => LookupJob.Run("ResignationReason", "resignationCode", "GetResignationReasonSearch", Serial);
     [Fact]
     public Task RestaurantLookup() => LookupJob.Run("Restaurant", "restaurantCode", "GetRestaurantSearch", Named);

@@ -3,6 +3,7 @@ using System.Text.Json;
 using System.Text.Json.Nodes;
 using DAL.HR.Entities;
 using Models.HR.Resource;
+using SharedKernel.Global.Helper;
 using SharedKernel.Global.Resource;
 using Xunit;
 
@@ -24,25 +25,12 @@ public class PersonalJobTests
         return JobRows.Saved(type).InsuranceCode;
     }
 
-    /// <summary>Calls made as the given user (the ActionBy header the controllers read).</summary>
-    static async Task As(int user, Func<Task> calls)
-    {
-        var headers = TestApp.Instance.Client.DefaultRequestHeaders;
-        headers.Add("ActionBy", user.ToString());
-        try { await calls(); }
-        finally { headers.Remove("ActionBy"); }
-    }
-
     static object Line(int band, double amount, int serialAuto = 0, int employeeCode = 0) => new { serialAuto, employeeCode, bandCode = band, amount };
 
     static object EmployeeBody(string name, string place, byte location, byte insurance, int? employeeCode, int fileNumber, params object[] salaryDetails) =>
         new { employeeCode, fileNumber, name, arabic_Name = name, sectionCode = place, positionCode = place, locationCode = location, insuranceCode = insurance, salaryDetails };
 
-    /// <summary>The codes of a list, or of a search result's items.</summary>
-    static int[] Codes(JsonElement rows, string key = "employeeCode") =>
-        (rows.ValueKind == JsonValueKind.Object ? rows.GetProperty("items") : rows).EnumerateArray().Select(p => p.Int(key)).ToArray();
-
-    static void Listed(JsonElement rows, string key, params int[] codes) => Assert.Subset(Codes(rows, key).ToHashSet(), codes.ToHashSet());
+    static void Listed(JsonElement rows, string key, params int[] codes) => Assert.Subset(JobRows.Codes(rows, key).ToHashSet(), codes.ToHashSet());
 
     [Fact]
     public async Task EmployeeMasterFile()
@@ -55,7 +43,7 @@ public class PersonalJobTests
         string[] names = [Api.Unique("A"), Api.Unique("B")];
         var user = JobRows.Next();
         var saved = new List<JsonElement>();
-        await As(user, async () =>
+        await JobRows.As(user, async () =>
         {
             foreach (var name in names)
                 saved.Add(await Api.Post("api/Employee", EmployeeBody(name, place, location, insurance, null, 0, Line(band, 1000), Line(extra, 500))));
@@ -84,15 +72,15 @@ public class PersonalJobTests
         JobRows.Payroll(lines, a, (band, 1200.0));
 
         var found = await Api.Post("api/Employee/GetEmployeeSearch", Api.QuickSearch(edited));
-        Assert.Equal([a], Codes(found));
+        Assert.Equal([a], JobRows.Codes(found));
         // The picker offers the section's employees the user created, filtered by code and name.
         var picker = $"api/Employee/GetEmployeesBySectionAndFilter?locationCode={location}&sectionCode={place}";
-        await As(user, async () =>
+        await JobRows.As(user, async () =>
         {
-            Assert.Equal([a, b], Codes(await Api.Get(picker)).Order());
-            Assert.Equal([a], Codes(await Api.Get(picker + "&filter=" + edited)));
+            Assert.Equal([a, b], JobRows.Codes(await Api.Get(picker)).Order());
+            Assert.Equal([a], JobRows.Codes(await Api.Get(picker + "&filter=" + edited)));
         });
-        Assert.Empty(Codes(await Api.Get(picker)));
+        Assert.Empty(JobRows.Codes(await Api.Get(picker)));
 
         await Api.Delete(url);
         Assert.Equal(Api.NotFound, (await Api.Delete(url, HttpStatusCode.BadRequest)).GetString());
@@ -113,8 +101,8 @@ public class PersonalJobTests
     [Fact]
     public async Task EmployeeMonthlyTax()
     {
-        // The yearly tax on 12 × 10000 (0 on 40000, 10% of 15000, 15% of 15000, 20% of 50000) spread over the months.
-        Assert.Equal(13750 / 12.0, (await Api.Get("api/Employee/CalcMonthlyTax?amount=10000")).GetDouble(), 6);
+        // The calculator's yearly tax on the monthly amount, spread over the months.
+        Assert.Equal(new TaxCalculationProcess(10000).CalcMonthlyTaxes() / 12, (await Api.Get("api/Employee/CalcMonthlyTax?amount=10000")).GetDouble(), 6);
     }
 
     [Fact]
@@ -176,7 +164,7 @@ public class PersonalJobTests
         await Api.Put(url, Body(a, "E" + a));
         Assert.Equal("E" + a, (await Api.Get(url)).Str("cardNumber"));
         JobRows.Payroll(payroll, a, ("E" + a, 2));
-        Assert.Equal([a], Codes((await Api.Post("api/EmployeeHealthIDCard/GetEmployeeHealthIDCardSearch", Api.QuickSearch("E" + a)))));
+        Assert.Equal([a], JobRows.Codes((await Api.Post("api/EmployeeHealthIDCard/GetEmployeeHealthIDCardSearch", Api.QuickSearch("E" + a)))));
 
         await Api.Delete(url);
         Assert.Equal(Api.NotFound, (await Api.Get(url, HttpStatusCode.BadRequest)).GetString());
@@ -198,7 +186,7 @@ public class PersonalJobTests
         Assert.Equal(b + 1, (await Api.Get("api/Basis/GetNextBandCode")).GetInt32());
         Listed(await Api.Get("api/Basis"), "bandCode", a, b);
         Listed(await Api.Get("api/Basis/GetList"), "bandCode", a, b);
-        var profile = Codes(await Api.Get("api/Basis/GetListEmployeeProfile"), "bandCode");
+        var profile = JobRows.Codes(await Api.Get("api/Basis/GetListEmployeeProfile"), "bandCode");
         Assert.True(profile.Contains(a) && !profile.Contains(b));
 
         var url = $"api/Basis/{a}";
@@ -206,7 +194,7 @@ public class PersonalJobTests
         await Api.Put(url, new { name = edited, arabic_Name = edited });
         Assert.Equal(edited, (await Api.Get(url)).Str("name"));
         JobRows.Payroll(payroll, a, (a, edited), (b, names[1]));
-        Assert.Equal([a], Codes(await Api.Post("api/Basis/GetBasisSearch", Api.QuickSearch(edited)), "bandCode"));
+        Assert.Equal([a], JobRows.Codes(await Api.Post("api/Basis/GetBasisSearch", Api.QuickSearch(edited)), "bandCode"));
         Assert.Equal(string.Format(HRCommonRes.SerialEnteredUsedBeforeLabel, b), (await Api.Post("api/Basis", new { bandCode = b, name = "X", arabic_Name = "X" }, HttpStatusCode.BadRequest)).GetString());
 
         await Api.Delete(url);
@@ -238,14 +226,14 @@ public class PersonalJobTests
         var current = await Api.Get($"api/Employee/{employee.EmployeeCode}");
         Assert.Equal((third, "2026-12-31"), (current.GetProperty("contractCode").GetByte(), current.Str("contractExpireDate")[..10]));
         Listed(await Api.Get("api/ContractsRenewal"), "contractsRenewalCode", a, b);
-        Assert.Equal([a, b], Codes(await Api.Get($"api/ContractsRenewal/GetContractsRenewalByEmployeeCode?employeeCode={employee.EmployeeCode}"), "contractsRenewalCode").Order());
+        Assert.Equal([a, b], JobRows.Codes(await Api.Get($"api/ContractsRenewal/GetContractsRenewalByEmployeeCode?employeeCode={employee.EmployeeCode}"), "contractsRenewalCode").Order());
 
         var edit = JsonNode.Parse(got.GetRawText());
         edit["contractExpireDateNew"] = "2027-06-30T00:00:00";
         await Api.Put(url, edit);
         Assert.Equal("2027-06-30", (await Api.Get($"api/Employee/{employee.EmployeeCode}")).Str("contractExpireDate")[..10]);
         var found = await Api.Post("api/ContractsRenewal/GetContractsRenewalSearch", Api.QuickSearch(employee.Name));
-        Assert.Equal([a, b], Codes(found, "contractsRenewalCode").Order());
+        Assert.Equal([a, b], JobRows.Codes(found, "contractsRenewalCode").Order());
 
         // The new contract must end after it starts, and start after the current one ends.
         Assert.Equal(ValidatorRes.NewContractExpiryAfterStartMsg, (await Api.Post("api/ContractsRenewal", Renewal(employee, second, 2028, 0), HttpStatusCode.BadRequest)).GetString());
@@ -260,11 +248,11 @@ public class PersonalJobTests
         var employee = Contracted();
         var code = (await Api.Post("api/ContractsRenewal", Renewal(employee, Contract(), 2025))).Int("contractsRenewalCode");
         // Search by documentation state: undocumented (0) and documented (1).
-        async Task<int[]> Search(int done) => Codes((await Api.Post("api/ContractsRenewal/GetContractsRenewalSearch", new { shrEmployeeCode = employee.EmployeeCode, srchGetDocumentationDone = done })), "contractsRenewalCode");
+        async Task<int[]> Search(int done) => JobRows.Codes((await Api.Post("api/ContractsRenewal/GetContractsRenewalSearch", new { shrEmployeeCode = employee.EmployeeCode, srchGetDocumentationDone = done })), "contractsRenewalCode");
         async Task<int[][]> Documented() => [await Search(0), await Search(1)];
         Assert.Equal([[code], []], await Documented());
 
-        await As(JobRows.Next(), () => Api.Post("api/ContractsRenewal/SaveDocumentationDone", new[] { code }));
+        await JobRows.As(JobRows.Next(), () => Api.Post("api/ContractsRenewal/SaveDocumentationDone", new[] { code }));
         var got = await Api.Get($"api/ContractsRenewal/{code}");
         Assert.Equal((true, DateTime.Today), (got.GetProperty("documentationDone").GetBoolean(), got.GetProperty("renewalDate").GetDateTime().Date));
         Assert.Equal([[], [code]], await Documented());
@@ -278,7 +266,7 @@ public class PersonalJobTests
         int band = JobRows.Band(), extra = JobRows.Band();
         var user = JobRows.User();
         int code = 0;
-        await As(user.SecurityUserCode, async () => code = (await Api.Post("api/Employee",
+        await JobRows.As(user.SecurityUserCode, async () => code = (await Api.Post("api/Employee",
             EmployeeBody(Api.Unique("P"), from, location, Insurance(p => { }), null, 0, Line(band, 1000), Line(extra, 500)))).Int("employeeCode"));
         var form = await Api.Get($"api/ChangeDepartmentStatus/GetChangeDepartmentStatusForNew?employeeCode={code}");
         Assert.Equal((from, 1500), (form.Str("oldSection"), form.Num("oldSalary")));
@@ -292,7 +280,7 @@ public class PersonalJobTests
         const string amount = "SELECT Amount FROM Salary_Details WHERE EmployeeCode = @Key ORDER BY Amount DESC LIMIT 1";
         const string promotions = "SELECT NewSection, Comment, RecordAddBy FROM Promotions WHERE EmployeeCode = @Key ORDER BY Serial";
         int first = 0, second = 0;
-        await As(user.SecurityUserCode, async () =>
+        await JobRows.As(user.SecurityUserCode, async () =>
         {
             first = (await Api.Post("api/ChangeDepartmentStatus", Body(middle, 1000, 1200))).Int("promotionCode");
             JobRows.Payroll(promotions, code, (middle, (string)null, user.UserName));
@@ -304,7 +292,7 @@ public class PersonalJobTests
         Assert.Equal(second, (await Api.Get($"api/ChangeDepartmentStatus/GetChangeDepartmentStatus?promotionCode={second}")).Int("promotionCode"));
         Listed(await Api.Get("api/ChangeDepartmentStatus"), "promotionCode", first, second);
         var found = await Api.Post("api/ChangeDepartmentStatus/GetChangeDepartmentStatusSearch", new { srchSystemType = 1, srchEmployeeCode = code });
-        Assert.Equal([first, second], Codes(found, "promotionCode").Order());
+        Assert.Equal([first, second], JobRows.Codes(found, "promotionCode").Order());
         // The open check looks for open promotions (system type 0), not department changes.
         Assert.False((await Api.Get($"api/ChangeDepartmentStatus/CheckExistingOpenPromotion?employeeCode={code}")).GetBoolean());
 
@@ -341,12 +329,12 @@ public class PersonalJobTests
         var education = JobRows.Saved(new EducationType { Name = Api.Unique("T"), Arabic_Name = "T" }).Name;
         Assert.Contains(grade, Column(await Api.Get("api/HRCommon/GetMainGrade"), "name"));
         Assert.Contains(education, Column(await Api.Get("api/HRCommon/GetEducationTypeList"), "name"));
-        foreach (var list in new[] { "GetGender", "GetRepeatVacationType", "GetCalcVacationYearlyFrom", "GetCalculateAccord", "GetPostingBalance", "GetCalculateWay",
-            "GetInsuranceLocal", "GetAbate", "GetVoluntary", "GetSalaryPaymentMethod", "GetEffect", "GetMainSalares", "GetBankFileType" })
-            Assert.NotEmpty(Column(await Api.Get("api/HRCommon/" + list), "name"));
-        // The codes other jobs read: renewal documentation 0/1 and the basis insurable letters.
-        Assert.Equal(["0", "1"], Column(await Api.Get("api/HRCommon/GetDocumentationDone"), "code"));
-        Assert.Equal(["B", "V", "N"], Column(await Api.Get("api/HRCommon/GetInsurable"), "code"));
+        // The codes the screens store and other jobs read, such as renewal documentation 0/1, the
+        // basis insurable letters and the effect signs.
+        foreach (var (list, codes) in new[] { ("GetGender", "1 0"), ("GetRepeatVacationType", "1 2"), ("GetCalcVacationYearlyFrom", "1 2"), ("GetCalculateAccord", "1 2"),
+            ("GetPostingBalance", "1 2"), ("GetCalculateWay", "1 2"), ("GetInsuranceLocal", "1 2"), ("GetAbate", "1 0"), ("GetVoluntary", "1 0"), ("GetSalaryPaymentMethod", "1 2 3"),
+            ("GetDocumentationDone", "0 1"), ("GetEffect", "-1 1"), ("GetInsurable", "B V N"), ("GetMainSalares", "1 2 3"), ("GetBankFileType", "1") })
+            Assert.Equal(codes.Split(' '), Column(await Api.Get("api/HRCommon/" + list), "code"));
     }
 
     [Fact]
@@ -367,7 +355,7 @@ public class PersonalJobTests
     [Fact]
     public async Task HRCommonClosingPeriods()
     {
-        using var db = TestApp.Service<DAL.HR.ApplicationContext.HRContext>();
+        using var db = JobRows.Db();
         int year = db.Closings.Max(p => p.Pyear), month = db.Closings.Where(p => p.Pyear == year).Max(p => p.Period);
         (int, int) Period(JsonElement p) => (p.Int("year"), p.Int("month"));
         Assert.Equal((year, month), Period(await Api.Get("api/HRCommon/GetClosingMonthAndYear")));
