@@ -58,8 +58,7 @@ namespace Migrations.HR.Migrations
                 columns: table => new
                 {
                     CloseAttendanceCode = table.Column<int>(nullable: false)
-                        .Annotation("SqlServer:Identity", "1, 1")
-                        .Annotation("Sqlite:Autoincrement", true),
+                        .Annotation("SqlServer:Identity", "1, 1"),
                     Period = table.Column<byte>(nullable: false),
                     PYear = table.Column<short>(nullable: false),
                     SectionCode = table.Column<string>(maxLength: 20, nullable: false),
@@ -76,8 +75,7 @@ namespace Migrations.HR.Migrations
                 columns: table => new
                 {
                     CloseAttendanceDetailCode = table.Column<int>(nullable: false)
-                        .Annotation("SqlServer:Identity", "1, 1")
-                        .Annotation("Sqlite:Autoincrement", true),
+                        .Annotation("SqlServer:Identity", "1, 1"),
                     CloseAttendanceCode = table.Column<int>(nullable: false),
                     EmployeeCode = table.Column<int>(nullable: false),
                     CreationDate = table.Column<DateTime>(type: "datetime", nullable: true)
@@ -106,8 +104,7 @@ namespace Migrations.HR.Migrations
                 columns: table => new
                 {
                     UserModifyAttendanceCode = table.Column<int>(nullable: false)
-                        .Annotation("SqlServer:Identity", "1, 1")
-                        .Annotation("Sqlite:Autoincrement", true),
+                        .Annotation("SqlServer:Identity", "1, 1"),
                     SecurityUserCode = table.Column<int>(nullable: false),
                     PeriodAllowedModifiedBeforeTodayDate = table.Column<int>(nullable: true),
                     PeriodAllowedModifiedAfterTodayDate = table.Column<int>(nullable: true),

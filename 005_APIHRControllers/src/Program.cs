@@ -24,9 +24,9 @@ ConnectionManager.SetPayrollConnectionString();
 builder.Services.AddControllers();
 builder.Services.AddDbContext<HRContext>();
 builder.Services.AddScoped<IUnitOfWork, UnitOfWork>();
-// Every app service under the interfaces it implements (ILogData is their shared base, not a service).
+// Every app service under the interfaces it adds to its base class (ILogData is their shared base, not a service).
 foreach (var service in typeof(CoreProfile).Assembly.GetTypes().Where(t => t.IsClass && !t.IsAbstract))
-    foreach (var contract in service.GetInterfaces().Where(i => i.Namespace.StartsWith("BLL.HR._IAppServices") && i.Name != "ILogData"))
+    foreach (var contract in service.GetInterfaces().Except(service.BaseType.GetInterfaces()).Where(i => i.Namespace.StartsWith("BLL.HR._IAppServices") && i.Name != "ILogData"))
         builder.Services.AddScoped(contract, service);
 builder.Services.AddAutoMapper(cfg => { }, typeof(CoreProfile).Assembly);
 builder.Services.AddSingleton<IIntegrationManagerForCore, IntegrationManagerForCore>();

@@ -15,6 +15,7 @@ public class NationalityListDto
     public byte NationalityCode { get; set; }
     public string Name { get; set; }
     public string Arabic_Name { get; set; }
+    public string Serial { get; set; }
 }
 
 public class NationalityDto : NationalityGridDto

@@ -155,7 +155,9 @@ namespace DAL.HR.Repositories
 
                 foreach (var p in entity.SalaryDetailOlds)
                 {
-                    var currentBandAmount = _context.SalaryDetails.FirstOrDefault(e => e.EmployeeCode == entity.EmployeeCode);
+                    var currentBandAmount = _context.SalaryDetails.FirstOrDefault(e => e.EmployeeCode == entity.EmployeeCode && e.BandCode == p.BandCode);
+                    if (currentBandAmount != null)
+                        currentBandAmount.Amount = isNew ? p.NewAmount : p.Amount;
                 }
             }
         }
@@ -285,15 +287,14 @@ namespace DAL.HR.Repositories
 
         private static IQueryable<Promotion> ApplyQuickSearch(SearchPromotionModel search, IQueryable<Promotion> lstEntities)
         {
-            // The WhereIf calls are chained, so each condition narrows the result of the one
-            // before it.
+            // A row matches when any one of the fields contains the term.
             lstEntities = lstEntities.
-                             WhereIf(!string.IsNullOrEmpty(search.SrchQuickSearch), p => p.EmployeeCodeNavigation.Arabic_Name.ToString().Contains(search.SrchQuickSearch))
-                            .WhereIf(!string.IsNullOrEmpty(search.SrchQuickSearch), p => p.EmployeeCodeNavigation.Name.ToString().Contains(search.SrchQuickSearch))
-                            .WhereIf(!string.IsNullOrEmpty(search.SrchQuickSearch), p => (p.OldSalary.ToString()).Contains(search.SrchQuickSearch))
-                            .WhereIf(!string.IsNullOrEmpty(search.SrchQuickSearch), p => (p.NewSalary.ToString()).Contains(search.SrchQuickSearch))
-                            .WhereIf(!string.IsNullOrEmpty(search.SrchQuickSearch), p => (p.EmployeeCode.ToString()).Contains(search.SrchQuickSearch))
-                            .WhereIf(!string.IsNullOrEmpty(search.SrchQuickSearch), p => (p.Serial.ToString()).Contains(search.SrchQuickSearch));
+                             WhereIf(!string.IsNullOrEmpty(search.SrchQuickSearch), p => p.EmployeeCodeNavigation.Arabic_Name.ToString().Contains(search.SrchQuickSearch)
+                            || p.EmployeeCodeNavigation.Name.ToString().Contains(search.SrchQuickSearch)
+                            || (p.OldSalary.ToString()).Contains(search.SrchQuickSearch)
+                            || (p.NewSalary.ToString()).Contains(search.SrchQuickSearch)
+                            || (p.EmployeeCode.ToString()).Contains(search.SrchQuickSearch)
+                            || (p.Serial.ToString()).Contains(search.SrchQuickSearch));
             return lstEntities;
         }
         public void Remove(Promotion entity)

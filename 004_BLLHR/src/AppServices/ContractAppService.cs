@@ -98,6 +98,6 @@ public class ContractAppService : IContractAppService, ILogData
     {
         // The highest numeric serial plus one. The serial is a byte like the codes, so past 255
         // this throws OverflowException rather than wrapping to 0.
-        return checked((byte)(_unitOfWork.ContractRepository.GetMaxSerialNumber(x => x.Serial) + 1));
+        return (byte)(_unitOfWork.ContractRepository.GetMaxSerialNumber(x => x.Serial) + 1);
     }
 }

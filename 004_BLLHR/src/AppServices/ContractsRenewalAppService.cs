@@ -55,8 +55,8 @@ namespace BLL.HR.AppServices
         public IList<ContractsRenewalGridDto> GetAll()
         {
             // Maps every renewal with AutoMapper, with no privilege filter and no paging.
-            var ContractsRenewalDB = _unitOfWork.ContractsRenewalRepository.GetAll();
-            var result = _mapper.Map<List<ContractsRenewalGridDto>>(ContractsRenewalDB);
+            var ContractsRenewalDB = _unitOfWork.ContractsRenewalRepository.GetAllQueryable();
+            var result = _mapper.ProjectTo<ContractsRenewalGridDto>(ContractsRenewalDB).ToList();
             return result;
         }
 

@@ -43,9 +43,8 @@ namespace BLL.HR.AppServices
         #region Methods
         public IList<EmployeeCriminalInvestigationGridDto> GetAll()
         {
-            var EmployeeCriminalInvestigationDB = _unitOfWork.EmployeeCriminalInvestigationRepository.GetAll();
-            var result = _mapper.Map<List<EmployeeCriminalInvestigationGridDto>>(EmployeeCriminalInvestigationDB);
-            return result;
+            // Every record, listed as the search lists them.
+            return GetAllSearch(new EmployeeCriminalInvestigationSearchDto()).Items;
         }
 
         public PagingResult<EmployeeCriminalInvestigationGridDto> GetAllSearch(EmployeeCriminalInvestigationSearchDto search)

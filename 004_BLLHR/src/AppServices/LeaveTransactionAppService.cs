@@ -98,28 +98,30 @@ public class LeaveTransactionAppService : ILeaveTransactionAppService, ILogData
     /// </summary>
     public List<LeaveTransactionGridDto> GetPreviousLeaveTransaction(int employeeCode, int? year, int? vacationCode)
     {
-        var query = _unitOfWork.LeaveTransactionRepository.GetAllQueryable().Where(p => p.EmployeeCode == employeeCode)
-            .WhereIf(year.HasValue, p => p.FromDate.Value.Year == year)
-            .WhereIf(vacationCode.HasValue, p => p.VacationCode == vacationCode)
-            .OrderByDescending(p => p.FromDate);
-        return _mapper.Map<List<LeaveTransactionGridDto>>(query.ToList());
+        return _mapper.Map<List<LeaveTransactionGridDto>>(EmployeeLeaveTransactions(employeeCode, year, vacationCode).OrderByDescending(p => p.FromDate).ToList());
     }
 
     /// <summary>
-    /// VacationSpecialBalanceDto carries no member, so no balance can be reported.
+    /// The days taken per vacation code, of the transactions GetPreviousLeaveTransaction lists.
     /// </summary>
     public List<VacationSpecialBalanceDto> GetPreviousVacationSpecialBalance(int employeeCode, int? year, int? vacationCode)
     {
-        return new List<VacationSpecialBalanceDto>();
+        return EmployeeLeaveTransactions(employeeCode, year, vacationCode).GroupBy(p => p.VacationCode)
+            .Select(g => new VacationSpecialBalanceDto { VacationCode = g.Key, DaysCount = g.Sum(p => p.DaysCount) }).ToList();
     }
 
     /// <summary>
-    /// EmployeeLeaveTransactionComprehensiveDto carries no member; an unknown employee is refused.
+    /// The employee's latest transaction, or null when there is none.
     /// </summary>
     public EmployeeLeaveTransactionComprehensiveDto GetEmployeeLeaveTransactionComprehensiveData(int employeeCode)
     {
-        if (!_unitOfWork.EmployeeRepo.GetAllQueryable().Any(p => p.EmployeeCode == employeeCode))
-            throw new CustomException(HRCommonRes.NotExistdata);
-        return new EmployeeLeaveTransactionComprehensiveDto();
+        return _mapper.Map<EmployeeLeaveTransactionComprehensiveDto>(EmployeeLeaveTransactions(employeeCode, null, null).OrderByDescending(p => p.FromDate).FirstOrDefault());
+    }
+
+    private IQueryable<LeaveTransaction> EmployeeLeaveTransactions(int employeeCode, int? year, int? vacationCode)
+    {
+        return _unitOfWork.LeaveTransactionRepository.GetAllQueryable().Where(p => p.EmployeeCode == employeeCode)
+            .WhereIf(year.HasValue, p => p.FromDate.Value.Year == year)
+            .WhereIf(vacationCode.HasValue, p => p.VacationCode == vacationCode);
     }
 }

@@ -7,6 +7,7 @@
  * not-exist message.
  */
 using AutoMapper;
+using Microsoft.EntityFrameworkCore;
 using DAL.HR;
 using DAL.HR.Entities;
 using DAL.HR.IRepositories;
@@ -36,7 +37,7 @@ namespace BLL.HR.AppServices
 
         public IList<ResignationReasonGridDto> GetAll()
         {
-            var dataSource = _unitOfWork.ResignationReasonRepository.GetAll();
+            var dataSource = _unitOfWork.ResignationReasonRepository.GetAllQueryable().Include(p => p.GeneralTerminatedCodeNavigation);
             return _mapper.Map<List<ResignationReasonGridDto>>(dataSource);
         }
 

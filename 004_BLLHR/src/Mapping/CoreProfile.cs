@@ -1,4 +1,5 @@
 using AutoMapper;
+using DAL.HR.ApplicationContext;
 using DAL.HR.Entities;
 using DAL.HR.Entities.Attendance;
 using DAL.HR.Entities.Chat;
@@ -14,6 +15,7 @@ using Models.HR.Chat;
 using Models.HR.Personal;
 using SharedKernel.Global.Dto;
 using SharedKernel.Global.Entities;
+using SharedKernel.Global.Helper;
 using DALTATO.ExtensionMethods.Paging;
 
 namespace BLL.HR.Mapping;
@@ -28,7 +30,11 @@ public class CoreProfile : Profile
     public CoreProfile()
     {
         CreateMap(typeof(PagingResult<>), typeof(PagingResult<>));
-        Both<CreateModifyDto, Audit>();
+        CreateMap<Audit, CreateModifyDto>();
+        // Mapped onto a stored row, the request's empty creation fields leave the stored ones alone.
+        CreateMap<CreateModifyDto, Audit>()
+            .ForMember(d => d.CreatedBy, o => o.Condition((s, d) => d.CreatedBy == 0))
+            .ForMember(d => d.CreationDate, o => o.Condition((s, d) => d.CreationDate == default));
 
         CreateMap<Employee, EmployeeDto>();
         CreateMap<Employee, EmployeeGetByIdDto>();
@@ -44,7 +50,19 @@ public class CoreProfile : Profile
         Both<SalaryDetailOld, SalaryDetailOldSaveDto>();
 
         Both<ContractsRenewal, ContractsRenewalSaveDto>();
-        CreateMap<ContractsRenewal, ContractsRenewalGridDto>();
+        // The list's display fields, built as the renewal searches build them.
+        CreateMap<ContractsRenewal, ContractsRenewalGridDto>()
+            .ForMember(d => d.EmployeeCode, o => o.MapFrom(s => s.EmployeeCode + "-" + (AppConfiguration.IsArabic ? s.EmployeeCodeNavigation.Arabic_Name : s.EmployeeCodeNavigation.Name)))
+            .ForMember(d => d.PositionCode, o => o.MapFrom(s => s.EmployeeCodeNavigation.PositionCodeNavigation == null ? "" :
+                s.EmployeeCodeNavigation.PositionCode + "-" + (AppConfiguration.IsArabic ? s.EmployeeCodeNavigation.PositionCodeNavigation.Arabic_Name : s.EmployeeCodeNavigation.PositionCodeNavigation.Name)))
+            .ForMember(d => d.HiringDate, o => o.MapFrom(s => HRCommonFunctions.FormatDate(s.EmployeeCodeNavigation.HiringDate, s.EmployeeCodeNavigation.HiringDateHijri)))
+            .ForMember(d => d.RenewalDate, o => o.MapFrom(s => s.RenewalDate != null ? s.RenewalDate.Value.ToString("yyyy-MM-dd") : ""))
+            .ForMember(d => d.ContractDateOld, o => o.MapFrom(s => HRCommonFunctions.FormatDate(s.ContractDateOld, s.ContractDateOldHijri)))
+            .ForMember(d => d.ContractDateNew, o => o.MapFrom(s => HRCommonFunctions.FormatDate(s.ContractDateNew, s.ContractDateNewHijri)))
+            .ForMember(d => d.ContractExpireDateOld, o => o.MapFrom(s => HRCommonFunctions.FormatDate(s.ContractExpireDateOld, s.ContractExpireDateOldHijri)))
+            .ForMember(d => d.ContractExpireDateNew, o => o.MapFrom(s => HRCommonFunctions.FormatDate(s.ContractExpireDateNew, s.ContractExpireDateNewHijri)))
+            .ForMember(d => d.ContractCodeOld, o => o.MapFrom(s => s.ContractCodeOldNavigation == null ? "" : " " + (AppConfiguration.IsArabic ? s.ContractCodeOldNavigation.Arabic_Name : s.ContractCodeOldNavigation.Name)))
+            .ForMember(d => d.ContractCodeNew, o => o.MapFrom(s => s.ContractCodeNewNavigation == null ? "" : " " + (AppConfiguration.IsArabic ? s.ContractCodeNewNavigation.Arabic_Name : s.ContractCodeNewNavigation.Name)));
         Record<EmployeeCriminalInvestigation, EmployeeCriminalInvestigationDto, EmployeeCriminalInvestigationGridDto, EmployeeCriminalInvestigationSaveDto>();
 
         CreateMap<TimeSheetModel, TimeSheetDto>();
@@ -68,6 +86,7 @@ public class CoreProfile : Profile
         Record<MilitaryData, MilitaryDataDto, MilitaryDataGridDto, MilitaryDataSaveDto>();
         Record<ChangeMaritalStatus, ChangeMaritalStatusDto, ChangeMaritalStatusGridDto, ChangeMaritalStatusSaveDto>();
         Record<LeaveTransaction, LeaveTransactionDto, LeaveTransactionGridDto, LeaveTransactionSaveDto>();
+        CreateMap<LeaveTransaction, EmployeeLeaveTransactionComprehensiveDto>();
         Record<EmployeeResignationReason, EmployeeResignationReasonDto, EmployeeResignationGridDto, EmployeeResignationSaveDto>();
         Record<Penalties, PenaltiesDto, PenaltiesGridDto, PenaltiesSaveDto>();
         CreateMap<Penalties, PenaltyLevelResultDto>();

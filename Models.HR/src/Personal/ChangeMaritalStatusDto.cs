@@ -6,4 +6,6 @@ namespace Models.HR.Personal;
 public class ChangeMaritalStatusDto
 {
     public int ChangeMaritalStatusCode { get; set; }
+    public int EmployeeCode { get; set; }
+    public byte? MaritalCode { get; set; }
 }

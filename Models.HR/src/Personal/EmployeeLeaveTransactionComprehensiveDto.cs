@@ -1,8 +1,8 @@
 namespace Models.HR.Personal;
 
 /// <summary>
-/// An employee's leave summary (declared by the leave service; nothing fills it yet).
+/// An employee's latest leave transaction.
 /// </summary>
-public class EmployeeLeaveTransactionComprehensiveDto
+public class EmployeeLeaveTransactionComprehensiveDto : LeaveTransactionDto
 {
 }

@@ -1,8 +1,10 @@
 namespace Models.HR.Personal;
 
 /// <summary>
-/// A special vacation balance of an employee (declared by the leave service; nothing fills it yet).
+/// The days an employee took of one vacation type.
 /// </summary>
 public class VacationSpecialBalanceDto
 {
+    public byte? VacationCode { get; set; }
+    public double? DaysCount { get; set; }
 }

@@ -10,8 +10,9 @@ namespace Microsoft.EntityFrameworkCore
         /// tables, sql/&lt;Database&gt;.seed.sql (if present) adds the host-owned tables and rows. SQLite
         /// cannot join a TransactionScope, so inside one each save commits on its own.
         /// </summary>
-        public static DbContextOptionsBuilder UseSqlServer(this DbContextOptionsBuilder optionsBuilder, string connectionString) =>
-            optionsBuilder.UseSqlite(new SqlConnection(connectionString), contextOwnsConnection: true)
+        public static DbContextOptionsBuilder UseSqlServer(this DbContextOptionsBuilder optionsBuilder, string connectionString,
+            Action<Infrastructure.SqliteDbContextOptionsBuilder> sqlServerOptionsAction = null) =>
+            optionsBuilder.UseSqlite(new SqlConnection(connectionString), contextOwnsConnection: true, sqlServerOptionsAction)
                 .ConfigureWarnings(w => w.Ignore(Microsoft.EntityFrameworkCore.Diagnostics.RelationalEventId.AmbientTransactionWarning))
                 .UseSeeding((context, _) => Seed(context))
                 .UseAsyncSeeding((context, _, _) =>

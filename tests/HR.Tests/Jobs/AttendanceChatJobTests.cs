@@ -110,7 +110,7 @@ public class AttendanceChatJobTests
         Employee first = JobRows.Employee(), second = JobRows.Employee();
         int e1 = first.EmployeeCode, e2 = second.EmployeeCode, u1 = JobRows.User(e1).SecurityUserCode, u2 = JobRows.User(e2).SecurityUserCode;
         JobRows.Saved(new SecurityUserEmployee { SecurityUserCode = u1, EmployeeCode = e2 });
-        return (e1, e2, u1, u2, first.Name);
+        return (e1, e2, u1, u2, first.Arabic_Name);
     }
 
     static async Task<int> Room(int user, int partner1, int partner2) =>
@@ -122,13 +122,14 @@ public class AttendanceChatJobTests
         (await JobRows.As(user, () => Api.Get($"api/Chat/messages/{room}"))).EnumerateArray().Select(m => m.GetProperty("text").GetString()).ToArray();
 
     /// <summary>A hub client on the test server that has joined the room, and its first ReceiveMessage.</summary>
-    static async Task<(HubConnection, Task<(int, int, string)>)> Join(int room)
+    static async Task<(HubConnection, Task<(int, int, string)>)> Join(int room, string language = "en-US")
     {
         var server = TestApp.Instance.Server;
         var hub = new HubConnectionBuilder().WithUrl(new Uri(server.BaseAddress, "chatHub"), o =>
         {
             o.HttpMessageHandlerFactory = _ => server.CreateHandler();
             o.Transports = HttpTransportType.LongPolling;
+            o.Headers["Accept-Language"] = language;
         }).Build();
         var received = new TaskCompletionSource<(int, int, string)>();
         hub.On<int, int, string, DateTime>("ReceiveMessage", (code, sender, text, _) => received.TrySetResult((code, sender, text)));
@@ -211,9 +212,9 @@ public class AttendanceChatJobTests
     [Fact]
     public async Task HubSendMessageStoresBroadcastsAndNotifiesTheErp()
     {
-        var (e1, e2, u1, u2, name) = Pair();
+        var (e1, e2, u1, u2, arabicName) = Pair();
         var room = await Room(u1, e1, e2);
-        var (hub, received) = await Join(room);
+        var (hub, received) = await Join(room, "ar-EG");
         await using var connection = hub;
         Task SendMessage(string text) => hub.InvokeAsync("SendMessage", room, e1, text, ConnectionManager.BranchId, u1, "EG");
 
@@ -241,10 +242,10 @@ public class AttendanceChatJobTests
             Assert.Equal([text], await History(u2, room));
             var stored = DapperDataLayer.Query<int>(ConnectionManager.BranchConnectionString, "SELECT ChatRoomMessageCode FROM ChatRoomMessages WHERE ChatRoomCode = @R AND SenderCode = @S",
                 new() { { "R", room }, { "S", e1 } }).Single();
-            // The ERP hears of the stored message: its room, receiver, sender, text and code.
+            // The ERP hears of the stored message: its room, receiver, sender (named in the caller's language), text and code.
             var (path, body) = await posted.WaitAsync(TimeSpan.FromSeconds(5));
             Assert.Equal("/Personal/ChatNotify/NotifyWebUsers", path);
-            Assert.Equal((room, e2, e1, name, text, stored), (body.GetProperty("roomId").GetInt32(), body.GetProperty("receiverEmployeeCode").GetInt32(), body.GetProperty("senderId").GetInt32(),
+            Assert.Equal((room, e2, e1, arabicName, text, stored), (body.GetProperty("roomId").GetInt32(), body.GetProperty("receiverEmployeeCode").GetInt32(), body.GetProperty("senderId").GetInt32(),
                 body.GetProperty("senderName").GetString(), body.GetProperty("message").GetString(), body.GetProperty("chatRoomMessageCode").GetInt32()));
 
             // With nothing listening there the hub rethrows to the caller; the message is stored all the same.

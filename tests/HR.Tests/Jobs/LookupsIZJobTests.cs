@@ -1,4 +1,5 @@
 using System.Net;
+using DAL.HR.Entities;
 using Xunit;
 
 namespace HR.Tests.Jobs;
@@ -27,7 +28,12 @@ public class LookupsIZJobTests
     [Fact]
     public Task MilitaryLookup() => LookupJob.Run("Military", "militaryCode", "GetMilitarySearch", Serial);
     [Fact]
-    public Task NationalityLookup() => LookupJob.Run("Nationality", "nationalityCode", "GetNationalitySearch", Serial);
+    public async Task NationalityLookup()
+    {
+        // The item read by id carries its serial, so saving it back keeps the serial.
+        var got = await LookupJob.Run("Nationality", "nationalityCode", "GetNationalitySearch", Serial);
+        Assert.Equal(got.Str("name"), got.Str("serial"));
+    }
     [Fact]
     public Task PayrollGroupLookup() => LookupJob.Run("PayrollGroup", "payrollGroupCode", "GetPayrollGroupSearch", Serial);
     [Fact]
@@ -45,7 +51,13 @@ public class LookupsIZJobTests
     [Fact]
     public Task ReligionLookup() => LookupJob.Run("Religion", "religionCode", "GetReligionsSearch", Named);
     [Fact]
-    public Task ResignationReasonLookup() => LookupJob.Run("ResignationReason", "resignationCode", "GetResignationReasonSearch", Serial);
+    public async Task ResignationReasonLookup()
+    {
+        var general = JobRows.Saved(new GeneralTerminatedReason { Name = Api.Unique("G"), Arabic_Name = "G", Audit = new() });
+        await LookupJob.Run("ResignationReason", "resignationCode", "GetResignationReasonSearch", name => new { name, arabic_Name = name, serial = name, generalTerminatedCode = general.GeneralTerminatedCode });
+        // The list names each reason's general reason.
+        Assert.Contains(" " + general.Name, (await Api.Get("api/ResignationReason")).EnumerateArray().Select(p => p.Str("generalTerminatedReasonName")));
+    }
     [Fact]
     public Task RestaurantLookup() => LookupJob.Run("Restaurant", "restaurantCode", "GetRestaurantSearch", Named);
     [Fact]

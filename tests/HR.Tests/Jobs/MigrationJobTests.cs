@@ -16,7 +16,7 @@ public class MigrationJobTests
     [Fact]
     public void AttendanceSheetTablesMigration()
     {
-        var connection = ConnectionStringData.GetConnectionString(Directory.CreateTempSubdirectory("hr-migration-").FullName, "HR_Branch");
+        var connection = ConnectionStringData.GetConnectionString(Directory.CreateTempSubdirectory("hr-migration-").FullName, "HR_Migrations");
         using var context = new HRContextFactory().CreateDbContext([connection]);
         string[] Tables() => DapperDataLayer.Query<string>(connection,
             "SELECT name FROM sqlite_master WHERE type = 'table' AND name IN ('TimeSheet', 'CloseAttendance', 'CloseAttendanceDetail', 'UserModifyAttendance') ORDER BY name").ToArray();

@@ -1,6 +1,8 @@
 using System.Net;
 using System.Text.Json;
 using System.Text.Json.Nodes;
+using BLL.HR.AppServices;
+using BLL.HR._IAppServices;
 using DAL.HR.Entities;
 using Models.HR.Resource;
 using SharedKernel.Global.Helper;
@@ -132,7 +134,11 @@ public class PersonalJobTests
             Assert.Equal(employee.EmployeeCode, (await Api.Post("api/EmployeeCriminalInvestigation", Body(employee.EmployeeCode, "C" + employee.EmployeeCode))).Int("employeeCode"));
         var url = $"api/EmployeeCriminalInvestigation/{code}";
 
-        Listed(await Api.Get("api/EmployeeCriminalInvestigation"), "employeeCode", code, b.EmployeeCode);
+        var listed = await Api.Get("api/EmployeeCriminalInvestigation");
+        Listed(listed, "employeeCode", code, b.EmployeeCode);
+        // The list shows the employee and dates as the search does.
+        var row = listed.EnumerateArray().Single(p => p.Int("employeeCode") == code);
+        Assert.Equal(($"{code}-{a.Name}", "2025-01-05"), (row.Str("employeeName"), row.Str("issueDateStr")));
         var got = await Api.Get(url);
         Assert.Equal(("C" + code, code), (got.Str("cardNumber"), got.Int("oldValue")));
         await Api.Put(url, Body(code, "D" + code, code));
@@ -210,6 +216,14 @@ public class PersonalJobTests
     static object Renewal(Employee employee, byte contract, int year, int months = 12) =>
         new { employeeCode = employee.EmployeeCode, contractCodeNew = contract, contractDateNew = new DateTime(year, 1, 1), contractExpireDateNew = new DateTime(year, 1, 1).AddMonths(months).AddDays(-1) };
 
+    /// <summary>A user linked to the employee in the host's SecurityUserEmployee rows.</summary>
+    static int Viewer(Employee employee)
+    {
+        var user = JobRows.User().SecurityUserCode;
+        JobRows.Saved(new SecurityUserEmployee { SecurityUserCode = user, EmployeeCode = employee.EmployeeCode });
+        return user;
+    }
+
     [Fact]
     public async Task ContractsRenewals()
     {
@@ -225,15 +239,22 @@ public class PersonalJobTests
             (got.GetProperty("contractCodeOld").GetByte(), got.Str("contractDateOld")[..10], got.Int("serial")));
         var current = await Api.Get($"api/Employee/{employee.EmployeeCode}");
         Assert.Equal((third, "2026-12-31"), (current.GetProperty("contractCode").GetByte(), current.Str("contractExpireDate")[..10]));
-        Listed(await Api.Get("api/ContractsRenewal"), "contractsRenewalCode", a, b);
+        var listed = await Api.Get("api/ContractsRenewal");
+        Listed(listed, "contractsRenewalCode", a, b);
+        // The list shows the employee, the contracts and the dates as the searches do.
+        var row = listed.EnumerateArray().Single(p => p.Int("contractsRenewalCode") == b);
+        Assert.Equal(($"{employee.EmployeeCode}-{employee.Name}", "2020-01-01", "2026-01-01", " K"),
+            (row.Str("employeeCode"), row.Str("hiringDate"), row.Str("contractDateNew"), row.Str("contractCodeNew")));
         Assert.Equal([a, b], JobRows.Codes(await Api.Get($"api/ContractsRenewal/GetContractsRenewalByEmployeeCode?employeeCode={employee.EmployeeCode}"), "contractsRenewalCode").Order());
 
         var edit = JsonNode.Parse(got.GetRawText());
         edit["contractExpireDateNew"] = "2027-06-30T00:00:00";
         await Api.Put(url, edit);
         Assert.Equal("2027-06-30", (await Api.Get($"api/Employee/{employee.EmployeeCode}")).Str("contractExpireDate")[..10]);
-        var found = await Api.Post("api/ContractsRenewal/GetContractsRenewalSearch", Api.QuickSearch(employee.Name));
+        // The search shows the employees linked to the acting user, and none to a user without links.
+        var found = await JobRows.As(Viewer(employee), () => Api.Post("api/ContractsRenewal/GetContractsRenewalSearch", Api.QuickSearch(employee.Name)));
         Assert.Equal([a, b], JobRows.Codes(found, "contractsRenewalCode").Order());
+        Assert.Empty(JobRows.Codes(await Api.Post("api/ContractsRenewal/GetContractsRenewalSearch", Api.QuickSearch(employee.Name)), "contractsRenewalCode"));
 
         // The new contract must end after it starts, and start after the current one ends.
         Assert.Equal(ValidatorRes.NewContractExpiryAfterStartMsg, (await Api.Post("api/ContractsRenewal", Renewal(employee, second, 2028, 0), HttpStatusCode.BadRequest)).GetString());
@@ -248,7 +269,8 @@ public class PersonalJobTests
         var employee = Contracted();
         var code = (await Api.Post("api/ContractsRenewal", Renewal(employee, Contract(), 2025))).Int("contractsRenewalCode");
         // Search by documentation state: undocumented (0) and documented (1).
-        async Task<int[]> Search(int done) => JobRows.Codes((await Api.Post("api/ContractsRenewal/GetContractsRenewalSearch", new { shrEmployeeCode = employee.EmployeeCode, srchGetDocumentationDone = done })), "contractsRenewalCode");
+        var viewer = Viewer(employee);
+        async Task<int[]> Search(int done) => JobRows.Codes(await JobRows.As(viewer, () => Api.Post("api/ContractsRenewal/GetContractsRenewalSearch", new { shrEmployeeCode = employee.EmployeeCode, srchGetDocumentationDone = done })), "contractsRenewalCode");
         async Task<int[][]> Documented() => [await Search(0), await Search(1)];
         Assert.Equal([[code], []], await Documented());
 
@@ -266,10 +288,13 @@ public class PersonalJobTests
         int band = JobRows.Band(), extra = JobRows.Band();
         var user = JobRows.User();
         int code = 0;
+        var name = Api.Unique("P");
         await JobRows.As(user.SecurityUserCode, async () => code = (await Api.Post("api/Employee",
-            EmployeeBody(Api.Unique("P"), from, location, Insurance(p => { }), null, 0, Line(band, 1000), Line(extra, 500)))).Int("employeeCode"));
-        var form = await Api.Get($"api/ChangeDepartmentStatus/GetChangeDepartmentStatusForNew?employeeCode={code}");
-        Assert.Equal((from, 1500), (form.Str("oldSection"), form.Num("oldSalary")));
+            EmployeeBody(name, from, location, Insurance(p => { }), null, 0, Line(band, 1000), Line(extra, 500)))).Int("employeeCode"));
+        // The form for a new change starts from the employee's place and salary lines, with their names.
+        async Task<JsonElement> NewForm() => await Api.Get($"api/ChangeDepartmentStatus/GetChangeDepartmentStatusForNew?employeeCode={code}");
+        var form = await NewForm();
+        Assert.Equal((from, 1500, name, "Hall " + from), (form.Str("oldSection"), form.Num("oldSalary"), form.Str("employeeName"), form.Str("oldSectionName")));
 
         object Body(string section, double amount, double newAmount, string comment = null, int? promotionCode = null, byte? reason = 1, int year = 2025) => new
         {
@@ -289,10 +314,15 @@ public class PersonalJobTests
         var url = $"api/ChangeDepartmentStatus/{second}";
         var got = await Api.Get(url);
         Assert.Equal((middle, to, 1800, 100), (got.Str("oldSection"), got.Str("newSection"), got.Num("newSalary"), got.Num("increasesAmount")));
-        Assert.Equal(second, (await Api.Get($"api/ChangeDepartmentStatus/GetChangeDepartmentStatus?promotionCode={second}")).Int("promotionCode"));
+        Assert.Equal((name, "Hall " + middle, "Hall " + to), (got.Str("employeeName"), got.Str("oldSectionName"), got.Str("newSectionName")));
+        var byCode = await Api.Get($"api/ChangeDepartmentStatus/GetChangeDepartmentStatus?promotionCode={second}");
+        Assert.Equal((second, name), (byCode.Int("promotionCode"), byCode.Str("employeeName")));
         Listed(await Api.Get("api/ChangeDepartmentStatus"), "promotionCode", first, second);
         var found = await Api.Post("api/ChangeDepartmentStatus/GetChangeDepartmentStatusSearch", new { srchSystemType = 1, srchEmployeeCode = code });
         Assert.Equal([first, second], JobRows.Codes(found, "promotionCode").Order());
+        Assert.Equal([first, second], JobRows.Codes(await Api.Post("api/ChangeDepartmentStatus/GetChangeDepartmentStatusSearch", Api.QuickSearch(name)), "promotionCode").Order());
+        // The branch's salary lines take the new amounts, so the next form starts from them.
+        Assert.Equal(1800, (await NewForm()).Num("oldSalary"));
         // The open check looks for open promotions (system type 0), not department changes.
         Assert.False((await Api.Get($"api/ChangeDepartmentStatus/CheckExistingOpenPromotion?employeeCode={code}")).GetBoolean());
 
@@ -315,6 +345,7 @@ public class PersonalJobTests
         await Api.Delete(url);
         Assert.Equal(Api.NotFound, (await Api.Get(url, HttpStatusCode.BadRequest)).GetString());
         Assert.Equal(middle, (await Api.Get($"api/Employee/{code}")).Str("sectionCode"));
+        Assert.Equal(1700, (await NewForm()).Num("oldSalary"));
         JobRows.Payroll(employee, code, (middle, 1700.0));
         JobRows.Payroll(amount, code, 1200.0);
         JobRows.Payroll(promotions, code, (middle, (string)null, user.UserName));
@@ -325,6 +356,8 @@ public class PersonalJobTests
     [Fact]
     public async Task HRCommonFixedLists()
     {
+        // The lists are served by the HR common service itself, not by one of its subclasses.
+        Assert.IsType<HRCommonAppService>(TestApp.Service<IHRCommonAppService>());
         var grade = JobRows.Saved(new Grade { Name = Api.Unique("G"), Arabic_Name = "G", Audit = new() }).Name;
         var education = JobRows.Saved(new EducationType { Name = Api.Unique("T"), Arabic_Name = "T" }).Name;
         Assert.Contains(grade, Column(await Api.Get("api/HRCommon/GetMainGrade"), "name"));

@@ -41,16 +41,24 @@ public class ServiceJobTests
     [Fact]
     public void ChangeMaritalStatus()
     {
-        var dto = new ChangeMaritalStatusSaveDto();
+        byte Marital() => JobRows.Saved(new MaritalStatus { Name = "M", Arabic_Name = "M", Audit = new() }).MaritalCode;
+        byte single = Marital(), married = Marital();
+        var code = JobRows.Employee(p => p.MaritalCode = single).EmployeeCode;
+        Assert.Equal(single, Service<IChangeMaritalStatusAppService>().GetEmployeeMaritalStatus(code));
+
+        // A change records the employee and the new status, which becomes the employee's, on add and on edit.
+        var dto = new ChangeMaritalStatusSaveDto { EmployeeCode = code, MaritalCode = married };
         Service<IChangeMaritalStatusAppService>().Save(dto);
-        Assert.Equal(dto.ChangeMaritalStatusCode, Service<IChangeMaritalStatusAppService>().GetById(dto.ChangeMaritalStatusCode).ChangeMaritalStatusCode);
+        var got = Service<IChangeMaritalStatusAppService>().GetById(dto.ChangeMaritalStatusCode);
+        Assert.Equal((code, married, married), (got.EmployeeCode, got.MaritalCode, Service<IChangeMaritalStatusAppService>().GetEmployeeMaritalStatus(code)));
+        dto.MaritalCode = single;
         Service<IChangeMaritalStatusAppService>().Save(dto);
         var service = Service<IChangeMaritalStatusAppService>();
-        Assert.Contains(dto.ChangeMaritalStatusCode, service.GetAll(new()).Items.Select(p => p.ChangeMaritalStatusCode));
+        Assert.Equal(single, service.GetEmployeeMaritalStatus(code));
+        Assert.Equal([(dto.ChangeMaritalStatusCode, single)], service.GetAll(new() { SrchEmployeeCode = code }).Items.Select(p => (p.ChangeMaritalStatusCode, p.MaritalCode)));
         Assert.Equal(dto.ChangeMaritalStatusCode + 1, service.GetNextSerial());
-        var marital = JobRows.Saved(new MaritalStatus { Name = "M", Arabic_Name = "M", Audit = new() }).MaritalCode;
-        Assert.Equal(marital, service.GetEmployeeMaritalStatus(JobRows.Employee(p => p.MaritalCode = marital).EmployeeCode));
         NotFound(() => service.GetById(dto.ChangeMaritalStatusCode + 1));
+        Assert.Equal(ValidatorRes.EmployeeNotFoundMsg, Assert.Throws<CustomException>(() => service.Save(new ChangeMaritalStatusSaveDto { EmployeeCode = JobRows.Next() })).Message);
     }
 
     [Fact]
@@ -148,10 +156,12 @@ public class ServiceJobTests
         JobRows.Payroll(payroll, model.Serial, (code, 2.0, user.UserName, user.UserName));
         Assert.Equal("trip", Service<ILeaveTransactionAppService>().GetById(model.LeaveTransactionCode).Comment);
         Assert.Equal([model.LeaveTransactionCode], Service<ILeaveTransactionAppService>().GetPreviousLeaveTransaction(code, 2025, 2).Select(p => p.LeaveTransactionCode));
+        Assert.Equal([(2, 2)], Service<ILeaveTransactionAppService>().GetPreviousVacationSpecialBalance(code, 2025, 2).Select(p => ((int)p.VacationCode, (int)p.DaysCount)));
+        Assert.Equal("trip", Service<ILeaveTransactionAppService>().GetEmployeeLeaveTransactionComprehensiveData(code).Comment);
 
         Service<ILeaveTransactionAppService>().Remove(model.LeaveTransactionCode);
         JobRows.Payroll<(int, double, string, string)>(payroll, model.Serial);
-        NotFound(() => Service<ILeaveTransactionAppService>().GetEmployeeLeaveTransactionComprehensiveData(code));
+        Assert.Null(Service<ILeaveTransactionAppService>().GetEmployeeLeaveTransactionComprehensiveData(code));
     }
 
     [Fact]

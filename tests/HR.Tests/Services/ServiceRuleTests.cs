@@ -75,12 +75,12 @@ public class ServiceRuleTests
     }
 
     [Fact]
-    public void LeaveTransactionsListTheEarlierOnesOfOneYearOrOneVacationTypeNewestFirst()
+    public void LeaveTransactionsOfOneYearOrOneVacationTypeAreListedNewestFirstAndSummedPerType()
     {
         int user = JobRows.User().SecurityUserCode, employee = JobRows.Employee().EmployeeCode;
         var serials = new[] { (new DateTime(2030, 2, 1), 1), (new DateTime(2030, 6, 1), 2), (new DateTime(2031, 1, 5), 1) }.Select(p =>
         {
-            var model = new LeaveTransactionSaveDto { EmployeeCode = employee, FromDate = p.Item1, ToDate = p.Item1.AddDays(3), VacationCode = (byte)p.Item2, Comment = "L" };
+            var model = new LeaveTransactionSaveDto { EmployeeCode = employee, FromDate = p.Item1, ToDate = p.Item1.AddDays(3), VacationCode = (byte)p.Item2, DaysCount = 3, Comment = "L" };
             Service<ILeaveTransactionAppService>(user).Save(model, null);
             return model.Serial;
         }).ToList();
@@ -88,6 +88,12 @@ public class ServiceRuleTests
         double[] Previous(int? year, int? vacation) => Service<ILeaveTransactionAppService>().GetPreviousLeaveTransaction(employee, year, vacation).Select(p => p.Serial).ToArray();
         Assert.Equal([serials[1], serials[0]], Previous(2030, null));
         Assert.Equal([serials[2], serials[0]], Previous(null, 1));
+
+        (byte?, double?)[] Balance(int? year, int? vacation) => Service<ILeaveTransactionAppService>().GetPreviousVacationSpecialBalance(employee, year, vacation)
+            .Select(p => (p.VacationCode, p.DaysCount)).OrderBy(p => p.VacationCode).ToArray();
+        Assert.Equal(new (byte?, double?)[] { (1, 3), (2, 3) }, Balance(2030, null));
+        Assert.Equal(new (byte?, double?)[] { (1, 6) }, Balance(null, 1));
+        Assert.Equal(serials[2], Service<ILeaveTransactionAppService>().GetEmployeeLeaveTransactionComprehensiveData(employee).Serial);
     }
 
     [Fact]

@@ -8,5 +8,8 @@ namespace DAL.HR.Entities.Personal;
 public class ChangeMaritalStatus
 {
     public int ChangeMaritalStatusCode { get; set; }
+    public int EmployeeCode { get; set; }
+    /// <summary>The employee's new marital status.</summary>
+    public byte? MaritalCode { get; set; }
     public Audit Audit { get; set; }
 }

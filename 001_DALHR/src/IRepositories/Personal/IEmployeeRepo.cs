@@ -14,7 +14,6 @@ namespace DAL.HR.IRepositories.Personal
         List<T> GetByIds(List<int> ids);
         void Remove(T entity);
         IQueryable<T> GetEmployeeSearch(SearchEmployeeModel search);
-        bool CheckSerialNoExist(int fileNumber, int? employeeCode);
         int GetNextFileNumber();
         IQueryable<SalaryDetail> GetSalaryDetails(int employeeCode);
         bool CheckEmployeeHaveAnyInResultNetClosingYear(int employeeCode);

@@ -6,11 +6,8 @@ namespace DAL.HR.IRepositories.Personal
 {
     public interface IPromotionRepo<T> : IDisposable
     {
-        double GetPromotionSerial();
         void Add(T entity);
         void Edit(T entity);
-        List<T> GetAll();
-        IQueryable<T> GetAsQueryable();
         IQueryable<T> FindBy(Expression<Func<T, bool>> predicate);
         T GetById(int id);
         IQueryable<T> SearchPromotions(SearchPromotionModel search);

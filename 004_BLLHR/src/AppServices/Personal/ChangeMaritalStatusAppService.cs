@@ -11,6 +11,7 @@ using Models.HR.Personal;
 using Models.HR.Resource;
 using SharedKernel.Global.Entities;
 using DALTATO.Exceptions;
+using DALTATO.ExtensionMethods;
 using DALTATO.ExtensionMethods.Paging;
 
 namespace BLL.HR.AppServices.Personal;
@@ -29,11 +30,14 @@ public class ChangeMaritalStatusAppService : HRCommonAppService, IChangeMaritalS
     }
 
     /// <summary>
-    /// A model without a code adds the change; otherwise that change is edited.
+    /// A model without a code adds the change; otherwise that change is edited. Either way the
+    /// change's status becomes the employee's, saved by the same Commit.
     /// </summary>
     public int Save(ChangeMaritalStatusSaveDto dto)
     {
         _unitOfWork.LogData = LogData;
+        var employee = _unitOfWork.EmployeeRepo.GetAllQueryable().FirstOrDefault(x => x.EmployeeCode == dto.EmployeeCode)
+            ?? throw new CustomException(ValidatorRes.EmployeeNotFoundMsg);
         var change = _mapper.Map<ChangeMaritalStatus>(dto);
         if (dto.ChangeMaritalStatusCode == 0)
         {
@@ -44,6 +48,8 @@ public class ChangeMaritalStatusAppService : HRCommonAppService, IChangeMaritalS
         {
             _unitOfWork.ChangeMaritalStatusRepository.Edit(dto.ChangeMaritalStatusCode, change);
         }
+        employee.MaritalCode = change.MaritalCode;
+        _unitOfWork.EmployeeRepo.UpdateEmployee(employee);
         var result = _unitOfWork.Commit();
         dto.ChangeMaritalStatusCode = change.ChangeMaritalStatusCode;
         return result;
@@ -51,7 +57,8 @@ public class ChangeMaritalStatusAppService : HRCommonAppService, IChangeMaritalS
 
     public PagingResult<ChangeMaritalStatusGridDto> GetAll(ChangeMaritalStatusSearchDto search)
     {
-        return _mapper.Map<PagingResult<ChangeMaritalStatusGridDto>>(_unitOfWork.ChangeMaritalStatusRepository.GetAllQueryable().ToPagingResult(search.PagingRequest));
+        return _mapper.Map<PagingResult<ChangeMaritalStatusGridDto>>(_unitOfWork.ChangeMaritalStatusRepository.GetAllQueryable()
+            .WhereIf(search.SrchEmployeeCode.HasValue, p => p.EmployeeCode == search.SrchEmployeeCode).ToPagingResult(search.PagingRequest));
     }
 
     public ChangeMaritalStatusDto GetById(int id)

@@ -2,6 +2,7 @@ using AutoMapper;
 using DAL.HR;
 using DAL.HR.Entities;
 using Dapper;
+using Microsoft.EntityFrameworkCore;
 using Models.HR.BasicData.HumanResource;
 using Models.HR.Personal;
 using Models.HR.Resource;
@@ -100,7 +101,12 @@ public class PromotionAppService : HRCommonAppService, IPromotionAppService, ILo
         // saved promotion.
         if(promotionCode > 0)
         {
-            var _Result = _unitOfWork.PromotionRepository.GetById(promotionCode) ??
+            // The names below are read from the promotion's related rows, loaded with it.
+            var _Result = _unitOfWork.PromotionRepository.FindBy(p => p.PromotionCode == promotionCode).AsNoTracking()
+                .Include(p => p.EmployeeCodeNavigation.CurrencyCodeNavigation).Include(p => p.OldLocationCodeNavigation).Include(p => p.NewLocationCodeNavigation)
+                .Include(p => p.OldSectionCodeNavigation).Include(p => p.NewSectionCodeNavigation).Include(p => p.OldPositionCodeNavigation).Include(p => p.NewPositionCodeNavigation)
+                .Include(p => p.OldLevelCodeNavigation).Include(p => p.NewLevelCodeNavigation).Include(p => p.OldEmployeeGradeCodeNavigation).Include(p => p.NewEmployeeGradeCodeNavigation)
+                .FirstOrDefault() ??
            throw new CustomException(HRCommonRes.NotExistdata);
 
             result.PromotionCode = _Result.PromotionCode;
@@ -184,7 +190,8 @@ public class PromotionAppService : HRCommonAppService, IPromotionAppService, ILo
         {
             // For a new promotion, every Old and New field is seeded from the employee's current
             // values, so nothing differs until the user edits it.
-            var _Result = _unitOfWork.EmployeeRepo.GetById(employeeCode)
+            var _Result = _unitOfWork.EmployeeRepo.GetAllQueryable().Include(e => e.PositionCodeNavigation).Include(e => e.LocationCodeNavigation).Include(e => e.SectionCodeNavigation)
+                .Include(e => e.LevelCodeNavigation).Include(e => e.EmployeeGradeCodeNavigation).Include(e => e.CurrencyCodeNavigation).FirstOrDefault(e => e.EmployeeCode == employeeCode)
           ?? throw new CustomException(HRCommonRes.NotExistdata);
 
             // OldSalary below sums NewAmount, which equals Amount at this point, e.g. 3000 + 500 =

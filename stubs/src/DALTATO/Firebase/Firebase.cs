@@ -1,4 +1,4 @@
-// Stands in for the maker's framework: DALTATO.Firebase (push notifications; records instead of sending).
+// Stands in for the maker's framework: DALTATO.Firebase (push notifications; writes each notice to the console instead of sending it).
 using System.Net;
 using DALTATO.Firebase.Models;
 
@@ -21,13 +21,11 @@ namespace DALTATO.Firebase
 {
     public static class FirebaseNotification
     {
-        /// <summary>Every notification "sent" so far, in order.</summary>
-        public static List<FirebaseNotificationModel> Sent { get; } = new();
-
-        /// <summary>Records the notifications and answers 200 OK for each.</summary>
+        /// <summary>Writes each notification as one console line and answers 200 OK for each.</summary>
         public static Task<List<HttpResponseMessage>> SendNotificationChat(List<FirebaseNotificationModel> notifications)
         {
-            lock (Sent) Sent.AddRange(notifications);
+            foreach (var n in notifications)
+                Console.WriteLine($"push notification: tokens [{string.Join(", ", n.UserFcmTokenLst ?? new())}] title \"{n.Title}\" body \"{n.Message}\" data {n.MoreDataJson}");
             return Task.FromResult(notifications.Select(_ => new HttpResponseMessage(HttpStatusCode.OK)).ToList());
         }
     }

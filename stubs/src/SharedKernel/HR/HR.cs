@@ -8,8 +8,8 @@ namespace SharedKernel.HR
 
     public static class HeaderDataProperties
     {
-        /// <summary>True when names are shown in the second (Arabic) language.</summary>
-        public static bool IsSecondLang { get; set; }
+        /// <summary>True when names are shown in the second (Arabic) language: the request's culture is ar-EG.</summary>
+        public static bool IsSecondLang => System.Globalization.CultureInfo.CurrentCulture.Name.Equals("ar-EG", StringComparison.OrdinalIgnoreCase);
     }
 
     public static class PropertiesDataTypeSQL

@@ -36,13 +36,12 @@ namespace SharedKernel.Global.Helper
         public static string ImagesUrl { get; set; } = "/EmployeeImages";
         public const string DefaultMaleImage = "male.png", DefaultFemaleImage = "female.png";
 
-        /// <summary>Active employees linked to the user in SecurityUserEmployee (plus the user's own employee); all active ones when the user has no links. Without shwBackDateEmployee, employees whose resignation date has passed are left out.</summary>
+        /// <summary>Active employees linked to the user in SecurityUserEmployee (plus the user's own employee). Without shwBackDateEmployee, employees whose resignation date has passed are left out.</summary>
         public static List<int> GetActiveEmployeeByUserPrivilege(int userId, bool shwBackDateEmployee)
         {
             var sql = "SELECT emp.EmployeeCode FROM Employees AS emp WHERE emp.Active = 1"
                 + (shwBackDateEmployee ? "" : " AND (emp.ResignationDate IS NULL OR emp.ResignationDate >= @Today)")
-                + " AND (NOT EXISTS (SELECT 1 FROM SecurityUserEmployee WHERE SecurityUserCode = @SecurityUserCode)"
-                + " OR emp.EmployeeCode IN (SELECT EmployeeCode FROM SecurityUserEmployee WHERE SecurityUserCode = @SecurityUserCode)"
+                + " AND (emp.EmployeeCode IN (SELECT EmployeeCode FROM SecurityUserEmployee WHERE SecurityUserCode = @SecurityUserCode)"
                 + " OR emp.EmployeeCode IN (SELECT EmployeeCode FROM SecurityUser WHERE SecurityUserCode = @SecurityUserCode))";
             return DapperDataLayer.Query<int>(ConnectionStringData.BranchConnectionString, sql,
                 new Dictionary<string, object> { { "SecurityUserCode", userId }, { "Today", DateTime.Today } }).ToList();
