@@ -26,7 +26,7 @@ public class SyncBasisWithPayRoll : SyncCommon
 	/// <summary>
 	/// The method returns as soon as the task is queued, so the caller never learns whether the
 	/// payroll write happened. isAdd is used exactly as given, with no lookup of the payroll row
-	/// first. An Add that the database rejects throws, and that exception is discarded below. An
+	/// first. An Add that the database rejects throws, and that exception is reported below. An
 	/// Update for a BandCode that payroll lacks changes nothing.
 	/// </summary>
 	public static void SyncWithPayRoll(Basis entity, bool isAdd)
@@ -40,7 +40,7 @@ public class SyncBasisWithPayRoll : SyncCommon
 		{
 			// The catch wraps both the payroll write and UpdateConfigParameter. A throwing Add or
 			// Update therefore skips UpdateConfigParameter, and any exception from either is
-			// dropped without reaching the caller.
+			// reported by ReportSyncError rather than reaching the caller.
 			try
 			{
 				if (isAdd)
@@ -54,8 +54,10 @@ public class SyncBasisWithPayRoll : SyncCommon
 				// Execute reports zero rows instead of throwing.
 				UpdateConfigParameter(connectionString);
 			}
-			catch (System.Exception)
-			{ }
+			catch (Exception ex)
+			{
+				ReportSyncError(ex);
+			}
 		});
 	}
 	/// <summary>

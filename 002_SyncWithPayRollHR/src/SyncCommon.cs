@@ -37,11 +37,16 @@ namespace SyncWithPayRoll.HR
                     DapperDataLayer.Execute(payrollConnectionString, query.ToString());
                     UpdateConfigParameter(connectionString);
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    ReportSyncError(ex);
                 }
             });              
         }
+        /// <summary>
+        /// Writes a failed background sync to the host's console log; its caller has returned by then.
+        /// </summary>
+        protected static void ReportSyncError(Exception ex) => Console.Error.WriteLine($"payroll sync failed: {ex}");
         /// <summary>
         /// Returns null when no SecurityUser has that code.
         /// </summary>
@@ -66,13 +71,15 @@ namespace SyncWithPayRoll.HR
                     RedirectStandardError = true,
                     CreateNoWindow = true
                 });
-                process.WaitForExit();
-
+                // Both pipes are drained while the process runs, so a full pipe cannot block it.
+                var errorRead = process.StandardError.ReadToEndAsync();
                 string output = process.StandardOutput.ReadToEnd();
-                string error = process.StandardError.ReadToEnd();
+                process.WaitForExit();
+                string error = errorRead.Result;
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                ReportSyncError(ex);
             }
         }
         /// <summary>

@@ -2,7 +2,7 @@
  * Copies an employee's health ID card into the payroll EmployeeHealthIDCard table, keyed by
  * EmployeeCode. SyncWithPayRoll runs in a background task. For an add, it first checks payroll for
  * an existing row, and if one is found the add becomes an update. It then writes the card and
- * calls UpdateConfigParameter on the branch database, discarding any exception.
+ * calls UpdateConfigParameter on the branch database, reporting any exception.
  */
 using Dapper;
 using DAL.HR.ApplicationContext;
@@ -47,8 +47,10 @@ public class SyncEmployeeHealthIDCardWithPayRoll : SyncCommon
 
 				UpdateConfigParameter(connectionString);
 			}
-			catch (System.Exception)
-			{ }
+			catch (Exception ex)
+			{
+				ReportSyncError(ex);
+			}
 		});
 	}
 

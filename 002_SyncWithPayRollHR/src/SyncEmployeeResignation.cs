@@ -9,6 +9,7 @@ using System.Linq;
 using System.Text;
 using DALTATO.Dapper;
 using System.Threading.Tasks;
+using System.Transactions;
 
 namespace SyncWithPayRoll.HR
 {
@@ -32,17 +33,23 @@ namespace SyncWithPayRoll.HR
                     UpdateEmployee(entity, payrollConnectionString);
                     // The old reasons are deleted before the new ones are inserted, so payroll
                     // ends up holding exactly the list passed in. A null or empty list leaves the
-                    // employee with no reasons.
-                    DeleteResignationReasons(entity.EmployeeCode, payrollConnectionString);
-                    if (resignationReasons != null && resignationReasons.Count > 0)
+                    // employee with no reasons. Both run in one transaction, so a failed insert
+                    // keeps the old reasons.
+                    using (var scope = new TransactionScope())
                     {
-                        AddEmployeeResignationReason(resignationReasons, payrollConnectionString, connectionString);
+                        DeleteResignationReasons(entity.EmployeeCode, payrollConnectionString);
+                        if (resignationReasons != null && resignationReasons.Count > 0)
+                        {
+                            AddEmployeeResignationReason(resignationReasons, payrollConnectionString, connectionString);
+                        }
+                        scope.Complete();
                     }
                     // Reached only if every earlier write in this block succeeded.
                     UpdateConfigParameter(connectionString);
                 }
                 catch (Exception ex)
                 {
+                    ReportSyncError(ex);
                 }
             });
         }
@@ -61,6 +68,7 @@ namespace SyncWithPayRoll.HR
                 }
                 catch (Exception ex)
                 {
+                    ReportSyncError(ex);
                 }
             });
         }
@@ -100,7 +108,10 @@ namespace SyncWithPayRoll.HR
             // One user name is taken from the first reason's creator and written as RecordAddBy on
             // every inserted row.
             var model = resignationReasons.Select(p => p.Audit).FirstOrDefault();
-            string? userName = GetUserNameById(connectionString, model.CreatedBy);
+            // The branch database is read outside the payroll transaction.
+            string? userName;
+            using (new TransactionScope(TransactionScopeOption.Suppress))
+                userName = GetUserNameById(connectionString, model.CreatedBy);
 
             var sb = new StringBuilder();
 

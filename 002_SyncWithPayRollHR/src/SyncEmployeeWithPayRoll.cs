@@ -158,8 +158,8 @@ namespace SyncWithPayRoll.HR
                     new { EmployeeCode = entity.EmployeeCode }
                     ).ToList();
             var createdDate = entity.Audit.CreationDate;
-            // If ModificationDate is null, default(DateTime) is written as RecordChangeDate.
-            var updateDate = entity.Audit.ModificationDate.GetValueOrDefault();
+            // If ModificationDate is null, the creation date is written as RecordChangeDate.
+            var updateDate = entity.Audit.ModificationDate ?? createdDate;
             foreach (var item in entity.SalaryDetails)
             {
                 // The loaded list is not refreshed after an insert. Two entity items with the same
@@ -307,6 +307,7 @@ namespace SyncWithPayRoll.HR
                 }
                 catch (Exception ex)
                 {
+                    ReportSyncError(ex);
                 }
             });
 

@@ -3,7 +3,7 @@
  * sync classes, callers pass both the branch and payroll connection strings, and the delete runs
  * in its own background task. Both the save and the delete follow the same pattern: the payroll
  * statement runs first, then UpdateConfigParameter on the branch connection, with any exception
- * discarded. isAdd is used as given, with no existence check.
+ * reported. isAdd is used as given, with no existence check.
  */
 using DAL.HR.Entities;
 using DALTATO.Dapper;
@@ -29,8 +29,10 @@ public class SyncHealthCardWithPayRoll : SyncCommon
                     Update(entity, payrollConnectionString);
                 UpdateConfigParameter(connectionString);
             }
-            catch (System.Exception)
-            { }
+            catch (Exception ex)
+            {
+                ReportSyncError(ex);
+            }
         });
     }
     public static void SyncDeleteHealthCard(string connectionString, string payrollConnectionString, int employeeCode)
@@ -45,8 +47,10 @@ public class SyncHealthCardWithPayRoll : SyncCommon
                 DapperDataLayer.Execute(payrollConnectionString, $"Delete from  HealthCard where EmployeeCode={employeeCode}");
                 UpdateConfigParameter(connectionString);
             }
-            catch (System.Exception)
-            { }
+            catch (Exception ex)
+            {
+                ReportSyncError(ex);
+            }
         });
     }
 

@@ -42,8 +42,9 @@ namespace SyncWithPayRoll.HR
                     // throws, the flag keeps its earlier value.
                     UpdateConfigParameter(connectionString);
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    ReportSyncError(ex);
                 }
             });
         }

@@ -13,7 +13,7 @@ namespace SyncWithPayRoll.HR;
 
 /// <summary>
 /// Mirrors leave transactions into the payroll database on a background task. Exceptions are
-/// discarded, so the caller never learns whether the copy happened.
+/// reported by ReportSyncError, since the caller has returned by then.
 /// </summary>
 public class SyncLeaveTransactionWithPayRoll : SyncCommon
 {
@@ -54,8 +54,10 @@ public class SyncLeaveTransactionWithPayRoll : SyncCommon
 				}
 				UpdateConfigParameter(connectionString);
 			}
-			catch (Exception)
-			{ }
+			catch (Exception ex)
+			{
+				ReportSyncError(ex);
+			}
 		});
 	}
 	public static void SyncDeleteLeaveTransaction(IUnitOfWork _unitOfWork, double serial)
@@ -81,8 +83,10 @@ public class SyncLeaveTransactionWithPayRoll : SyncCommon
 				}
 				UpdateConfigParameter(connectionString);
 			}
-			catch (Exception)
-			{ }
+			catch (Exception ex)
+			{
+				ReportSyncError(ex);
+			}
 		});
 	}
 	#region commandes

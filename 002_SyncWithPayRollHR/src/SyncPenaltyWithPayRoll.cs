@@ -12,7 +12,7 @@ namespace SyncWithPayRoll.HR;
 
 /// <summary>
 /// Mirrors penalties into payroll on a background task. Unlike leave transactions, no service is
-/// run afterwards, and exceptions are discarded.
+/// run afterwards, and exceptions are reported by ReportSyncError.
 /// </summary>
 public class SyncPenaltyWithPayRoll : SyncCommon
 {
@@ -37,8 +37,10 @@ public class SyncPenaltyWithPayRoll : SyncCommon
 				// Reached only if the insert or update did not throw.
 				UpdateConfigParameter(connectionString);
 			}
-			catch (Exception)
-			{ }
+			catch (Exception ex)
+			{
+				ReportSyncError(ex);
+			}
 		});
 	}
 	public static void SyncDeletePenalty(double serial)

@@ -73,8 +73,9 @@ namespace SyncWithPayRoll.HR
                         }
                     }
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    ReportSyncError(ex);
                 }
             });
         }
@@ -251,7 +252,9 @@ namespace SyncWithPayRoll.HR
                 }
             }
 
-            db.Execute(sql.ToString(), parameters, transaction);
+            // No band of the employee matched the snapshot: there is nothing to run.
+            if (sql.Length > 0)
+                db.Execute(sql.ToString(), parameters, transaction);
         }
 
 
@@ -290,8 +293,9 @@ namespace SyncWithPayRoll.HR
                         }
                     }
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    ReportSyncError(ex);
                 }
             });
         }

@@ -53,8 +53,9 @@ namespace SyncWithPayRoll.HR
 
                     UpdateConfigParameter(connectionString);
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    ReportSyncError(ex);
                 }
             });
         }

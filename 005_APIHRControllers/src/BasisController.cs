@@ -156,7 +156,7 @@ namespace API.HR.Controllers
         /// <param name="id">Id for Basis</param>
         /// <returns>returns HttpStatusCode.OK</returns>
         [HttpDelete("{id}")]
-        [DALTATOPermissionAction(4410)]
+        [DALTATOPermissionAction(4411)]
         public async Task<IActionResult> Delete(Int32 id)
         {
             try

@@ -60,6 +60,7 @@ namespace API.HR.Controllers
 
 
         [HttpGet("{id}")]
+        [DALTATOPermissionAction(new int[] { 4303 })]
         public async Task<IActionResult> Get(int id)
         {
             try

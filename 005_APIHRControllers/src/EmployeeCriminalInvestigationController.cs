@@ -24,6 +24,7 @@ namespace API.HR.Controllers
         }
 
         [HttpGet]
+        [DALTATOPermissionAction(new int[] { 4402 })]
         public async Task<IActionResult> GetEmployeeCriminalInvestigation()
         {
             try
@@ -99,7 +100,7 @@ namespace API.HR.Controllers
         }
 
         [HttpDelete("{id}")]
-        [DALTATOPermissionAction(new int[] { 4404 })]
+        [DALTATOPermissionAction(new int[] { 4405 })]
         public async Task<IActionResult> Delete(int id)
         {
             try

@@ -26,6 +26,7 @@ namespace API.HR.Controllers
         }
 
         [HttpGet]        
+        [DALTATOPermissionAction(new int[] { 4388 })]
         public async Task<IActionResult> GetEmployeeHealthIDCard()
         {
             try
@@ -102,7 +103,7 @@ namespace API.HR.Controllers
         }
 
         [HttpDelete("{id}")]
-        [DALTATOPermissionAction(new int[] { 4390 })]
+        [DALTATOPermissionAction(new int[] { 4391 })]
         public async Task<IActionResult> Delete(int id)
         {
             try

@@ -85,7 +85,7 @@ namespace API.HR.Controllers
             }
         }
         
-        [DALTATOPermissionAction(4140, 4143)]
+        [DALTATOPermissionAction(4141, 4143)]
         [HttpPut("{id}")]
         public async Task<IActionResult> Put(short id, FacultyDto value)
         {
@@ -109,7 +109,7 @@ namespace API.HR.Controllers
             }
         }
 
-        [DALTATOPermissionAction(4141, 4143)]
+        [DALTATOPermissionAction(4140, 4143)]
         [HttpPost]
         public async Task<IActionResult> Post([FromBody] FacultyDto value)
         {

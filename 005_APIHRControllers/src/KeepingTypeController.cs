@@ -97,7 +97,7 @@ namespace API.HR.Controllers
 
 
         /// <summary>
-        /// Requires 4342, as Get by id does, plus 4344, and Post lists exactly the same two codes.
+        /// Requires 4342, as Get by id does, plus 4344; Post takes the add code 4341 with 4344.
         /// </summary>
         [HttpPut("{id}")]
         [DALTATOPermissionAction(4342, 4344)]
@@ -123,7 +123,7 @@ namespace API.HR.Controllers
 
 
         [HttpPost]
-        [DALTATOPermissionAction(4342, 4344)]
+        [DALTATOPermissionAction(4341, 4344)]
         public async Task<IActionResult> Post([FromBody] Models.HR.KeepingTypeDto value)
         {
             value.Audit = SharedKernel.Global.Dto.CreateModifyDto.CreateFactory(ActionBy, ActionDate, SharedKernel.Global.FillOptions.Null);

@@ -97,10 +97,10 @@ namespace API.HR.Controllers
         }
 
         /// <summary>
-        /// The short route id and the body DTO go separately to the two-argument Save. Codes 4160
-        /// and 4163 are required here.
+        /// The short route id and the body DTO go separately to the two-argument Save. Codes 4161
+        /// and 4163 are required here. Code 4161 is also on Get.
         /// </summary>
-        [DALTATOPermissionAction(4160, 4163)]
+        [DALTATOPermissionAction(4161, 4163)]
         [HttpPut("{id}")]
         public async Task<IActionResult> Put(short id, QualificationDto value)
         {
@@ -123,9 +123,9 @@ namespace API.HR.Controllers
             }
         }
         /// <summary>
-        /// Post lists codes 4161 and 4163. Code 4161 is also on Get.
+        /// Post lists codes 4160 and 4163.
         /// </summary>
-        [DALTATOPermissionAction(4161, 4163)]
+        [DALTATOPermissionAction(4160, 4163)]
         [HttpPost]
         public async Task<IActionResult> Post([FromBody] QualificationDto value)
         {

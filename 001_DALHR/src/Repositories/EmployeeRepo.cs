@@ -98,6 +98,10 @@ namespace DAL.HR.Repositories
                                                                              && x.BandCode == salaryDetail.BandCode);
                     if (dbSalaryDetail != null)
                     {
+                        // The incoming line takes the stored line's key and employee, so SetValues
+                        // below leaves them as they are and the removal further down keeps the line.
+                        salaryDetail.SerialAuto = dbSalaryDetail.SerialAuto;
+                        salaryDetail.EmployeeCode = p.EmployeeCode;
                         dbSalaryDetail.Amount = salaryDetail.Amount;
                         dbSalaryDetail.ArabicAmount = salaryDetail.ArabicAmount;
                         dbSalaryDetail.EnglishAmount = salaryDetail.EnglishAmount;
@@ -106,8 +110,7 @@ namespace DAL.HR.Repositories
                         dbSalaryDetail.CurrencyCode = (salaryDetail.CurrencyAmount > 0 && salaryDetail.CurrencyAmount != null) ? salaryDetail.CurrencyCode : null;
                         dbSalaryDetail.CurrencyAmount = salaryDetail.CurrencyAmount;
                         _context.Entry(dbSalaryDetail).CurrentValues.SetValues(salaryDetail);
-                        // SetValues also copies the incoming SerialAuto, so the key of the stored
-                        // line is kept out of the update.
+                        // The key of the stored line is kept out of the update.
                         _context.Entry(dbSalaryDetail).Property(x => x.SerialAuto).IsModified = false;
                     }
                     else
@@ -119,9 +122,9 @@ namespace DAL.HR.Repositories
                     }
                 }
 
-                // A line that was matched or just added is one of the incoming objects, so it
-                // always finds itself here. An empty incoming list removes every stored line. A
-                // null list leaves all stored lines untouched.
+                // A matched line carries its incoming line's key and a line just added is one of
+                // the incoming objects, so both find themselves here. An empty incoming list
+                // removes every stored line. A null list leaves all stored lines untouched.
                 var lstSDToRemove = p.SalaryDetails.Where(x => !entity.SalaryDetails!.Any(s => s.SerialAuto == x.SerialAuto)).ToList();
                 if (lstSDToRemove.Any())
                     _context.SalaryDetails.RemoveRange(lstSDToRemove);
@@ -133,7 +136,8 @@ namespace DAL.HR.Repositories
         {
             // Unlike Edit, only the employee's own columns and its audit are updated; related rows
             // are left as they are.
-            var p = _context.Employees.FirstOrDefault(e => e.EmployeeCode == entity.EmployeeCode);
+            var p = _context.Employees.FirstOrDefault(e => e.EmployeeCode == entity.EmployeeCode)
+                ?? throw new Exception("Employee not found");
             
             // Audit is not loaded by the query above, so it is loaded here before its creation
             // fields are read.

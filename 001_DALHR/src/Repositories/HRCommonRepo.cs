@@ -150,7 +150,7 @@ public class HRCommonRepo : IHRCommonRepo
         int? currentEmployeeCode = DapperDataLayer.Query<int?>(ConnectionManager.BranchConnectionString, "SELECT EmployeeCode from SecurityUser where SecurityUserCode=@SecurityUserCode",
             new Dictionary<string, object> { { "SecurityUserCode", securityUserCode } }).FirstOrDefault();
         // If the user has no employee code, the comparison is against null and nothing is removed.
-        emplpyeeCodeLst = emplpyeeCodeLst.Where(x => x != currentEmployeeCode).ToList();
+        emplpyeeCodeLst = emplpyeeCodeLst.Where(x => x != currentEmployeeCode).Distinct().ToList();
         if (emplpyeeCodeLst.Count == 0)
             return true;
 
@@ -186,8 +186,7 @@ public class HRCommonRepo : IHRCommonRepo
             }      
         }
         var countResult = DapperDataLayer.Query<int>(ConnectionManager.BranchConnectionString,sqlQuery.ToString(), parameters).FirstOrDefault();
-        // The distinct count is compared with the list length, so a code that appears twice in the
-        // list makes them differ and the result false.
+        // The distinct count is compared with the length of the list, whose repeats were dropped above.
         return countResult == emplpyeeCodeLst.Count;
 
     }

@@ -92,7 +92,7 @@ public class PenaltiesRepo : IPenaltiesRepo<Penalties>
         {
             lstEntities = lstEntities.WhereIf(search.ShrEmployeeCode.HasValue, p => p.EmployeeCode == search.ShrEmployeeCode)
                .WhereIf(search.ShrPenaltyCode.HasValue, p => p.PenaltyCode == search.ShrPenaltyCode)
-               .WhereIf(search.SrchPeriodMonth.HasValue, p => p.Period <= search.SrchPeriodMonth)
+               .WhereIf(search.SrchPeriodMonth.HasValue, p => p.Period == search.SrchPeriodMonth)
                .WhereIf(search.SrchPeriodYear.HasValue, p => p.PYear == search.SrchPeriodYear)
                .WhereIf(search.SrchFromDate.HasValue, p => p.Date >= search.SrchFromDate.Value.Date)
                .WhereIf(search.SrchToDate.HasValue, p => p.Date <= search.SrchToDate.Value.Date);

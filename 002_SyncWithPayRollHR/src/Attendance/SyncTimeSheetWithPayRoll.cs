@@ -25,15 +25,17 @@ public class SyncTimeSheetWithPayRoll : SyncCommon
 			{
 				Sync(entities, payrollConnectionString);
 			}
-			catch (Exception)
-			{ }
+			catch (Exception ex)
+			{
+				ReportSyncError(ex);
+			}
 		});
 	}
 	public static void Sync(List<TimeSheet> entities, string payrollConnectionString)
 	{
-		// Only the first sheet gets the new timestamp; the rest keep their own MDT. An empty list
-		// throws here, and on the background path that exception is discarded.
-		entities[0].MDT = DateTime.Now;
+		// Every sheet gets the same new timestamp.
+		var now = DateTime.Now;
+		entities.ForEach(p => p.MDT = now);
 		// A row is matched on EmployeeCode, Period, PYear and Serial together. Day columns
 		// [01]..[31] are filled from properties C01..C31.
 		string query = @"

@@ -37,8 +37,10 @@ public class SyncMilitaryDataWithPayRoll : SyncCommon
                 }
                 UpdateConfigParameter(connectionString);
             }
-            catch (Exception)
-            { }
+            catch (Exception ex)
+            {
+                ReportSyncError(ex);
+            }
         });
     }
     public static void SyncDeleteMilitaryData(double employeeCode)

@@ -200,10 +200,10 @@ namespace BLL.HR.AppServices
             else
             {
                 // On edit, the old side comes from the mapped model. Only missing Hijri old dates
-                // are filled in, computed from the employee's current contract dates.
+                // are filled in, computed from the old Gregorian dates.
                 ContractsRenewal.ContractsRenewalCode = id.GetValueOrDefault();
-                ContractsRenewal.ContractDateOldHijri = model.ContractDateOldHijri ?? DateUtilities.ConvertDateToHijri(employee.ContractDate.GetValueOrDefault(), (byte)0);
-                ContractsRenewal.ContractExpireDateOldHijri = model.ContractExpireDateOldHijri ?? DateUtilities.ConvertDateToHijri(employee.ContractExpireDate.GetValueOrDefault(), (byte)0);
+                ContractsRenewal.ContractDateOldHijri = model.ContractDateOldHijri ?? DateUtilities.ConvertDateToHijri(ContractsRenewal.ContractDateOld, (byte)0);
+                ContractsRenewal.ContractExpireDateOldHijri = model.ContractExpireDateOldHijri ?? DateUtilities.ConvertDateToHijri(ContractsRenewal.ContractExpireDateOld, (byte)0);
 
                 _unitOfWork.ContractsRenewalRepository.Edit(id.GetValueOrDefault(), ContractsRenewal);
             }

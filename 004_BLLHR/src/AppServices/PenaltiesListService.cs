@@ -96,7 +96,7 @@ namespace BLL.HR.AppServices
                 entity.PenaltyCode = id.Value;
                 // ShowInRequest is read from the stored row, so an edit keeps the stored value
                 // whatever the model carries.
-                var hadned = _unitOfWork.PenaltiesListRepository.GetById(id.Value).ShowInRequest;
+                var hadned = _unitOfWork.PenaltiesListRepository.GetById(id.Value)?.ShowInRequest;
                 entity.ShowInRequest = hadned;
                 _unitOfWork.PenaltiesListRepository.Edit(id.Value, entity);
             }

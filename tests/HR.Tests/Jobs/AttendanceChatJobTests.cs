@@ -45,6 +45,8 @@ public class AttendanceChatJobTests
 
         await Api.Post("api/AttendanceSheet", new[] { Sheet(a, "P"), Sheet(b, "P") });
         JobRows.Payroll(payroll, place, (a, "P"), (b, "P"));
+        // The sheets of one save reach payroll with one modification time.
+        JobRows.Payroll("SELECT COUNT(DISTINCT MDT) FROM TimeSheet WHERE SectionCode = @Key", place, 1);
         // A second save of the same employee and period updates its sheet, here and in payroll.
         await Api.Post("api/AttendanceSheet", new[] { Sheet(a, "A") });
         Assert.Equal([(a, "A"), (b, "P")], await Sheets(place));
@@ -184,6 +186,9 @@ public class AttendanceChatJobTests
         var second = (await Send(room, e2, "two")).GetProperty("chatRoomMessageCode").GetInt32();
         int[] Unread() => DapperDataLayer.Query<int>(ConnectionManager.BranchConnectionString, "SELECT ChatRoomMessageCode FROM ChatRoomMessages WHERE ChatRoomCode = @R AND ReadAt IS NULL", new() { { "R", room } }).ToArray();
         await JobRows.As(u1, () => Api.Get($"api/Chat/ReadMessage?chatRoomMessageCode={second}"));
+        Assert.Equal([first], Unread());
+        // Opening the room marks the partner's messages read, not the opener's own.
+        Assert.Equal(["one", "two"], await History(u1, room));
         Assert.Equal([first], Unread());
         Assert.Equal(["one", "two"], await History(u2, room));
         Assert.Empty(Unread());

@@ -27,7 +27,7 @@ public class PersonalJobTests
         return JobRows.Saved(type).InsuranceCode;
     }
 
-    static object Line(int band, double amount, int serialAuto = 0, int employeeCode = 0) => new { serialAuto, employeeCode, bandCode = band, amount };
+    static object Line(int band, double? amount, int serialAuto = 0, int employeeCode = 0) => new { serialAuto, employeeCode, bandCode = band, amount };
 
     static object EmployeeBody(string name, string place, byte location, byte insurance, int? employeeCode, int fileNumber, params object[] salaryDetails) =>
         new { employeeCode, fileNumber, name, arabic_Name = name, sectionCode = place, positionCode = place, locationCode = location, insuranceCode = insurance, salaryDetails };
@@ -72,6 +72,14 @@ public class PersonalJobTests
         Assert.Equal((edited, 1200), (got.Str("name"), got.Num("totalSalary")));
         JobRows.Payroll(head, a, (edited, 1200.0, 600.0));
         JobRows.Payroll(lines, a, (band, 1200.0));
+        // A line sent without its serial updates the stored line of its band; a line may have no amount.
+        await Api.Put(url, EmployeeBody(edited, place, location, insurance, a, fileNumber, Line(band, 1300), Line(extra, null)));
+        Assert.Equal(1300, (await Api.Get(url)).Num("totalSalary"));
+        JobRows.Payroll<(int, double?)>(lines, a, (band, 1300), (extra, null));
+        // An employee stored without social insurance is edited and deleted like the others.
+        var bare = JobRows.Employee(place).EmployeeCode;
+        await Api.Put($"api/Employee/{bare}", EmployeeBody(Api.Unique("N"), place, location, insurance, bare, bare, Line(band, 100)));
+        await Api.Delete($"api/Employee/{JobRows.Employee(place).EmployeeCode}");
 
         var found = await Api.Post("api/Employee/GetEmployeeSearch", Api.QuickSearch(edited));
         Assert.Equal([a], JobRows.Codes(found));
@@ -122,6 +130,9 @@ public class PersonalJobTests
         var result = await Api.Post("api/Employee/CalculateSocialInsurance", new { insuranceCode = insurance, salaryDetails = new[] { Line(basic, 3000), Line(other, 1000) } });
         Assert.Equal((3500, 1750, 875), Shares(result));
         Assert.Equal((2500, 25), (result.Num("insuranceBasicSalary"), result.Num("health")));
+        // With no BMAX the basic is not capped.
+        var uncapped = Insurance(p => { p.BE = 0.5; p.BC = 0.25; p.PercentOfPool = 100; });
+        Assert.Equal((3000, 1500, 750), Shares(await Api.Post("api/Employee/CalculateSocialInsurance", new { insuranceCode = uncapped, salaryDetails = new[] { Line(basic, 3000) } })));
     }
 
     [Fact]
@@ -337,11 +348,15 @@ public class PersonalJobTests
         Assert.Equal(CommonRes.DataNotEditable, (await Api.Put($"api/ChangeDepartmentStatus/{first}", Body(middle, 1000, 1200, "x", first), HttpStatusCode.BadRequest)).GetString());
         await Api.Put(url, Body(to, 1200, 1300, "edited", second));
         Assert.Equal("edited", (await Api.Get(url)).Str("comment"));
+        // The edit replaces the change's band snapshot instead of adding a second one.
+        using (var db = JobRows.Db())
+            Assert.Equal(2, db.SalaryDetailsOld.Count(p => p.PromotionCode == second));
         JobRows.Payroll(promotions, code, (middle, (string)null, user.UserName), (to, "edited", user.UserName));
         Assert.Equal(ValidatorRes.PromotionReasonCodeRequired, (await Api.Post("api/ChangeDepartmentStatus", Body(to, 1, 1, reason: null), HttpStatusCode.BadRequest)).GetString());
         Assert.StartsWith(ValidatorRes.PromotionDateMustBeAfterLastClosingDate.Split('{')[0], (await Api.Post("api/ChangeDepartmentStatus", Body(to, 1, 1, year: 2024), HttpStatusCode.BadRequest)).GetString());
 
-        // Deleting the change puts the employee and the band back.
+        // Deleting the change puts the employee and the band back, also when a band was added since.
+        JobRows.Saved(new SalaryDetail { EmployeeCode = code, BandCode = JobRows.Band(), Amount = 0 });
         await Api.Delete(url);
         Assert.Equal(Api.NotFound, (await Api.Get(url, HttpStatusCode.BadRequest)).GetString());
         Assert.Equal(middle, (await Api.Get($"api/Employee/{code}")).Str("sectionCode"));

@@ -185,7 +185,7 @@ public class ServiceJobTests
     public void Penalties()
     {
         var code = JobRows.Employee().EmployeeCode;
-        var model = new PenaltiesSaveDto { EmployeeCode = code, PenaltyCode = 5, Date = new DateTime(2025, 5, 1), Amount = 2, EventDescription = "late" };
+        var model = new PenaltiesSaveDto { EmployeeCode = code, PenaltyCode = 5, Date = new DateTime(2025, 5, 1), Amount = 2, EventDescription = "late", Period = 5, PYear = 2025 };
         Service<IPenaltiesAppService>().Save(model, null);
         Assert.Equal(model.Serial + 1, Service<IPenaltiesAppService>().GetNextSerial());
         const string payroll = "SELECT EmployeeCode, Amount, AddBy, LastChangeBy FROM Penalties WHERE Serial = @Key";
@@ -196,6 +196,9 @@ public class ServiceJobTests
         var service = Service<IPenaltiesAppService>();
         Assert.Equal(1, service.GetById(model.EmployeePenaltyCode).Amount);
         Assert.Equal([model.EmployeePenaltyCode], service.GetAllSearch(new SearchPenaltiesModel { ShrEmployeeCode = code }).Items.Select(p => p.EmployeePenaltyCode));
+        // A period month finds that month's penalties only.
+        Assert.Empty(service.GetAllSearch(new SearchPenaltiesModel { ShrEmployeeCode = code, SrchPeriodMonth = 6 }).Items);
+        Assert.Single(service.GetAllSearch(new SearchPenaltiesModel { ShrEmployeeCode = code, SrchPeriodMonth = 5 }).Items);
         Assert.Equal(model.Serial, service.GetEmployeePenaltyLevel(code, 5).Serial);
 
         Service<IPenaltiesAppService>().Remove(model.EmployeePenaltyCode);

@@ -4,7 +4,9 @@ using DAL.HR.Entities.Personal;
 using DALTATO.Dapper;
 using Dapper;
 using HR.Tests.Jobs;
+using Models.HR;
 using SyncWithPayRoll.HR;
+using SyncWithPayRoll.HR.Personal;
 using System.Data.SqlClient;
 using Xunit;
 
@@ -13,7 +15,8 @@ namespace HR.Tests.Sync;
 /// <summary>
 /// The payroll sync rules no job reaches: the branch flag SyncDataFromERPToPayroll raised after a
 /// write, the band's cut names and parsed tax code, an add that finds the row already in payroll,
-/// and the promotion's band snapshots replaced on edit and restored on delete.
+/// the promotion's band snapshots replaced on edit and restored on delete, a failed sync reported,
+/// and the calculation program's output read while it runs.
 /// </summary>
 public class PayrollSyncTests
 {
@@ -86,6 +89,53 @@ public class PayrollSyncTests
         SyncPromotion.SyncDelete(promotion);
         JobRows.Payroll<(string, double, string, string)>(sql, serial);
         Holds("S1", 1000, [1000, 500], []);
+    }
+
+    [Fact]
+    public void PromotionIsCopiedWhenNoBandOfTheEmployeeIsInItsSnapshot()
+    {
+        double serial = JobRows.Next();
+        var promotion = new Promotion
+        {
+            Serial = serial, EmployeeCode = JobRows.Next(), Comment = "no bands", Audit = new() { CreationDate = DateTime.Now },
+            SalaryDetailOlds = [new() { BandCode = 1, Amount = 1000, NewAmount = 1200, LinkSerial = serial }]
+        };
+        SyncPromotion.SyncWithPayRoll(promotion, true);
+        JobRows.Payroll("SELECT Comment FROM Promotions WHERE Serial = @Key", serial, "no bands");
+    }
+
+    [Fact]
+    public void FailedSyncIsReportedOnTheConsole()
+    {
+        var log = new StringWriter();
+        var console = Console.Error;
+        Console.SetError(TextWriter.Synchronized(log));
+        try
+        {
+            // A second add of the same employee breaks payroll's key.
+            var military = new MilitaryData { EmployeeCode = JobRows.Next(), District = "D" };
+            SyncMilitaryDataWithPayRoll.SyncWithPayRoll(military, true);
+            JobRows.Payroll("SELECT District FROM MilitaryData WHERE EmployeeCode = @Key", military.EmployeeCode, "D");
+            SyncMilitaryDataWithPayRoll.SyncWithPayRoll(military, true);
+            var until = DateTime.Now.AddSeconds(5);
+            while (!log.ToString().Contains("payroll sync failed") && DateTime.Now < until)
+                Thread.Sleep(50);
+            Assert.Contains("payroll sync failed", log.ToString());
+        }
+        finally
+        {
+            Console.SetError(console);
+        }
+    }
+
+    [Fact]
+    public void CalculationProgramWithLongOutputIsWaitedFor()
+    {
+        var folder = Directory.CreateTempSubdirectory("hr-calc-").FullName + "/";
+        File.WriteAllText(folder + "DALTATOServices.exe", "#!/bin/sh\nhead -c 300000 /dev/zero | tr '\\0' x\nhead -c 300000 /dev/zero | tr '\\0' y >&2\n");
+        File.SetUnixFileMode(folder + "DALTATOServices.exe", UnixFileMode.UserRead | UnixFileMode.UserWrite | UnixFileMode.UserExecute);
+        var run = Task.Run(() => SyncCommon.DALTATOServicesExec(new DALTATOServicesDto { Action = "A", SolutionPhysicalPath = folder }));
+        Assert.True(run.Wait(TimeSpan.FromSeconds(20)));
     }
 
     [Fact]

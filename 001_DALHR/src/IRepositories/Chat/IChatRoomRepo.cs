@@ -15,9 +15,9 @@ namespace DAL.HR.IRepositories.Chat
         void AddChatRoomMessage(ChatRoomMessage message);
         IEnumerable<T> GetEmployeeChatRooms(int employeeCode);
         /// <summary>
-        /// Marks the unread messages of the rooms loaded by this unit of work as read.
+        /// Marks the room's unread messages that the reader did not send as read.
         /// </summary>
-        Task UpdateChatRoomMessageReadAsync(DateTime readAt);
+        Task UpdateChatRoomMessageReadAsync(int chatRoomCode, int readerCode, DateTime readAt);
         IQueryable<ChatRoomMessage> GetChatRoomMessages(int chatRoomCode);
         /// <summary>
         /// Returns the number of messages marked, 0 when the code matches none.

@@ -148,7 +148,7 @@ public class AttendanceSheetRepo : IAttendanceSheetRepo<TimeSheet>, IDisposable
 
     public List<TimeSheetModel> GetTimeSheets(SearchTimeSheetModel search)
     {
-        var cn = new System.Data.SqlClient.SqlConnection(ConnectionManager.BranchConnectionString);
+        using var cn = new System.Data.SqlClient.SqlConnection(ConnectionManager.BranchConnectionString);
         // Single throws if the config key is missing or appears more than once; the same applies
         // to AttendDisplayResignationEmployee below.
         var sp = Convert.ToInt32(_context.ConfigParameters.Single(p => p.ConfigKey == "WFStartPeriodTransaction").ConfigValue);

@@ -40,10 +40,9 @@ namespace DAL.HR.Repositories.Chat
                 .Where(p => p.Partner1Code == employeeCode || p.Partner2Code == employeeCode)
                 .ToList();
 
-        public async Task UpdateChatRoomMessageReadAsync(DateTime readAt)
+        public async Task UpdateChatRoomMessageReadAsync(int chatRoomCode, int readerCode, DateTime readAt)
         {
-            var chatRoomCodes = _context.ChatRooms.Local.Select(p => p.ChatRoomCode).ToList();
-            var messages = await _context.ChatRoomMessages.Where(p => chatRoomCodes.Contains(p.ChatRoomCode) && p.ReadAt == null).ToListAsync();
+            var messages = await _context.ChatRoomMessages.Where(p => p.ChatRoomCode == chatRoomCode && p.SenderCode != readerCode && p.ReadAt == null).ToListAsync();
             messages.ForEach(p => p.ReadAt = readAt);
         }
 

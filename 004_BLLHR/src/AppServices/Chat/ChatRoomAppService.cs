@@ -142,7 +142,7 @@ namespace BLL.HR.AppServices.Chat
             {
                 throw new CustomException(HRCommonRes.MsgChatUserNotPartnerInChatRoom);
             }
-            await _unitOfWork.ChatRoomRepo.UpdateChatRoomMessageReadAsync(readAt);
+            await _unitOfWork.ChatRoomRepo.UpdateChatRoomMessageReadAsync(chatRoomCode, actionByEmployeeCode.Value, readAt);
             _unitOfWork.Commit();
             var messages = _unitOfWork.ChatRoomRepo.GetChatRoomMessages(chatRoomCode).OrderBy(p => p.SentAt).ToList();
             return _mapper.Map<List<ChatRoomMessageDto>>(messages).DecryptText();
@@ -209,10 +209,10 @@ namespace BLL.HR.AppServices.Chat
 
             var responseStringList = new List<string>();
 
-            httpResponseMessageList.ForEach(async p =>
+            foreach (var p in httpResponseMessageList)
             {
                 responseStringList.Add(await p.Content.ReadAsStringAsync());
-            });
+            }
             return httpResponseMessageList;
         }
 

@@ -158,8 +158,8 @@ namespace BLL.HR.AppServices.Personal
             {
                 foreach (var item in model.SalaryDetails)
                 {
-                    item.ArabicAmount = Tafqit.Convert((decimal)item.Amount,1 ,countryCode);
-                    item.EnglishAmount = Tafqit.Convert((decimal)item.Amount,2,  countryCode);
+                    item.ArabicAmount = Tafqit.Convert((decimal)item.Amount.GetValueOrDefault(),1 ,countryCode);
+                    item.EnglishAmount = Tafqit.Convert((decimal)item.Amount.GetValueOrDefault(),2,  countryCode);
                 }
             }
             if (id == 0)
@@ -301,7 +301,7 @@ namespace BLL.HR.AppServices.Personal
                 }
             }
 
-            var basic = BE > (insuranceType.BMAX ?? 0) ? insuranceType.BMAX : BE;
+            var basic = BE > (insuranceType.BMAX ?? BE) ? insuranceType.BMAX : BE;
 
             var result = new SocialInsuranceDto
             {

@@ -505,7 +505,8 @@ public class PromotionAppService : HRCommonAppService, IPromotionAppService, ILo
         //Make sure of IsEditable
         if (model.PromotionCode != null)
         {
-            var currentTransaction = _unitOfWork.PromotionRepository.GetById(model.PromotionCode ?? 0);
+            var currentTransaction = _unitOfWork.PromotionRepository.GetById(model.PromotionCode ?? 0)
+                ?? throw new CustomException(HRCommonRes.NotExistdata);
 
             // A null IsEditable counts as not editable.
             if (currentTransaction.IsEditable != true)

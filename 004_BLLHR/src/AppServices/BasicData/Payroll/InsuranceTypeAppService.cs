@@ -99,7 +99,7 @@ namespace BLL.HR.AppServices.BasicData.Payroll
             _unitOfWork.LogData = this.LogData;
             ValidateBeforeSave(model);
             InsuranceType entityDto;
-            if (id == 0)
+            if (id is null)
             {
                 entityDto = _mapper.Map<InsuranceType>(model);
             }
