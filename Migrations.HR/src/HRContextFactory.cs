@@ -25,12 +25,12 @@ namespace Migrations.HR
         }
 
         /// <summary>
-        /// dbServer and dbName of 005_APIHRControllers/appsettings.json, or of environment variables
+        /// dbServer and dbName of API.HR/appsettings.json, or of environment variables
         /// of the same names. The EF tools run in this project's folder, beside the API's.
         /// </summary>
         private static string SettingsConnectionString()
         {
-            var api = Path.GetFullPath("../005_APIHRControllers");
+            var api = Path.GetFullPath("../API.HR");
             var settings = new ConfigurationBuilder().AddJsonFile(Path.Combine(api, "appsettings.json")).AddEnvironmentVariables().Build();
             return ConnectionStringData.GetConnectionString(Path.GetFullPath(settings["dbServer"], api), settings["dbName"]);
         }
