@@ -61,13 +61,12 @@ public class SyncBasisWithPayRoll : SyncCommon
 		});
 	}
 	/// <summary>
-	/// The int is interpolated straight into the statement text and compared with BandCode, not
-	/// with any employee column. Any background execution or error handling for the delete belongs
-	/// to SyncCommon.SyncDelete, not to this method.
+	/// The band code is interpolated straight into the statement text. Any background execution
+	/// or error handling for the delete belongs to SyncCommon.SyncDelete, not to this method.
 	/// </summary>
-	public static void SyncDeleteBasis(int employeeCode)
+	public static void SyncDeleteBasis(int bandCode)
 	{
-		SyncCommon.SyncDelete($"Delete from  Basis where BandCode={employeeCode}");
+		SyncCommon.SyncDelete($"Delete from  Basis where BandCode={bandCode}");
 	}
 
 	public static void Add(Basis entity, string payrollConnectionString)

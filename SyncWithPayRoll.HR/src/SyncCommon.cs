@@ -34,7 +34,7 @@ namespace SyncWithPayRoll.HR
             {
                 try
                 {
-                    DapperDataLayer.Execute(payrollConnectionString, query.ToString());
+                    DapperDataLayer.Execute(payrollConnectionString, query);
                     UpdateConfigParameter(connectionString);
                 }
                 catch (Exception ex)
@@ -73,9 +73,9 @@ namespace SyncWithPayRoll.HR
                 });
                 // Both pipes are drained while the process runs, so a full pipe cannot block it.
                 var errorRead = process.StandardError.ReadToEndAsync();
-                string output = process.StandardOutput.ReadToEnd();
+                process.StandardOutput.ReadToEnd();
                 process.WaitForExit();
-                string error = errorRead.Result;
+                errorRead.Wait();
             }
             catch (Exception ex)
             {

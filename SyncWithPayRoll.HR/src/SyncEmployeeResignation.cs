@@ -107,11 +107,11 @@ namespace SyncWithPayRoll.HR
 
             // One user name is taken from the first reason's creator and written as RecordAddBy on
             // every inserted row.
-            var model = resignationReasons.Select(p => p.Audit).FirstOrDefault();
+            var audit = resignationReasons.Select(p => p.Audit).FirstOrDefault();
             // The branch database is read outside the payroll transaction.
             string? userName;
             using (new TransactionScope(TransactionScopeOption.Suppress))
-                userName = GetUserNameById(connectionString, model.CreatedBy);
+                userName = GetUserNameById(connectionString, audit.CreatedBy);
 
             var sb = new StringBuilder();
 
@@ -124,7 +124,7 @@ namespace SyncWithPayRoll.HR
             sb.AppendLine(");");
             // Dapper runs the INSERT once per element. RecordAddDate keeps only the date part, so
             // 14:30 on a day is stored as 00:00 that day.
-            var model2 = resignationReasons.Select(r => new
+            var rows = resignationReasons.Select(r => new
             {
                 r.EmployeeCode,
                 r.ResignationCode,
@@ -132,7 +132,7 @@ namespace SyncWithPayRoll.HR
                 RecordAddDate = r.Audit.CreationDate.Date
             });
             using IDbConnection cnn = new SqlConnection(payrollConn);
-            cnn.Execute(sb.ToString(), model2);
+            cnn.Execute(sb.ToString(), rows);
         }
     }
 }

@@ -120,7 +120,7 @@ namespace SyncWithPayRoll.HR
         {
             // When ModifiedBy is unset, user code 0 is looked up, and the name stays null if no
             // such user exists.
-            var ModifiedBy = GetUserNameById(connectionString, entity.Audit.ModifiedBy ?? 0);
+            var modifiedBy = GetUserNameById(connectionString, entity.Audit.ModifiedBy ?? 0);
 
             StringBuilder promotionSql = new StringBuilder();
             promotionSql.AppendLine("UPDATE Promotions SET");
@@ -145,7 +145,7 @@ namespace SyncWithPayRoll.HR
             promotionSql.AppendLine("WHERE Serial = @Serial;");
 
             var parameters = new DynamicParameters(entity);
-            parameters.Add("RecordLastChangeBy", ModifiedBy);
+            parameters.Add("RecordLastChangeBy", modifiedBy);
 
             db.Execute(promotionSql.ToString(), parameters, transaction);
         }

@@ -43,7 +43,7 @@ public class SyncMilitaryDataWithPayRoll : SyncCommon
             }
         });
     }
-    public static void SyncDeleteMilitaryData(double employeeCode)
+    public static void SyncDeleteMilitaryData(int employeeCode)
     {
         // Removes every MilitaryData row for the employee, since the delete matches on
         // EmployeeCode alone.
