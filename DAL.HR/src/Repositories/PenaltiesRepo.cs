@@ -130,12 +130,12 @@ public class PenaltiesRepo : IPenaltiesRepo<Penalties>
     /// </summary>
     private static IQueryable<Penalties> ApplyQuickSearch(SearchPenaltiesModel search, IQueryable<Penalties> lstEntities)
     {
-        lstEntities = lstEntities.WhereIf(!string.IsNullOrEmpty(search.SrchQuickSearch), p => p.EmployeeCodeNavigation.Arabic_Name.ToString().Contains(search.SrchQuickSearch)
-              || p.EmployeeCodeNavigation.Name.ToString().Contains(search.SrchQuickSearch)
-              || p.AuditNavigation.CreatorUserCodeNavigation.Name.ToString().Contains(search.SrchQuickSearch)
-                || p.AuditNavigation.CreatorUserCodeNavigation.Arabic_Name.ToString().Contains(search.SrchQuickSearch)
-                || p.AuditNavigation.ModifierUserCodeNavigation.Name.ToString().Contains(search.SrchQuickSearch)
-               || p.AuditNavigation.ModifierUserCodeNavigation.Arabic_Name.ToString().Contains(search.SrchQuickSearch)
+        lstEntities = lstEntities.WhereIf(!string.IsNullOrEmpty(search.SrchQuickSearch), p => p.EmployeeCodeNavigation.Arabic_Name.Contains(search.SrchQuickSearch)
+              || p.EmployeeCodeNavigation.Name.Contains(search.SrchQuickSearch)
+              || p.AuditNavigation.CreatorUserCodeNavigation.Name.Contains(search.SrchQuickSearch)
+                || p.AuditNavigation.CreatorUserCodeNavigation.Arabic_Name.Contains(search.SrchQuickSearch)
+                || p.AuditNavigation.ModifierUserCodeNavigation.Name.Contains(search.SrchQuickSearch)
+               || p.AuditNavigation.ModifierUserCodeNavigation.Arabic_Name.Contains(search.SrchQuickSearch)
               || p.Amount!.ToString().Contains(search.SrchQuickSearch)
                || p.EmployeeCode.ToString().Contains(search.SrchQuickSearch)
               || p.Serial.ToString().Contains(search.SrchQuickSearch)

@@ -25,7 +25,7 @@ namespace DAL.HR.Repositories
         }
         public void Dispose()
         {
-            this.Dispose(true);
+            Dispose(true);
             GC.SuppressFinalize(this);
         }
         protected virtual void Dispose(bool disposing)
@@ -289,12 +289,12 @@ namespace DAL.HR.Repositories
         {
             // A row matches when any one of the fields contains the term.
             lstEntities = lstEntities.
-                             WhereIf(!string.IsNullOrEmpty(search.SrchQuickSearch), p => p.EmployeeCodeNavigation.Arabic_Name.ToString().Contains(search.SrchQuickSearch)
-                            || p.EmployeeCodeNavigation.Name.ToString().Contains(search.SrchQuickSearch)
-                            || (p.OldSalary.ToString()).Contains(search.SrchQuickSearch)
-                            || (p.NewSalary.ToString()).Contains(search.SrchQuickSearch)
-                            || (p.EmployeeCode.ToString()).Contains(search.SrchQuickSearch)
-                            || (p.Serial.ToString()).Contains(search.SrchQuickSearch));
+                             WhereIf(!string.IsNullOrEmpty(search.SrchQuickSearch), p => p.EmployeeCodeNavigation.Arabic_Name.Contains(search.SrchQuickSearch)
+                            || p.EmployeeCodeNavigation.Name.Contains(search.SrchQuickSearch)
+                            || p.OldSalary.ToString().Contains(search.SrchQuickSearch)
+                            || p.NewSalary.ToString().Contains(search.SrchQuickSearch)
+                            || p.EmployeeCode.ToString().Contains(search.SrchQuickSearch)
+                            || p.Serial.ToString().Contains(search.SrchQuickSearch));
             return lstEntities;
         }
         public void Remove(Promotion entity)

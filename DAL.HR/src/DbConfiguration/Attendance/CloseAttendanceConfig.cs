@@ -21,7 +21,7 @@ namespace DAL.HR.DbConfiguration.Attendance
             // tinyint holds 0–255 and smallint holds up to 32767. Larger values fail on save.
             builder.Property(e => e.Period).HasColumnType(PropertiesDataTypeSQL.DataTypeTinyInt);
             builder.Property(e => e.PYear).HasColumnType(PropertiesDataTypeSQL.DataTypeSmallInt);
-            builder.Property(e => e.SectionCode).HasMaxLength(20).IsRequired();
+            builder.Property(e => e.SectionCode).HasMaxLength(PropertiesLengthFields._20_).IsRequired();
             // Unlike the basic-data tables, these audit columns have no database defaults, so the
             // caller must set them.
             builder.Property(e => e.CreatedBy);

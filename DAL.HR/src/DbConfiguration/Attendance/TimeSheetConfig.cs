@@ -4,8 +4,6 @@ using SharedKernel.HR;
 using System;
 using DAL.HR.Entities.Attendance;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
-using SharedKernel.HR;
-using SharedKernel.Global;
 
 namespace DAL.HR.DbConfiguration.Attendance
 {
@@ -344,11 +342,6 @@ namespace DAL.HR.DbConfiguration.Attendance
                     .IsRequired(false)
                     .HasColumnType(PropertiesDataTypeSQL.DataTypeDateTime)
                     .HasColumnName(PropertiesColumnNameSQL.ColumnModificationDate);
-
-
-            builder.Navigation(e => e.Audit).IsRequired();
-
-            
         }
     }
 }

@@ -160,7 +160,7 @@ public class AttendanceSheetRepo : IAttendanceSheetRepo<TimeSheet>, IDisposable
         // previous month to day sp-1 of Month. For example, sp = 21 and Month = 1 give Begin = day
         // 21 of month 12 of Year-1 and End = day 20 of month 1. sp must be a valid day in both
         // months, or the DateTime constructor throws.
-        DateTime EndDate = sp != 1 ? new DateTime((int)search.Year, (int)search.Month, sp - 1) : new DateTime((int)search.Year, (int)search.Month, sp).AddMonths(1);
+        DateTime EndDate = sp != 1 ? new DateTime(search.Year, search.Month, sp - 1) : new DateTime(search.Year, search.Month, sp).AddMonths(1);
         var displayResignationEmployee = Convert.ToBoolean(_context.ConfigParameters.Single(p => p.ConfigKey == "AttendDisplayResignationEmployee").ConfigValue);
         // Employees listed in a close record for these sections and this period are left out of
         // the result below.
