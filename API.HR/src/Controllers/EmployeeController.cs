@@ -110,7 +110,7 @@ namespace API.HR.Controllers
             try
             {
                 _appService.LogData = DAL.HR.LogData.CreateLogData(base.IPAddress, base.ActionBy, base.MenuCode, base.WinUserName, base.IsAuditingDataEnabled);
-                _appService.Save(value, entityCode: 0, countryCode: "");
+                _appService.Save(value, id: 0, countryCode: "");
                 return this.GetOk(value);
             }
             catch (Exception ex)

@@ -98,13 +98,13 @@ namespace BLL.HR.AppServices
                          p => p.EmployeeCode == search.ShrEmployeeCode
                      ).WhereIf(
                          search.SrcContractOldCode.HasValue,
-                         p => (int)p.ContractCodeOld == search.SrcContractOldCode
+                         p => p.ContractCodeOld == search.SrcContractOldCode
                      ).WhereIf(
                          search.SrcContractNewCode.HasValue,
-                         p => (int)p.ContractCodeNew == search.SrcContractNewCode
+                         p => p.ContractCodeNew == search.SrcContractNewCode
                      ).WhereIf(
                          (search.SrchGetDocumentationDone.HasValue),
-                         p => search.SrchGetDocumentationDone.Value == (byte)0 ? p.DocumentationDone == false : p.DocumentationDone == true
+                         p => search.SrchGetDocumentationDone.Value == 0 ? p.DocumentationDone == false : p.DocumentationDone == true
                          );
             }
             // PositionCode becomes "code-name", or empty when the employee has no position.
@@ -308,7 +308,7 @@ namespace BLL.HR.AppServices
         {
             // When the ReadTimeAttandancePayRoll parameter converts to true, the payroll
             // connection is used; otherwise the branch connection is used.
-            var PayrollAndTimeAttendancedb = Convert.ToBoolean(_unitOfWork.ConfigParametersRepo.GetConfigParameterValueByKey(Convert.ToString("ReadTimeAttandancePayRoll")));
+            var PayrollAndTimeAttendancedb = Convert.ToBoolean(_unitOfWork.ConfigParametersRepo.GetConfigParameterValueByKey("ReadTimeAttandancePayRoll"));
             string ConnectionString = PayrollAndTimeAttendancedb ?
                ApplicationContext.ConnectionManager.PayrollConnectionString : ApplicationContext.ConnectionManager.BranchConnectionString;
             return ConnectionString;

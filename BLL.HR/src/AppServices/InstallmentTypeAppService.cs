@@ -55,7 +55,7 @@ public class InstallmentTypeAppService : IInstallmentTypeAppService, ILogData
             query = query.WhereIf(search.IsQuickSearch && !string.IsNullOrEmpty(search.SrchQuickSearch),
                                   p => p.Arabic_Name.Contains(search.SrchQuickSearch)
                                      || p.Name.Contains(search.SrchQuickSearch)
-                                            || p.Serial.ToString() == search.SrchQuickSearch
+                                            || p.Serial == search.SrchQuickSearch
                                   ).AsQueryable();
         }
 

@@ -54,7 +54,7 @@ namespace BLL.HR.AppServices
                 rows = rows
                     .WhereIf(search.IsQuickSearch && !string.IsNullOrEmpty(search.SrchQuickSearch),
                         p => p.Arabic_Name.Contains(search.SrchQuickSearch) ||
-                             p.Name.Contains(search.SrchQuickSearch) || p.Serial.ToString() == search.SrchQuickSearch)
+                             p.Name.Contains(search.SrchQuickSearch) || p.Serial == search.SrchQuickSearch)
                     .AsQueryable();
             }
             var pagingRows = rows.ToPagingResult(search.PagingRequest);

@@ -44,24 +44,24 @@ namespace BLL.HR.AppServices
             // The filter applies only when quick search is on and the text is non-empty; otherwise
             // every penalty is paged. A row matches if the text occurs in the Arabic name, the
             // English name or the serial.
-            var briefcases = _unitOfWork.PenaltiesListRepository.GetAllQueryable().WhereIf(search.IsQuickSearch && !string.IsNullOrEmpty(search.SrchQuickSearch), p =>
+            var query = _unitOfWork.PenaltiesListRepository.GetAllQueryable().WhereIf(search.IsQuickSearch && !string.IsNullOrEmpty(search.SrchQuickSearch), p =>
                                      p.Arabic_Name.Contains(search.SrchQuickSearch) ||
                                      p.Name.Contains(search.SrchQuickSearch) ||
                                      p.PenaltiesListSerial.Contains(search.SrchQuickSearch)
                                     );
 
-            var result = briefcases.ToPagingResult(search.PagingRequest);
+            var result = query.ToPagingResult(search.PagingRequest);
             return _mapper.Map<PagingResult<PenaltiesListGridDto>>(result);
         }
 
         public PenaltiesListDto GetById(short id)
         {
-            var employee = _unitOfWork.PenaltiesListRepository.GetById(id);
+            var entity = _unitOfWork.PenaltiesListRepository.GetById(id);
             // A missing id raises CustomException with the not-exist message instead of returning
             // null.
-            if (employee != null)
+            if (entity != null)
             {
-                return _mapper.Map<PenaltiesListDto>(employee);
+                return _mapper.Map<PenaltiesListDto>(entity);
             };
             throw new CustomException(HRCommonRes.NotExistdata);
         }
@@ -96,8 +96,8 @@ namespace BLL.HR.AppServices
                 entity.PenaltyCode = id.Value;
                 // ShowInRequest is read from the stored row, so an edit keeps the stored value
                 // whatever the model carries.
-                var hadned = _unitOfWork.PenaltiesListRepository.GetById(id.Value)?.ShowInRequest;
-                entity.ShowInRequest = hadned;
+                var showInRequest = _unitOfWork.PenaltiesListRepository.GetById(id.Value)?.ShowInRequest;
+                entity.ShowInRequest = showInRequest;
                 _unitOfWork.PenaltiesListRepository.Edit(id.Value, entity);
             }
 

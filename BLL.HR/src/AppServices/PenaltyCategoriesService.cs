@@ -39,22 +39,22 @@ namespace BLL.HR.AppServices
         {
             // Filters only when quick search is on and the text is non-empty, and matches on the
             // Arabic or English name; serials are not searched.
-            var briefcases = _unitOfWork.PenaltyCategoriesRepository.GetAllQueryable().WhereIf(search.IsQuickSearch && !string.IsNullOrEmpty(search.SrchQuickSearch), p =>
+            var query = _unitOfWork.PenaltyCategoriesRepository.GetAllQueryable().WhereIf(search.IsQuickSearch && !string.IsNullOrEmpty(search.SrchQuickSearch), p =>
                                      p.Arabic_Name.Contains(search.SrchQuickSearch) ||
                                      p.Name.Contains(search.SrchQuickSearch)
                                     );
 
-            var result = briefcases.ToPagingResult(search.PagingRequest);
+            var result = query.ToPagingResult(search.PagingRequest);
             return _mapper.Map<PagingResult<PenaltyCategoriesGridDto>>(result);
         }
 
         public PenaltyCategoriesListDto GetById(int id)
         {
-            var employee = _unitOfWork.PenaltyCategoriesRepository.GetById(id);
+            var entity = _unitOfWork.PenaltyCategoriesRepository.GetById(id);
             // A missing id raises CustomException with the not-exist message.
-            if (employee != null)
+            if (entity != null)
             {
-                return _mapper.Map<PenaltyCategoriesListDto>(employee);
+                return _mapper.Map<PenaltyCategoriesListDto>(entity);
             };
             throw new CustomException(HRCommonRes.NotExistdata);
         }

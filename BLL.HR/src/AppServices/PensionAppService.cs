@@ -51,7 +51,7 @@ namespace BLL.HR.AppServices
                 rows = rows
                     .WhereIf(search.IsQuickSearch && !string.IsNullOrEmpty(search.SrchQuickSearch),
                         p => p.Arabic_Name.Contains(search.SrchQuickSearch) ||
-                             p.Name.Contains(search.SrchQuickSearch) || p.Serial.ToString() == search.SrchQuickSearch)
+                             p.Name.Contains(search.SrchQuickSearch) || p.Serial == search.SrchQuickSearch)
                     .AsQueryable();
             }
             var pagingRows = rows.ToPagingResult(search.PagingRequest);
@@ -81,11 +81,11 @@ namespace BLL.HR.AppServices
             _unitOfWork.LogData = LogData;
             // A missing id raises the not-found error before anything is staged, so nothing is
             // committed.
-            var _payrollGroup = _unitOfWork.PensionRepository.GetById(id);
-            if (_payrollGroup == null)
+            var pension = _unitOfWork.PensionRepository.GetById(id);
+            if (pension == null)
                 throw new CustomException(HRCommonRes.NotExistdata);
 
-            _unitOfWork.PensionRepository.Remove(_payrollGroup);
+            _unitOfWork.PensionRepository.Remove(pension);
             return _unitOfWork.Commit();
         }
 

@@ -39,22 +39,22 @@ namespace BLL.HR.AppServices
         {
             // The filter applies only when quick search is on and the text is non-empty, and it
             // matches the Arabic or English name.
-            var briefcases = _unitOfWork.RelativeTypesRepository.GetAllQueryable().WhereIf(search.IsQuickSearch && !string.IsNullOrEmpty(search.SrchQuickSearch), p =>
+            var query = _unitOfWork.RelativeTypesRepository.GetAllQueryable().WhereIf(search.IsQuickSearch && !string.IsNullOrEmpty(search.SrchQuickSearch), p =>
                                      p.Arabic_Name.Contains(search.SrchQuickSearch) ||
                                      p.Name.Contains(search.SrchQuickSearch)
                                     );
 
-            var result = briefcases.ToPagingResult(search.PagingRequest);
+            var result = query.ToPagingResult(search.PagingRequest);
             return _mapper.Map<PagingResult<RelativeTypesGridDto>>(result);
         }
 
         public RelativeTypesListDto GetById(int id)
         {
-            var employee = _unitOfWork.RelativeTypesRepository.GetById(id);
+            var entity = _unitOfWork.RelativeTypesRepository.GetById(id);
             // A missing id raises CustomException with the not-exist message.
-            if (employee != null)
+            if (entity != null)
             {
-                return _mapper.Map<RelativeTypesListDto>(employee);
+                return _mapper.Map<RelativeTypesListDto>(entity);
             };
             throw new CustomException(HRCommonRes.NotExistdata);
         }

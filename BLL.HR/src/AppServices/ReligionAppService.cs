@@ -66,10 +66,10 @@ namespace BLL.HR.AppServices
 
         public ReligionDto GetById(byte id)
         {
-            var gender = _unitOfWork.ReligionRepository.GetById(id);
-            if (gender != null)
+            var religion = _unitOfWork.ReligionRepository.GetById(id);
+            if (religion != null)
             {
-                return _mapper.Map<ReligionDto>(gender);
+                return _mapper.Map<ReligionDto>(religion);
             }
             throw new CustomException(HRCommonRes.NotExistdata);
         }

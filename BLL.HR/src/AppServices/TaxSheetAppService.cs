@@ -54,7 +54,7 @@ namespace BLL.HR.AppServices
                 rows = rows
                     .WhereIf(search.IsQuickSearch && !string.IsNullOrEmpty(search.SrchQuickSearch),
                         p => p.Arabic_Name.Contains(search.SrchQuickSearch) ||
-                             p.Name.Contains(search.SrchQuickSearch) || p.Serial.ToString() == search.SrchQuickSearch)
+                             p.Name.Contains(search.SrchQuickSearch) || p.Serial == search.SrchQuickSearch)
                     .AsQueryable();
             }
             var pagingRows = rows.ToPagingResult(search.PagingRequest);
@@ -81,11 +81,11 @@ namespace BLL.HR.AppServices
         public int Remove(int id)
         {
             _unitOfWork.LogData = LogData;
-            var _payrollGroup = _unitOfWork.TaxSheetRepository.GetById(id);
-            if (_payrollGroup == null)
+            var taxSheet = _unitOfWork.TaxSheetRepository.GetById(id);
+            if (taxSheet == null)
                 throw new CustomException(HRCommonRes.NotExistdata);
 
-            _unitOfWork.TaxSheetRepository.Remove(_payrollGroup);
+            _unitOfWork.TaxSheetRepository.Remove(taxSheet);
             return _unitOfWork.Commit();
         }
 

@@ -58,10 +58,10 @@ namespace BLL.HR.AppServices
 
         public VacationCollectTypeDto GetById(byte id)
         {
-            var resignationReason = _unitOfWork.VacationCollectTypeRepository.GetById(id);
-            if (resignationReason != null)
+            var vacationCollectType = _unitOfWork.VacationCollectTypeRepository.GetById(id);
+            if (vacationCollectType != null)
             {
-                return _mapper.Map<VacationCollectTypeDto>(resignationReason);
+                return _mapper.Map<VacationCollectTypeDto>(vacationCollectType);
             }
             throw new CustomException(HRCommonRes.NotExistdata);
         }
@@ -73,10 +73,10 @@ namespace BLL.HR.AppServices
         public int Remove(byte id)
         {
             _unitOfWork.LogData = LogData;
-            var resignationReason = _unitOfWork.VacationCollectTypeRepository.GetById(id);
-            _ = resignationReason ?? throw new CustomException(HRCommonRes.NotExistdata);
+            var vacationCollectType = _unitOfWork.VacationCollectTypeRepository.GetById(id);
+            _ = vacationCollectType ?? throw new CustomException(HRCommonRes.NotExistdata);
 
-            _unitOfWork.VacationCollectTypeRepository.Remove(resignationReason);
+            _unitOfWork.VacationCollectTypeRepository.Remove(vacationCollectType);
             return _unitOfWork.Commit();
         }
         public int Save(VacationCollectTypeDto model, byte? id)

@@ -6,7 +6,7 @@ using Models.HR.BasicData.HumanResource;
 namespace BLL.HR.Mapping;
 
 /// <summary>
-/// Maps of the lookups Account to HolidaysMap: entity to list, grid and save DTOs, and the save DTO
+/// Maps of the lookups BankAccountType to HolidaysMap: entity to list, grid and save DTOs, and the save DTO
 /// back to the entity. The Audit members go through the shared CreateModifyDto/Audit map.
 /// </summary>
 public class LookupsAHProfile : Profile
@@ -26,7 +26,6 @@ public class LookupsAHProfile : Profile
         Lookup<Currency, CurrencyListDto, CurrencyGridDto, CurrencyDto>();
         Lookup<DayRate, DayRateListDto, DayRateGridDto, DayRateDto>();
         Lookup<DocumentsTypes, DocumentsTypesListDto, DocumentsTypesGridDto, DocumentsTypesDto>();
-        CreateMap<EducationType, EducationTypeListDto>();
         Lookup<EmployeeGrade, EmployeeGradeListDto, EmployeeGradeGridDto, EmployeeGradeDto>();
         Lookup<Faculty, FacultyListDto, FacultyGridDto, FacultyDto>();
         Lookup<FineSpecialization, FineSpecializationListDto, FineSpecializationGridDto, FineSpecializationDto>();

@@ -184,7 +184,7 @@ namespace BLL.HR.AppServices.Personal
             }
             // Every save, including an edit, resets the resignation date to the fixed future date
             // and the employee type to 0. Any stored resignation date is overwritten.
-            employee.ResignationDate = new DateTime(2112, 12, 12);
+            employee.ResignationDate = _defaultFutureDate;
             employee.EmployeeType = 0;
 
             if (model.SalaryDetails.Any())
@@ -234,7 +234,7 @@ namespace BLL.HR.AppServices.Personal
             var key = !string.IsNullOrEmpty(model.EmployeeGuide) ? model.EmployeeGuide : model.EmployeeCode?.ToString();
             if (!string.IsNullOrEmpty(key) && !string.IsNullOrEmpty(model.UserImage))
             {
-                hrCommonFunctions.SaveUserImage(model.UserImage?.ToString() ?? string.Empty, key);
+                hrCommonFunctions.SaveUserImage(model.UserImage ?? string.Empty, key);
             }
 
             return result;
@@ -245,11 +245,11 @@ namespace BLL.HR.AppServices.Personal
             var insuranceType = _unitOfWork.InsuranceTypeRepository.GetById(model.InsuranceCode ?? 0);
 
             var bandCodes = model.SalaryDetails.Select(p => p.BandCode).ToList();
-            var basisDApta = _unitOfWork.BasisRepository.GetByIds(bandCodes, "BandCode");
+            var basisData = _unitOfWork.BasisRepository.GetByIds(bandCodes, "BandCode");
 
             // Only bands whose basis row has Insurable equal to "B", in any case, count towards
             // either total. A band with no basis row is left out.
-            var basisInsurable = basisDApta.Where(p => p.Insurable?.ToUpper() == "B").ToList();
+            var basisInsurable = basisData.Where(p => p.Insurable?.ToUpper() == "B").ToList();
 
             var basisInsuranceBasicSalary = basisInsurable.Where(p => p.InsuranceBasicSalary == true).ToList();
 
@@ -405,7 +405,7 @@ namespace BLL.HR.AppServices.Personal
                 .ToHashSet();
             // A missing value reads as false. A value other than true or false text makes
             // Convert.ToBoolean throw.
-            var settingLocationIsManadatory = Convert.ToBoolean(_unitOfWork.ConfigParametersRepo.GetConfigParameterValueByKey(Convert.ToString("LocationManadatory")));
+            var settingLocationIsManadatory = Convert.ToBoolean(_unitOfWork.ConfigParametersRepo.GetConfigParameterValueByKey("LocationManadatory"));
             // A user sees employees linked to them in the security table plus employees they
             // created themselves.
             var query = _unitOfWork.EmployeeRepo.GetAllQueryable().Where(p => secUserEmployees.Contains(p.EmployeeCode) || p.Audit.CreatedBy == userCode);

@@ -62,7 +62,7 @@ public class PromotionAppService : HRCommonAppService, IPromotionAppService, ILo
         // With an employee, the lines come from the current salary details, and NewAmount starts
         // equal to Amount so the form opens with no raise. NewCurrencyAmount is left unset here.
         // Without an employee, the lines are the ones saved with the promotion.
-        var result1 = employeeCode > 0
+        var salaryLines = employeeCode > 0
             ? _ResultSalaryDetails.Select(p => new SalaryDetailOldSaveDto
             {
                 EmployeeCode = p.EmployeeCode,
@@ -93,7 +93,7 @@ public class PromotionAppService : HRCommonAppService, IPromotionAppService, ILo
         var result = new PromotionSelectDto()
         {
             EmployeeCode = employeeCode,
-            SalaryDetailOlds = result1
+            SalaryDetailOlds = salaryLines
         };
 
         // The promotion branch wins even when employeeCode is also positive.
@@ -200,7 +200,7 @@ public class PromotionAppService : HRCommonAppService, IPromotionAppService, ILo
             result.Position = _Result.PositionCode;
 
             //ritemwise
-            result.OldSalary = result1.Sum(p => p.NewAmount);
+            result.OldSalary = salaryLines.Sum(p => p.NewAmount);
 
             //old
             result.OldLocation = _Result.LocationCode;
@@ -473,15 +473,15 @@ public class PromotionAppService : HRCommonAppService, IPromotionAppService, ILo
         {
             connection.Open();
             var query = $"SELECT ISNULL(MAX(CAST(Serial AS FLOAT)), 0) + 1 FROM Promotions;";
-            return connection.QuerySingle<double>(query, param: null, commandType: null);
+            return connection.QuerySingle<double>(query);
         }
     }
     private string GetConectionByConfig()
     {
         // The config parameter selects the payroll database when true and the branch database
         // otherwise. Null converts to false. Text other than true or false throws FormatException.
-        bool CheckFund = Convert.ToBoolean(_unitOfWork.ConfigParametersRepo.GetConfigParameterValueByKey(Convert.ToString("ReadTimeAttandancePayRoll")));
-        if (CheckFund == false)
+        bool onPayroll = Convert.ToBoolean(_unitOfWork.ConfigParametersRepo.GetConfigParameterValueByKey("ReadTimeAttandancePayRoll"));
+        if (onPayroll == false)
             return ApplicationContext.ConnectionManager!.BranchConnectionString!;
         else
             return ApplicationContext.ConnectionManager!.PayrollConnectionString!;

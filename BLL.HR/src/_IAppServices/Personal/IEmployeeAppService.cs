@@ -17,10 +17,10 @@ public interface IEmployeeAppService : ILogData
     List<EmployeeDto> GetAll();
     List<EmployeeListDto> GetList();
     /// <summary>
-    /// The defaults for entityCode (0) and countryCode are compiled into callers, so changing them means
+    /// The defaults for id (0) and countryCode are compiled into callers, so changing them means
     /// rebuilding every caller.
     /// </summary>
-    int Save(EmployeeSaveDto model, int entityCode = 0, string countryCode = "");
+    int Save(EmployeeSaveDto model, int id = 0, string countryCode = "");
     int Remove(int id);
 
     /// <summary>
