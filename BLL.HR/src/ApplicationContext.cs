@@ -1,5 +1,3 @@
-using SharedKernel.Global.Helper;
-
 namespace BLL.HR;
 
 /// <summary>
@@ -13,7 +11,7 @@ public static class ApplicationContext
 
     public class Configuration
     {
-        public Language CurrentLanguage => global::DAL.HR.ApplicationContext.AppConfiguration.CurrentLanguage;
+        public SharedKernel.Global.Languages CurrentLanguage => global::DAL.HR.ApplicationContext.AppConfiguration.CurrentLanguage;
         public bool IsArabic => global::DAL.HR.ApplicationContext.AppConfiguration.IsArabic;
         public string CountryCode => global::DAL.HR.ApplicationContext.AppConfiguration.CountryCode;
     }
@@ -23,21 +21,5 @@ public static class ApplicationContext
         public bool SyncWithPayroll => global::DAL.HR.ApplicationContext.ConnectionManager.SyncWithPayroll;
         public string BranchConnectionString => global::DAL.HR.ApplicationContext.ConnectionManager.BranchConnectionString;
         public string PayrollConnectionString => global::DAL.HR.ApplicationContext.ConnectionManager.PayrollConnectionString;
-    }
-
-    /// <summary>
-    /// The current language, comparable with any of the language enums (by member name) or with a
-    /// CurrentLanguage byte code.
-    /// </summary>
-    public readonly struct Language
-    {
-        private readonly bool _isArabic;
-        private Language(bool isArabic) => _isArabic = isArabic;
-        public static implicit operator Language(System.Enum value) => new(value.ToString() == nameof(CurrentLanguage.Arabic));
-        public static implicit operator Language(byte code) => new(code == (byte)CurrentLanguage.Arabic);
-        public static bool operator ==(Language a, Language b) => a._isArabic == b._isArabic;
-        public static bool operator !=(Language a, Language b) => a._isArabic != b._isArabic;
-        public override bool Equals(object obj) => obj is Language other && other._isArabic == _isArabic;
-        public override int GetHashCode() => _isArabic.GetHashCode();
     }
 }

@@ -112,10 +112,10 @@ namespace BLL.HR.AppServices
             // filtered and projected query.
             return ContractsRenewalQuper.Select(p => new ContractsRenewalGridDto
             {
-                EmployeeCode = ApplicationContext.AppConfiguration.CurrentLanguage == (byte)CurrentLanguage.Arabic ? string.Format("{0}", p.EmployeeCodeNavigation.Arabic_Name)
+                EmployeeCode = ApplicationContext.AppConfiguration.CurrentLanguage == SharedKernel.Global.Languages.Arabic ? string.Format("{0}", p.EmployeeCodeNavigation.Arabic_Name)
             : string.Format("{0}", p.EmployeeCodeNavigation.Name),
                 PositionCode = (p.EmployeeCodeNavigation.PositionCodeNavigation != null) ?
-            ApplicationContext.AppConfiguration.CurrentLanguage == (byte)CurrentLanguage.Arabic ? string.Format("{0}-{1}", p.EmployeeCodeNavigation.PositionCode, p.EmployeeCodeNavigation.PositionCodeNavigation.Arabic_Name)
+            ApplicationContext.AppConfiguration.CurrentLanguage == SharedKernel.Global.Languages.Arabic ? string.Format("{0}-{1}", p.EmployeeCodeNavigation.PositionCode, p.EmployeeCodeNavigation.PositionCodeNavigation.Arabic_Name)
             : string.Format("{0}-{1}", p.EmployeeCodeNavigation.PositionCode, p.EmployeeCodeNavigation.PositionCodeNavigation.Name)
                 : string.Empty,
                 ContractsRenewalCode = p.ContractsRenewalCode,
@@ -127,8 +127,8 @@ namespace BLL.HR.AppServices
                 ContractDateNew = HRCommonFunctions.FormatDate(p.ContractDateNew, p.ContractDateNewHijri),
                 ContractExpireDateNew = HRCommonFunctions.FormatDate(p.ContractExpireDateNew, p.ContractExpireDateNewHijri),
                 ContractExpireDateOld = HRCommonFunctions.FormatDate(p.ContractExpireDateOld, p.ContractExpireDateOldHijri),
-                ContractCodeOld = p.ContractCodeOldNavigation != null ? (ApplicationContext.AppConfiguration.CurrentLanguage == (byte)CurrentLanguage.Arabic ? string.Format(" {0}", p.ContractCodeOldNavigation.Arabic_Name) : string.Format(" {0}", p.ContractCodeOldNavigation.Name)) : string.Empty,
-                ContractCodeNew = p.ContractCodeNewNavigation != null ? (ApplicationContext.AppConfiguration.CurrentLanguage == (byte)CurrentLanguage.Arabic ? string.Format(" {0}", p.ContractCodeNewNavigation.Arabic_Name) : string.Format(" {0}", p.ContractCodeNewNavigation.Name)) : string.Empty
+                ContractCodeOld = p.ContractCodeOldNavigation != null ? (ApplicationContext.AppConfiguration.CurrentLanguage == SharedKernel.Global.Languages.Arabic ? string.Format(" {0}", p.ContractCodeOldNavigation.Arabic_Name) : string.Format(" {0}", p.ContractCodeOldNavigation.Name)) : string.Empty,
+                ContractCodeNew = p.ContractCodeNewNavigation != null ? (ApplicationContext.AppConfiguration.CurrentLanguage == SharedKernel.Global.Languages.Arabic ? string.Format(" {0}", p.ContractCodeNewNavigation.Arabic_Name) : string.Format(" {0}", p.ContractCodeNewNavigation.Name)) : string.Empty
             }).ToPagingResult(search.PagingRequest);
         }
 
@@ -245,14 +245,14 @@ namespace BLL.HR.AppServices
                         Serial = p.Serial,
                         DocumentationDone = p.DocumentationDone,
                         RenewalDate = (p.RenewalDate != null) ? p.RenewalDate.Value.ToString("yyyy-MM-dd") : string.Empty,
-                        EmployeeCode = ApplicationContext.AppConfiguration.CurrentLanguage == (byte)CurrentLanguage.Arabic ? string.Format("{0}-{1}", p.EmployeeCode, p.EmployeeCodeNavigation.Arabic_Name)
+                        EmployeeCode = ApplicationContext.AppConfiguration.CurrentLanguage == SharedKernel.Global.Languages.Arabic ? string.Format("{0}-{1}", p.EmployeeCode, p.EmployeeCodeNavigation.Arabic_Name)
                             : string.Format("{0}-{1}", p.EmployeeCodeNavigation.EmployeeCode, p.EmployeeCodeNavigation.Name),
                         ContractDateOld = HRCommonFunctions.FormatDate(p.ContractDateOld, p.ContractDateOldHijri),
                         ContractDateNew = HRCommonFunctions.FormatDate(p.ContractDateNew, p.ContractDateNewHijri),
                         ContractExpireDateNew = HRCommonFunctions.FormatDate(p.ContractExpireDateNew, p.ContractExpireDateNewHijri),
                         ContractExpireDateOld = HRCommonFunctions.FormatDate(p.ContractExpireDateOld, p.ContractExpireDateOldHijri),
-                        ContractCodeNew = p.ContractCodeNewNavigation != null ? (ApplicationContext.AppConfiguration.CurrentLanguage == (byte)CurrentLanguage.Arabic ? string.Format(" {0}", p.ContractCodeNewNavigation.Arabic_Name) : string.Format(" {0}", p.ContractCodeNewNavigation.Name)) : string.Empty,
-                        ContractCodeOld = p.ContractCodeOldNavigation != null ? (ApplicationContext.AppConfiguration.CurrentLanguage == (byte)CurrentLanguage.Arabic ? string.Format(" {0}", p.ContractCodeOldNavigation.Arabic_Name) : string.Format(" {0}", p.ContractCodeOldNavigation.Name)) : string.Empty
+                        ContractCodeNew = p.ContractCodeNewNavigation != null ? (ApplicationContext.AppConfiguration.CurrentLanguage == SharedKernel.Global.Languages.Arabic ? string.Format(" {0}", p.ContractCodeNewNavigation.Arabic_Name) : string.Format(" {0}", p.ContractCodeNewNavigation.Name)) : string.Empty,
+                        ContractCodeOld = p.ContractCodeOldNavigation != null ? (ApplicationContext.AppConfiguration.CurrentLanguage == SharedKernel.Global.Languages.Arabic ? string.Format(" {0}", p.ContractCodeOldNavigation.Arabic_Name) : string.Format(" {0}", p.ContractCodeOldNavigation.Name)) : string.Empty
                     }).ToList();
             // When nothing matches, the result is an empty list, never null.
             if (!ContractsRenewalReturn.Any())

@@ -72,7 +72,7 @@ namespace BLL.HR.AppServices
 
             return EmployeeCriminalInvestigationQuper.Select(p => new EmployeeCriminalInvestigationGridDto
             {
-                EmployeeName = ApplicationContext.AppConfiguration.CurrentLanguage == (byte)CurrentLanguage.Arabic ? string.Format("{0}-{1}", p.EmployeeCode, p.EmployeeCodeNavigation.Arabic_Name) : string.Format("{0}-{1}", p.EmployeeCodeNavigation.EmployeeCode, p.EmployeeCodeNavigation.Name),
+                EmployeeName = ApplicationContext.AppConfiguration.CurrentLanguage == SharedKernel.Global.Languages.Arabic ? string.Format("{0}-{1}", p.EmployeeCode, p.EmployeeCodeNavigation.Arabic_Name) : string.Format("{0}-{1}", p.EmployeeCodeNavigation.EmployeeCode, p.EmployeeCodeNavigation.Name),
                 EmployeeCode = p.EmployeeCode,
                 CardNumber = p.CardNumber,
                 IssueDateStr = FormatDate(p.IssueDate, p.IssueDateHijri, isShowHijriDate),

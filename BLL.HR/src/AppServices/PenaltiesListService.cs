@@ -133,11 +133,11 @@ namespace BLL.HR.AppServices
                     .Select(p => new PenaltiesListWithDescriptionDto
                     {
                         PenaltyCode = p.PenaltyCode,
-                        PenaltyName = p != null ? (ApplicationContext.AppConfiguration.CurrentLanguage == SharedKernel.Global.Enum.Language.Arabic ?string.Format("{0} - {1}", p.PenaltiesListSerial, p.Arabic_Name) : string.Format("{0} - {1}", p.PenaltiesListSerial, p.Name)) : string.Empty,
-                        Description1 = p != null ? (ApplicationContext.AppConfiguration.CurrentLanguage == SharedKernel.Global.Enum.Language.Arabic ? p.DescriptionArabic1 : p.DescriptionEnglish1) : string.Empty,
-                        Description2 = p != null ? (ApplicationContext.AppConfiguration.CurrentLanguage == SharedKernel.Global.Enum.Language.Arabic ? p.DescriptionArabic2 : p.DescriptionEnglish2) : string.Empty,
-                        Description3 = p != null ? (ApplicationContext.AppConfiguration.CurrentLanguage == SharedKernel.Global.Enum.Language.Arabic ? p.DescriptionArabic3 : p.DescriptionEnglish3) : string.Empty,
-                        Description4 = p != null ? (ApplicationContext.AppConfiguration.CurrentLanguage == SharedKernel.Global.Enum.Language.Arabic ? p.DescriptionArabic4 : p.DescriptionEnglish4) : string.Empty,
+                        PenaltyName = p != null ? (ApplicationContext.AppConfiguration.CurrentLanguage == SharedKernel.Global.Languages.Arabic ?string.Format("{0} - {1}", p.PenaltiesListSerial, p.Arabic_Name) : string.Format("{0} - {1}", p.PenaltiesListSerial, p.Name)) : string.Empty,
+                        Description1 = p != null ? (ApplicationContext.AppConfiguration.CurrentLanguage == SharedKernel.Global.Languages.Arabic ? p.DescriptionArabic1 : p.DescriptionEnglish1) : string.Empty,
+                        Description2 = p != null ? (ApplicationContext.AppConfiguration.CurrentLanguage == SharedKernel.Global.Languages.Arabic ? p.DescriptionArabic2 : p.DescriptionEnglish2) : string.Empty,
+                        Description3 = p != null ? (ApplicationContext.AppConfiguration.CurrentLanguage == SharedKernel.Global.Languages.Arabic ? p.DescriptionArabic3 : p.DescriptionEnglish3) : string.Empty,
+                        Description4 = p != null ? (ApplicationContext.AppConfiguration.CurrentLanguage == SharedKernel.Global.Languages.Arabic ? p.DescriptionArabic4 : p.DescriptionEnglish4) : string.Empty,
                     }).ToList();
             return data;
         }

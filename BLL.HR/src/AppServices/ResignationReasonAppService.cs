@@ -67,7 +67,7 @@ namespace BLL.HR.AppServices
                 Arabic_Name = p.Arabic_Name,
                 NotCalculatedWithTurnover = p.NotCalculatedWithTurnover,
                 Closed = p.Closed,
-                GeneralTerminatedReasonName = p.GeneralTerminatedCodeNavigation != null ? ApplicationContext.AppConfiguration.CurrentLanguage == SharedKernel.Global.Dto.AppLanguages.Arabic
+                GeneralTerminatedReasonName = p.GeneralTerminatedCodeNavigation != null ? ApplicationContext.AppConfiguration.CurrentLanguage == SharedKernel.Global.Languages.Arabic
                 ? $" {p.GeneralTerminatedCodeNavigation.Arabic_Name}" : $" {p.GeneralTerminatedCodeNavigation.Name}" : String.Empty,
 
             }).ToPagingResult(search.PagingRequest);

@@ -154,7 +154,7 @@ namespace BLL.HR.AppServices
                 .Where(x => x.Closed == false && x.TaxSheetTemplateCode == taxSheetTemplateCode)
                  .Select(p => new TaxSheetListDto()
                  {
-                     TaxSheetName = AppConfiguration.CurrentLanguage == CultureInfoConst.Arabic ? $"{p.Serial}-{p.Arabic_Name}" : $"{p.Serial}-{p.Name}",
+                     TaxSheetName = AppConfiguration.CurrentLanguage == SharedKernel.Global.Languages.Arabic ? $"{p.Serial}-{p.Arabic_Name}" : $"{p.Serial}-{p.Name}",
                      TaxSheetCode = p.TaxSheetCode
                  })
                  .ToList();

@@ -11,15 +11,6 @@ namespace SharedKernel.Global
     public enum Languages { Arabic, English }
 }
 
-namespace SharedKernel.Global.Enum
-{
-    /// <summary>Language value comparable with AppConfiguration.CurrentLanguage.</summary>
-    public static class Language
-    {
-        public const Languages Arabic = Languages.Arabic;
-    }
-}
-
 namespace SharedKernel.Global.Entities
 {
     /// <summary>Owned audit stamp carried by entities.</summary>

@@ -1,4 +1,4 @@
-// Stands in for the maker's framework: SharedKernel.Global.Dto (search request, audit stamp, branch row, language constants).
+// Stands in for the maker's framework: SharedKernel.Global.Dto (search request, audit stamp, branch row).
 using DALTATO.ExtensionMethods.Paging;
 
 namespace SharedKernel.Global.Dto
@@ -41,15 +41,5 @@ namespace SharedKernel.Global.Dto
         public string PayrollServerName { get; set; }
         public string PayrollDataBaseName { get; set; }
         public string LogDatabaseName { get; set; }
-    }
-
-    public static class AppLanguages
-    {
-        public const Languages Arabic = Languages.Arabic;
-    }
-
-    public static class CultureInfoConst
-    {
-        public const Languages Arabic = Languages.Arabic;
     }
 }

@@ -16,8 +16,6 @@ namespace SharedKernel.Global.Helper
         }
     }
 
-    public enum CurrentLanguage : byte { Arabic = 1, English = 2 }
-
     public static class ConfigParametersKeys
     {
         public const string WFShowHijriDate = "WFShowHijriDate";
