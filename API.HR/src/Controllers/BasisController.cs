@@ -16,7 +16,6 @@ using System.Net;
 using SharedKernel.Global.Dto;
 using Microsoft.Extensions.Configuration;
 using DALTATO.Integration;
-using SharedKernel.Global.Dto;
 namespace API.HR.Controllers
 {
 

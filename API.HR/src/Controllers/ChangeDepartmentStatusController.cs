@@ -65,7 +65,7 @@ public class ChangeDepartmentStatusController : DALTATOControllerBaseController
 
     {
         value.SystemType = 1;
-        value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, FillOptions.Edit);
+        value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, FillOptions.Modify);
 
         try
         {
@@ -135,8 +135,8 @@ public class ChangeDepartmentStatusController : DALTATOControllerBaseController
     {
         try
         {
-            var serial = _appService.GetPromotionForNew(employeeCode);
-            return GetOk(serial);
+            var dto = _appService.GetPromotionForNew(employeeCode);
+            return GetOk(dto);
         }
         catch (Exception ex)
         {
@@ -165,8 +165,8 @@ public class ChangeDepartmentStatusController : DALTATOControllerBaseController
     {
         try
         {
-            var flag = _appService.CheckExistingOpenItem(employeeCode, 0);
-            return GetOk(flag);
+            var hasOpenPromotion = _appService.CheckExistingOpenItem(employeeCode, 0);
+            return GetOk(hasOpenPromotion);
         }
         catch (Exception ex)
         {

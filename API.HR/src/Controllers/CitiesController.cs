@@ -71,12 +71,11 @@ namespace API.HR.Controllers
             }
         }
 
-        [SharedKernel.Global.Filters.DALTATOPermissionAction(4051,
-                                                                  4053)]
+        [SharedKernel.Global.Filters.DALTATOPermissionAction(4051, 4053)]
         [HttpPut("{id}")]
         public async Task<IActionResult> Put(int id, CitiesDto value)
         {
-            value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, SharedKernel.Global.FillOptions.Put);
+            value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, SharedKernel.Global.FillOptions.Modify);
             try
             {
                 _appService.LogData = DAL.HR.LogData.CreateLogData(IPAddress, ActionBy, MenuCode, WinUserName, IsAuditingDataEnabled);
@@ -91,12 +90,11 @@ namespace API.HR.Controllers
             }
         }
 
-        [SharedKernel.Global.Filters.DALTATOPermissionAction(4050,
-                                                                 4053)]
+        [SharedKernel.Global.Filters.DALTATOPermissionAction(4050, 4053)]
         [HttpPost]
         public async Task<IActionResult> Post([FromBody] CitiesDto value)
         {
-            value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, SharedKernel.Global.FillOptions.Post);
+            value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, SharedKernel.Global.FillOptions.Add);
             try
             {
                 _appService.LogData = DAL.HR.LogData.CreateLogData(IPAddress, ActionBy, MenuCode, WinUserName, IsAuditingDataEnabled);

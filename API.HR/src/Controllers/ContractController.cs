@@ -22,9 +22,8 @@ namespace API.HR.Controllers
 			_appService = appService;
 		}
 
-        [SharedKernel.Global.Filters.DALTATOPermissionAction(
-            4061
-            )]		[HttpGet]
+        [SharedKernel.Global.Filters.DALTATOPermissionAction(4061)]
+		[HttpGet]
 		public async Task<IActionResult> GetContract()
 		{
 
@@ -60,9 +59,8 @@ namespace API.HR.Controllers
 			}
 		}
 
-        [SharedKernel.Global.Filters.DALTATOPermissionAction(
-            4063
-            )]        [HttpGet("{id}")]
+        [SharedKernel.Global.Filters.DALTATOPermissionAction(4063)]
+		[HttpGet("{id}")]
 		public async Task<IActionResult> Get(byte id)
 		{
 
@@ -80,15 +78,12 @@ namespace API.HR.Controllers
 			}
 		}
 
-        [SharedKernel.Global.Filters.DALTATOPermissionAction(
-            4063,
-            4065
-            )]
+        [SharedKernel.Global.Filters.DALTATOPermissionAction(4063, 4065)]
         [HttpPut("{id}")]
 		public async Task<IActionResult> Put(byte id, ContractDto value)
 		{
 
-			value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, SharedKernel.Global.FillOptions.Put);
+			value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, SharedKernel.Global.FillOptions.Modify);
 			try
 			{
 				_appService.LogData = DAL.HR.LogData.CreateLogData(IPAddress, ActionBy, MenuCode, WinUserName, IsAuditingDataEnabled);
@@ -104,14 +99,11 @@ namespace API.HR.Controllers
 			}
 		}
 
-        [SharedKernel.Global.Filters.DALTATOPermissionAction(
-            4062,
-            4065
-            )]
+        [SharedKernel.Global.Filters.DALTATOPermissionAction(4062, 4065)]
         [HttpPost]
 		public async Task<IActionResult> Post([FromBody] ContractDto value)
 		{
-			value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, SharedKernel.Global.FillOptions.Post);
+			value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, SharedKernel.Global.FillOptions.Add);
 			try
 			{
 				_appService.LogData = DAL.HR.LogData.CreateLogData(IPAddress, ActionBy, MenuCode, WinUserName, IsAuditingDataEnabled);
@@ -126,9 +118,7 @@ namespace API.HR.Controllers
 
 		}
 
-        [SharedKernel.Global.Filters.DALTATOPermissionAction(
-            4064
-            )]
+        [SharedKernel.Global.Filters.DALTATOPermissionAction(4064)]
         [HttpDelete("{id}")]
 		public async Task<IActionResult> Delete(byte id)
 		{
@@ -146,9 +136,8 @@ namespace API.HR.Controllers
 			}
 		}
 
-        [SharedKernel.Global.Filters.DALTATOPermissionAction(
-            4061
-            )]		[HttpPost]
+        [SharedKernel.Global.Filters.DALTATOPermissionAction(4061)]
+		[HttpPost]
 		[Route("GetContractSearch")]
 		public async Task<IActionResult> GetContractSearch(QuickSearchDto search)
 		{

@@ -21,9 +21,8 @@ namespace API.HR.Controllers
             _appService = appService;
         }
 
-        [SharedKernel.Global.Filters.DALTATOPermissionAction(
-            4055
-            )]        [HttpGet]
+        [SharedKernel.Global.Filters.DALTATOPermissionAction(4055)]
+        [HttpGet]
         public async Task<IActionResult> GetContractGroup()
         {
 
@@ -59,9 +58,8 @@ namespace API.HR.Controllers
             }
         }
 
-        [SharedKernel.Global.Filters.DALTATOPermissionAction(
-            4057
-            )]        [HttpGet("{id}")]
+        [SharedKernel.Global.Filters.DALTATOPermissionAction(4057)]
+        [HttpGet("{id}")]
         public async Task<IActionResult> Get(byte id)
         {
 
@@ -79,15 +77,12 @@ namespace API.HR.Controllers
             }
         }
 
-        [SharedKernel.Global.Filters.DALTATOPermissionAction(
-            4057,
-            4059
-            )]
+        [SharedKernel.Global.Filters.DALTATOPermissionAction(4057, 4059)]
         [HttpPut("{id}")]
         public async Task<IActionResult> Put(byte id, SubContractGroupsDto value)
         {
 
-            value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, SharedKernel.Global.FillOptions.Put);
+            value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, SharedKernel.Global.FillOptions.Modify);
 			value.MDT = ActionDate;
 			try
             {
@@ -104,15 +99,12 @@ namespace API.HR.Controllers
             }
         }
 
-        [SharedKernel.Global.Filters.DALTATOPermissionAction(
-            4056,
-            4059
-            )]
+        [SharedKernel.Global.Filters.DALTATOPermissionAction(4056, 4059)]
         [HttpPost]
 
         public async Task<IActionResult> Post([FromBody] SubContractGroupsDto value)
         {
-            value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, SharedKernel.Global.FillOptions.Post);
+            value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, SharedKernel.Global.FillOptions.Add);
 			value.MDT = ActionDate;
 			try
             {
@@ -128,9 +120,7 @@ namespace API.HR.Controllers
 
         }
 
-        [SharedKernel.Global.Filters.DALTATOPermissionAction(
-            4058
-            )]
+        [SharedKernel.Global.Filters.DALTATOPermissionAction(4058)]
         [HttpDelete("{id}")]
         public async Task<IActionResult> Delete(byte id)
         {
@@ -148,9 +138,8 @@ namespace API.HR.Controllers
             }
         }
 
-        [SharedKernel.Global.Filters.DALTATOPermissionAction(
-            4055
-            )]        [HttpPost]
+        [SharedKernel.Global.Filters.DALTATOPermissionAction(4055)]
+        [HttpPost]
         [Route("GetContractGroupSearch")]
         public async Task<IActionResult> GetContractGroupSearch(QuickSearchDto search)
         {

@@ -92,9 +92,9 @@ namespace API.HR.Controllers
         public async Task<IActionResult> Put(byte id, CurrencyDto value)
         {
             // This runs before the try block, so an exception while building the stamp is not
-            // routed through DALTATOException.GetException. EditOptions here, versus AddOptions
+            // routed through DALTATOException.GetException. Modify here, versus Add
             // in Post, selects how CreateModifyDto fills the stamp.
-            value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, FillOptions.EditOptions);
+            value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, FillOptions.Modify);
 
             try
             {
@@ -116,7 +116,7 @@ namespace API.HR.Controllers
         [HttpPost]
         public async Task<IActionResult> Post([FromBody] CurrencyDto value)
         {
-            value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, FillOptions.AddOptions);
+            value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, FillOptions.Add);
 
             try
             {

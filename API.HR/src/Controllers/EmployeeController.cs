@@ -105,7 +105,7 @@ namespace API.HR.Controllers
             value.Audit = CreateModifyDto.CreateFactory(
                 this.ActionBy,
                 this.ActionDate,
-                SharedKernel.Global.FillOptions.Create);
+                SharedKernel.Global.FillOptions.Add);
 
             try
             {
@@ -193,8 +193,8 @@ namespace API.HR.Controllers
         {
             try
             {
-                var factor = this._appService.CalcMonthlyTax(amount);
-                return this.GetOk(factor);
+                var monthlyTax = this._appService.CalcMonthlyTax(amount);
+                return this.GetOk(monthlyTax);
             }
             catch (Exception ex)
             {

@@ -77,7 +77,7 @@ namespace API.HR.Controllers
         [HttpPut("{id}")]
         public async Task<IActionResult> Put(int id, EmployeeGradeDto value)
         {
-            value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, FillOptions.Edition);
+            value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, FillOptions.Modify);
             try
             {   
                 this._appService.LogData = LogData.CreateLogData(IPAddress, ActionBy, MenuCode, WinUserName, IsAuditingDataEnabled);
@@ -96,7 +96,7 @@ namespace API.HR.Controllers
         public async Task<IActionResult> Post([FromBody] EmployeeGradeDto value)
         {
 
-            value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, FillOptions.Insertion);
+            value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, FillOptions.Add);
             try
             {
                 this._appService.LogData = LogData.CreateLogData(IPAddress, ActionBy, MenuCode, WinUserName, IsAuditingDataEnabled);

@@ -87,7 +87,7 @@ namespace API.HR.Controllers
             value.Audit = CreateModifyDto.CreateFactory(
                 this.ActionBy,
                 this.ActionDate,
-                SharedKernel.Global.FillOptions.Create);
+                SharedKernel.Global.FillOptions.Add);
 
             try
             {

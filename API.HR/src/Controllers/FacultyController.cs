@@ -89,9 +89,9 @@ namespace API.HR.Controllers
         [HttpPut("{id}")]
         public async Task<IActionResult> Put(short id, FacultyDto value)
         {
-            // The Edit stamp is built before the try block, so an exception here is not passed to
+            // The Modify stamp is built before the try block, so an exception here is not passed to
             // GetException.
-            value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, FillOptions.Edit);
+            value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, FillOptions.Modify);
             try
             {
                 // LogData reaches the service through a property, not a parameter. Setting it
@@ -113,8 +113,8 @@ namespace API.HR.Controllers
         [HttpPost]
         public async Task<IActionResult> Post([FromBody] FacultyDto value)
         {
-            // FillOptions.Created marks this stamp as a creation, where Put uses FillOptions.Edit.
-            value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, FillOptions.Created);
+            // FillOptions.Add marks this stamp as a creation, where Put uses FillOptions.Modify.
+            value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, FillOptions.Add);
             try
             {
                 _appService.LogData = LogData.CreateLogData(IPAddress, ActionBy, MenuCode, WinUserName, IsAuditingDataEnabled);

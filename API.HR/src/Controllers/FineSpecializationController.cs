@@ -129,8 +129,8 @@ namespace API.HR.Controllers
         [HttpPost]
         public async Task<IActionResult> Post([FromBody] FineSpecializationDto value)
         {
-            // FillOptions.Save marks the audit as a creation, where Put uses Modify.
-            value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, FillOptions.Save);
+            // FillOptions.Add marks the audit as a creation, where Put uses Modify.
+            value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, FillOptions.Add);
             try
             {
                 _appService.LogData = DAL.HR.LogData.CreateLogData(IPAddress, ActionBy, MenuCode, WinUserName, IsAuditingDataEnabled);

@@ -75,7 +75,7 @@ namespace API.HR.Controllers
         [HttpPut("{id}")]
         public async Task<IActionResult> Put(int id, GeneralTerminatedReasonDto value)
         {
-            value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, FillOptions.Edition);
+            value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, FillOptions.Modify);
             try
             {
                 this._appService.LogData = LogData.CreateLogData(IPAddress, ActionBy, MenuCode, WinUserName, IsAuditingDataEnabled);
@@ -93,7 +93,7 @@ namespace API.HR.Controllers
         public async Task<IActionResult> Post([FromBody] GeneralTerminatedReasonDto value)
         {
 
-            value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, FillOptions.Insertion);
+            value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, FillOptions.Add);
             try
             {
                 this._appService.LogData = LogData.CreateLogData(IPAddress, ActionBy, MenuCode, WinUserName, IsAuditingDataEnabled);

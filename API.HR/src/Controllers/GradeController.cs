@@ -1,7 +1,7 @@
 /*
  * Serves the grade reference list over HTTP by forwarding each action to an injected grade
  * application service and wrapping its answer with GetOk. Reads pass straight through. Put and
- * Post first attach an audit record to the DTO, marked Modify or Save. Put, Post and Delete then
+ * Post first attach an audit record to the DTO, marked Modify or Add. Put, Post and Delete then
  * all assign the service a new LogData from the base controller's caller values before calling
  * Save or Remove. Every action converts any exception into a response through the shared exception
  * helper.
@@ -129,8 +129,8 @@ namespace API.HR.Controllers
         [HttpPost]
         public async Task<IActionResult> Post([FromBody] GradeDto value)
         {
-            // FillOptions.Save builds a creation audit, in contrast with Modify on Put.
-            value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, FillOptions.Save);
+            // FillOptions.Add builds a creation audit, in contrast with Modify on Put.
+            value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, FillOptions.Add);
             try
             {
                 _appService.LogData = DAL.HR.LogData.CreateLogData(IPAddress, ActionBy, MenuCode, WinUserName, IsAuditingDataEnabled);

@@ -106,9 +106,9 @@ namespace API.HR.Controllers
         [HttpPut("{id}")]
         public async Task<IActionResult> Put(int id, HealthInsuranceTypeDto value)
         {
-            // Put passes FillOptions.Obligatory and Post passes FillOptions.Null. This line sits
+            // Put passes FillOptions.Modify and Post passes FillOptions.Add. This line sits
             // before the try, so an exception here does not go through GetException.
-            value.Audit = SharedKernel.Global.Dto.CreateModifyDto.CreateFactory(ActionBy, ActionDate, SharedKernel.Global.FillOptions.Obligatory);
+            value.Audit = SharedKernel.Global.Dto.CreateModifyDto.CreateFactory(ActionBy, ActionDate, SharedKernel.Global.FillOptions.Modify);
 
             try
             {
@@ -130,7 +130,7 @@ namespace API.HR.Controllers
         [HttpPost]
         public async Task<IActionResult> Post([FromBody] HealthInsuranceTypeDto value)
         {
-            value.Audit = SharedKernel.Global.Dto.CreateModifyDto.CreateFactory(ActionBy, ActionDate, SharedKernel.Global.FillOptions.Null);
+            value.Audit = SharedKernel.Global.Dto.CreateModifyDto.CreateFactory(ActionBy, ActionDate, SharedKernel.Global.FillOptions.Add);
 
             try
             {

@@ -120,7 +120,7 @@ namespace API.HR.Controllers
         {
             // Runs outside the try, so a failure while building the audit stamp is not turned into
             // a GetException response.
-            value.Audit = SharedKernel.Global.Dto.CreateModifyDto.CreateFactory(ActionBy, ActionDate, SharedKernel.Global.FillOptions.Obligatory);
+            value.Audit = SharedKernel.Global.Dto.CreateModifyDto.CreateFactory(ActionBy, ActionDate, SharedKernel.Global.FillOptions.Modify);
 
             try
             {
@@ -139,9 +139,9 @@ namespace API.HR.Controllers
         [HttpPost]
         public async Task<IActionResult> Post([FromBody] HolidaysMapDto value)
         {
-            // Post passes FillOptions.Null where Put passes FillOptions.Obligatory; this is the
+            // Post passes FillOptions.Add where Put passes FillOptions.Modify; this is the
             // only difference in how the two stamp Audit.
-            value.Audit = SharedKernel.Global.Dto.CreateModifyDto.CreateFactory(ActionBy, ActionDate, SharedKernel.Global.FillOptions.Null);
+            value.Audit = SharedKernel.Global.Dto.CreateModifyDto.CreateFactory(ActionBy, ActionDate, SharedKernel.Global.FillOptions.Add);
 
             try
             {

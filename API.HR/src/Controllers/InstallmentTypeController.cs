@@ -91,7 +91,7 @@ namespace API.HR.Controllers
         {
             // The stamp is created outside the try block, so an exception thrown here escapes the
             // DALTATOException.GetException handling.
-            value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, FillOptions.EditOptions);
+            value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, FillOptions.Modify);
 
             try
             {
@@ -113,9 +113,9 @@ namespace API.HR.Controllers
         [HttpPost]
         public async Task<IActionResult> Post([FromBody] InstallmentTypeDto value)
         {
-            // AddOptions, rather than EditOptions, tells CreateModifyDto to fill the stamp for a
+            // Add, rather than Modify, tells CreateModifyDto to fill the stamp for a
             // new record.
-            value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, FillOptions.AddOptions);
+            value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, FillOptions.Add);
 
             try
             {

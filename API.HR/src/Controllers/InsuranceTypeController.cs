@@ -87,8 +87,8 @@ namespace API.HR.Controllers
         public async Task<IActionResult> Put(byte id, InsuranceTypeDto value)
         {
             // This is built before the try block, so an exception here is not converted by
-            // DALTATOException.GetException. EditOptions selects the modification fill.
-            value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, FillOptions.EditOptions);
+            // DALTATOException.GetException. Modify selects the modification fill.
+            value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, FillOptions.Modify);
 
             try
             {
@@ -110,8 +110,8 @@ namespace API.HR.Controllers
         [HttpPost]
         public async Task<IActionResult> Post([FromBody] InsuranceTypeDto value)
         {
-            // AddOptions makes CreateModifyDto fill the stamp for a new record.
-            value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, FillOptions.AddOptions);
+            // Add makes CreateModifyDto fill the stamp for a new record.
+            value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, FillOptions.Add);
 
             try
             {

@@ -102,9 +102,9 @@ namespace API.HR.Controllers
         [HttpPut("{id}")]
         public async Task<IActionResult> Put(byte id, InsurerDto value)
         {
-            // Built before the try with FillOptions.Obligatory; Post uses FillOptions.Null. A
+            // Built before the try with FillOptions.Modify; Post uses FillOptions.Add. A
             // failure here does not reach GetException.
-            value.Audit = SharedKernel.Global.Dto.CreateModifyDto.CreateFactory(ActionBy, ActionDate, SharedKernel.Global.FillOptions.Obligatory);
+            value.Audit = SharedKernel.Global.Dto.CreateModifyDto.CreateFactory(ActionBy, ActionDate, SharedKernel.Global.FillOptions.Modify);
 
             try
             {
@@ -123,7 +123,7 @@ namespace API.HR.Controllers
         [HttpPost]
         public async Task<IActionResult> Post([FromBody] InsurerDto value)
         {
-            value.Audit = SharedKernel.Global.Dto.CreateModifyDto.CreateFactory(ActionBy, ActionDate, SharedKernel.Global.FillOptions.Null);
+            value.Audit = SharedKernel.Global.Dto.CreateModifyDto.CreateFactory(ActionBy, ActionDate, SharedKernel.Global.FillOptions.Add);
 
             try
             {
@@ -147,9 +147,7 @@ namespace API.HR.Controllers
             try
             {
                 _appService.LogData = DAL.HR.LogData.CreateLogData(IPAddress, ActionBy, MenuCode, WinUserName, IsAuditingDataEnabled);
-                // Remove takes an int here, and widening a byte to int is exact, so an id of 200
-                // arrives as 200.
-                _appService.Remove((int)id);
+                _appService.Remove(id);
                 return GetOk(HttpStatusCode.OK);
             }
             catch (Exception ex)

@@ -40,8 +40,7 @@ namespace API.HR.Controllers
 
 
         /// <summary>
-        /// Unlike the full-list actions in the other settings controllers, this one has no
-        /// permission attribute.
+        /// Has no permission attribute.
         /// </summary>
         [HttpGet]
         public async Task<IActionResult> GetKeepingType()
@@ -103,9 +102,9 @@ namespace API.HR.Controllers
         [DALTATOPermissionAction(4342, 4344)]
         public async Task<IActionResult> Put(int id, Models.HR.KeepingTypeDto value)
         {
-            // Obligatory here against Null in Post is the only difference between the two audit
+            // Modify here against Add in Post is the only difference between the two audit
             // stamps. It runs before the try, so a failure here skips GetException.
-            value.Audit = SharedKernel.Global.Dto.CreateModifyDto.CreateFactory(ActionBy, ActionDate, SharedKernel.Global.FillOptions.Obligatory);
+            value.Audit = SharedKernel.Global.Dto.CreateModifyDto.CreateFactory(ActionBy, ActionDate, SharedKernel.Global.FillOptions.Modify);
 
             try
             {
@@ -126,7 +125,7 @@ namespace API.HR.Controllers
         [DALTATOPermissionAction(4341, 4344)]
         public async Task<IActionResult> Post([FromBody] Models.HR.KeepingTypeDto value)
         {
-            value.Audit = SharedKernel.Global.Dto.CreateModifyDto.CreateFactory(ActionBy, ActionDate, SharedKernel.Global.FillOptions.Null);
+            value.Audit = SharedKernel.Global.Dto.CreateModifyDto.CreateFactory(ActionBy, ActionDate, SharedKernel.Global.FillOptions.Add);
 
             try
             {

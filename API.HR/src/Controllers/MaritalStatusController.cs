@@ -89,9 +89,9 @@ namespace API.HR.Controllers
         public async Task<IActionResult> Put(byte id, MaritalStatusDto value)
         {
             // This sits outside the try block, so an exception while building the stamp is not
-            // converted by DALTATOException.GetException. EditOptions selects the modification
+            // converted by DALTATOException.GetException. Modify selects the modification
             // fill.
-            value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, FillOptions.EditOptions);
+            value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, FillOptions.Modify);
 
             try
             {
@@ -113,8 +113,8 @@ namespace API.HR.Controllers
         [HttpPost]
         public async Task<IActionResult> Post([FromBody] MaritalStatusDto value)
         {
-            // AddOptions makes CreateModifyDto fill the stamp for a newly created record.
-            value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, FillOptions.AddOptions);
+            // Add makes CreateModifyDto fill the stamp for a newly created record.
+            value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, FillOptions.Add);
 
             try
             {

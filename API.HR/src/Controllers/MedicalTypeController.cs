@@ -101,12 +101,12 @@ namespace API.HR.Controllers
         [HttpPut("{id}")]
         public async Task<IActionResult> Put(int id, MedicalTypeDto value)
         {
-            // ModifyOnly is used here and InsertOnly is used in Post. The stamp is set before the
+            // Modify is used here and Add is used in Post. The stamp is set before the
             // try, so it comes ahead of logging and saving.
             value.Audit = CreateModifyDto.CreateFactory(
                 actionBy: ActionBy,
                 actionDate: ActionDate,
-                (SharedKernel.Global.FillOptions.ModifyOnly));
+                SharedKernel.Global.FillOptions.Modify);
             try
             {
                 // LogData is assigned right before the write, so it holds this request's IP
@@ -133,7 +133,7 @@ namespace API.HR.Controllers
             value.Audit = CreateModifyDto.CreateFactory(
                 actionBy: ActionBy,
                 actionDate: ActionDate,
-                (SharedKernel.Global.FillOptions.InsertOnly));
+                SharedKernel.Global.FillOptions.Add);
             try
             {
                 _appService.LogData = LogData.CreateLogData( IPAddress, ActionBy, MenuCode, WinUserName, IsAuditingDataEnabled);

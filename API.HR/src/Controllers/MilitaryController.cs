@@ -97,12 +97,12 @@ namespace API.HR.Controllers
         [HttpPut("{id}")]
         public async Task<IActionResult> Put(byte id, MilitaryDto value)
         {
-            // The audit stamp uses ModifyOnly for updates and InsertOnly in Post. It is created
+            // The audit stamp uses Modify for updates and Add in Post. It is created
             // outside the try, before LogData and Save.
             value.Audit = CreateModifyDto.CreateFactory(
                 actionBy: ActionBy,
                 actionDate: ActionDate,
-                (SharedKernel.Global.FillOptions.ModifyOnly));
+                SharedKernel.Global.FillOptions.Modify);
             try
             {
                 // LogData is filled from the current request's IP address, user, menu code and
@@ -130,7 +130,7 @@ namespace API.HR.Controllers
             value.Audit = CreateModifyDto.CreateFactory(
                 actionBy: ActionBy,
                 actionDate: ActionDate,
-                (SharedKernel.Global.FillOptions.InsertOnly));
+                SharedKernel.Global.FillOptions.Add);
             try
             {
                 _appService.LogData = LogData.CreateLogData(IPAddress, ActionBy, MenuCode, WinUserName, IsAuditingDataEnabled);

@@ -101,12 +101,12 @@ namespace API.HR.Controllers
         [HttpPut("{id}")]
         public async Task<IActionResult> Put(byte id, NationalityDto value)
         {
-            // Uses ModifyOnly here, against InsertOnly in Post. The stamp is set before the try,
+            // Uses Modify here, against Add in Post. The stamp is set before the try,
             // so it is in place before logging and saving start.
             value.Audit = CreateModifyDto.CreateFactory(
                 actionBy: ActionBy,
                 actionDate: ActionDate,
-                (SharedKernel.Global.FillOptions.ModifyOnly));
+                SharedKernel.Global.FillOptions.Modify);
             try
             {
                 // LogData captures this request's IP address, acting user, menu code, Windows user
@@ -132,7 +132,7 @@ namespace API.HR.Controllers
             value.Audit = CreateModifyDto.CreateFactory(
                 actionBy: ActionBy,
                 actionDate: ActionDate,
-                (SharedKernel.Global.FillOptions.InsertOnly));
+                SharedKernel.Global.FillOptions.Add);
             try
             {
                 _appService.LogData = LogData.CreateLogData(IPAddress, ActionBy, MenuCode, WinUserName, IsAuditingDataEnabled);

@@ -89,9 +89,9 @@ namespace API.HR.Controllers
         public async Task<IActionResult> Put(int id, PayrollGroupDto value)
         {
             // This runs before the try block, so an exception from CreateFactory does not go
-            // through GetException. FillOptions.Edit marks the stamp as an edit. Post uses
-            // FillOptions.Created.
-            value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, FillOptions.Edit);
+            // through GetException. FillOptions.Modify marks the stamp as an edit. Post uses
+            // FillOptions.Add.
+            value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, FillOptions.Modify);
             try
             {
                 // The service receives the caller's IP address, user, menu code, Windows user name
@@ -114,12 +114,12 @@ namespace API.HR.Controllers
         [HttpPost]
         public async Task<IActionResult> Post([FromBody] PayrollGroupDto value)
         {
-            value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, FillOptions.Created);
+            value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, FillOptions.Add);
             try
             {
                 _appService.LogData = LogData.CreateLogData(IPAddress, ActionBy, MenuCode, WinUserName, IsAuditingDataEnabled);
                 // Save without an id is the create path. The response is the same DTO that was
-                // posted, carrying its Created audit stamp.
+                // posted, carrying its Add audit stamp.
                 _appService.Save(value);
                 return GetOk(value);
             }

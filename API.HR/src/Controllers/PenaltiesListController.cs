@@ -82,10 +82,7 @@ namespace API.HR.Controllers
         {
             try
             {
-                // The route id is a byte, widened to short for GetById. Any byte value fits a
-                // short, so ids 0 to 255 pass through unchanged, and larger ids cannot be
-                // requested through this route.
-                var res = _appService.GetById((short)id);
+                var res = _appService.GetById(id);
                 return GetOk(res);
             }
             catch (System.Exception ex)
@@ -102,12 +99,12 @@ namespace API.HR.Controllers
         [HttpPut("{id}")]
         public async Task<IActionResult> Put(byte id, PenaltiesListDto value)
         {
-            // ModifyOnly marks this as an update stamp, against InsertOnly in Post. It is assigned
+            // Modify marks this as an update stamp, against Add in Post. It is assigned
             // before the try and before LogData and Save.
             value.Audit = CreateModifyDto.CreateFactory(
                 actionBy: ActionBy,
                 actionDate: ActionDate,
-                (SharedKernel.Global.FillOptions.ModifyOnly));
+                SharedKernel.Global.FillOptions.Modify);
             try
             {
                 // LogData takes the current request's IP address, user, menu code, Windows user
@@ -134,7 +131,7 @@ namespace API.HR.Controllers
             value.Audit = CreateModifyDto.CreateFactory(
                 actionBy: ActionBy,
                 actionDate: ActionDate,
-                (SharedKernel.Global.FillOptions.InsertOnly));
+                SharedKernel.Global.FillOptions.Add);
             try
             {
                 _appService.LogData = LogData.CreateLogData(IPAddress, ActionBy, MenuCode, WinUserName, IsAuditingDataEnabled);
@@ -155,8 +152,6 @@ namespace API.HR.Controllers
             try
             {
                 _appService.LogData = LogData.CreateLogData(IPAddress, ActionBy, MenuCode, WinUserName, IsAuditingDataEnabled);
-                // Unlike Get, which casts to short, this action passes the byte id to Remove as it
-                // is.
                 _appService.Remove(id);
                 // The success payload is the HttpStatusCode.OK enum value, not the removed entry.
                 return GetOk(HttpStatusCode.OK);

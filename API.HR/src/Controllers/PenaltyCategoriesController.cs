@@ -164,8 +164,8 @@ namespace API.HR.Controllers
         [HttpPost]
         public async Task<IActionResult> Post([FromBody] PenaltyCategoriesDto value)
         {
-            // Same stamping as Put, but with FillOptions.Create, and it also runs before the try.
-            value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, FillOptions.Create);
+            // Same stamping as Put, but with FillOptions.Add, and it also runs before the try.
+            value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, FillOptions.Add);
             try
             {
                _appService.LogData =  LogData.CreateLogData(IPAddress, ActionBy, MenuCode

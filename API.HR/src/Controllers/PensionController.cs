@@ -90,7 +90,7 @@ namespace API.HR.Controllers
         {
             // The audit stamp is built outside the try block from ActionBy and ActionDate. A
             // failure while building it therefore skips GetException handling.
-            value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, FillOptions.Edit);
+            value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, FillOptions.Modify);
             try
             {
                 // LogData carries the request's IP address, user, menu code and Windows user name,
@@ -111,8 +111,8 @@ namespace API.HR.Controllers
         [HttpPost]
         public async Task<IActionResult> Post([FromBody] PensionDto value)
         {
-            // FillOptions.Created distinguishes this stamp from the Edit stamp that Put applies.
-            value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, FillOptions.Created);
+            // FillOptions.Add distinguishes this stamp from the Modify stamp that Put applies.
+            value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, FillOptions.Add);
             try
             {
                 _appService.LogData = LogData.CreateLogData(IPAddress, ActionBy, MenuCode, WinUserName, IsAuditingDataEnabled);

@@ -163,9 +163,9 @@ namespace API.HR.Controllers
         [HttpPost]
         public async Task<IActionResult> Post([FromBody] PromotionReasonDto value)
         {
-            // FillOptions.Create marks the stamp as a creation, and like Put it is set outside the
+            // FillOptions.Add marks the stamp as a creation, and like Put it is set outside the
             // try.
-            value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, FillOptions.Create);
+            value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, FillOptions.Add);
             try
             {
                _appService.LogData =  LogData.CreateLogData(IPAddress, ActionBy, MenuCode

@@ -162,8 +162,8 @@ namespace API.HR.Controllers
         [HttpPost]
         public async Task<IActionResult> Post([FromBody] RelativeTypesDto value)
         {
-            // Same ordering as Put, but with FillOptions.Create, and again placed before the try.
-            value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, FillOptions.Create);
+            // Same ordering as Put, but with FillOptions.Add, and again placed before the try.
+            value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, FillOptions.Add);
             try
             {
                _appService.LogData =  LogData.CreateLogData(IPAddress, ActionBy, MenuCode

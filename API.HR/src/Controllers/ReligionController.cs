@@ -74,8 +74,7 @@ namespace API.HR.Controllers
         [Route("GetList")]
         public async Task<IActionResult> GetList()
         {
-            // Unlike the other actions apart from the create and edit paths' shared codes, this
-            // one declares no permission attribute.
+            // Unlike the other actions, this one declares no permission attribute.
             try
             {
                 var vm = _appService.GetList();
@@ -159,9 +158,9 @@ namespace API.HR.Controllers
         [HttpPost]
         public async Task<IActionResult> Post([FromBody] ReligionDto value)
         {
-            // FillOptions.Create is used here instead of Modify; the assignment again sits outside
+            // FillOptions.Add is used here instead of Modify; the assignment again sits outside
             // the try.
-            value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, FillOptions.Create);
+            value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, FillOptions.Add);
             try
             {
                _appService.LogData =  LogData.CreateLogData(IPAddress, ActionBy, MenuCode

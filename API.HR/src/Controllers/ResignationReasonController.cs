@@ -106,9 +106,9 @@ public class ResignationReasonController : DALTATOControllerBaseController
     public async Task<IActionResult> Put(byte id,
         ResignationReasonSaveDto value)
     {
-        // Built with ForModify before the try and before Save, so the DTO sent back by GetOk
+        // Built with Modify before the try and before Save, so the DTO sent back by GetOk
         // carries this caller and action date.
-        value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, FillOptions.ForModify);
+        value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, FillOptions.Modify);
         try
         {
             _appService.LogData = DAL.HR.LogData.CreateLogData(IPAddress, ActionBy,
@@ -126,15 +126,15 @@ public class ResignationReasonController : DALTATOControllerBaseController
 
 
     /// <summary>
-    /// Lists code 4353 with the shared 4356; the one-argument Save is the add path, stamped ForAdd
-    /// instead of ForModify.
+    /// Lists code 4353 with the shared 4356; the one-argument Save is the add path, stamped Add
+    /// instead of Modify.
     /// </summary>
     [DALTATOPermissionAction([4353, 4356])]
 
     [HttpPost]
     public async Task<IActionResult> Post([FromBody] ResignationReasonSaveDto value)
     {
-        value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, FillOptions.ForAdd);
+        value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, FillOptions.Add);
         try
         {
             _appService.LogData = DAL.HR.LogData.CreateLogData(IPAddress, ActionBy,

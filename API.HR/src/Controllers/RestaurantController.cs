@@ -96,9 +96,9 @@ public class RestaurantController : DALTATOControllerBaseController
     [HttpPut("{id}")]
     public async Task<IActionResult> Put(int id, RestaurantDto value)
     {
-        // Stamped with ForModify before Save, so the DTO returned by GetOk carries this caller and
+        // Stamped with Modify before Save, so the DTO returned by GetOk carries this caller and
         // action date.
-        value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, FillOptions.ForModify);
+        value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, FillOptions.Modify);
         try
         {
             // Set before Save so the service runs with this request's IP, user, menu, Windows user
@@ -119,8 +119,8 @@ public class RestaurantController : DALTATOControllerBaseController
     [HttpPost]
     public async Task<IActionResult> Post([FromBody] RestaurantDto value)
     {
-        // The one-argument Save is the add path, so Audit uses ForAdd rather than ForModify.
-        value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, FillOptions.ForAdd);
+        // The one-argument Save is the add path, so Audit uses Add rather than Modify.
+        value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, FillOptions.Add);
         try
         {
             _appService.LogData = DAL.HR.LogData.CreateLogData(IPAddress, ActionBy,

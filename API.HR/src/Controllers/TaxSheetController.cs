@@ -90,8 +90,8 @@ namespace API.HR.Controllers
         public async Task<IActionResult> Put(int id, TaxSheetDto value)
         {
             // This runs before the try block, so CreateFactory failures are not converted by
-            // GetException. The Edit option sets this apart from the Created stamp in Post.
-            value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, FillOptions.Edit);
+            // GetException. The Modify option sets this apart from the Add stamp in Post.
+            value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, FillOptions.Modify);
             try
             {
                 // LogData is passed through a property rather than as an argument to Save, so it
@@ -113,9 +113,9 @@ namespace API.HR.Controllers
         [HttpPost]
         public async Task<IActionResult> Post([FromBody] TaxSheetDto value)
         {
-            // The Created stamp uses the same ActionBy and ActionDate as Put. Only the FillOptions
+            // The Add stamp uses the same ActionBy and ActionDate as Put. Only the FillOptions
             // value differs.
-            value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, FillOptions.Created);
+            value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, FillOptions.Add);
             try
             {
                 _appService.LogData = LogData.CreateLogData(IPAddress, ActionBy, MenuCode, WinUserName, IsAuditingDataEnabled);

@@ -70,7 +70,7 @@ public class TimeScheduleTypeController : DALTATOControllerBaseController
     [HttpPut("{id}")]
     public async Task<IActionResult> Put(byte id, TimeScheduleTypeDto value)
     {
-        value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, FillOptions.Edit);
+        value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, FillOptions.Modify);
 
         try
         {

@@ -74,7 +74,7 @@ public class VacationCalculationMethodsController : DALTATOControllerBaseControl
         public async Task<IActionResult> Put(byte id, VacationCalculationMethodsDto value)
 
         {
-            value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, FillOptions.Edit);
+            value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, FillOptions.Modify);
 
             try
             {

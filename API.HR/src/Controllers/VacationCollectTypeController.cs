@@ -87,9 +87,9 @@ public class VacationCollectTypeController : DALTATOControllerBaseController
     [HttpPut("{id}")]
     public async Task<IActionResult> Put(byte id, VacationCollectTypeDto value)
     {
-        // Set with ForModify outside the try and before Save, so the returned DTO carries this
+        // Set with Modify outside the try and before Save, so the returned DTO carries this
         // caller and action date.
-        value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, FillOptions.ForModify);
+        value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, FillOptions.Modify);
         try
         {
             // Set before Save so the service holds this request's IP, user, menu, Windows user
@@ -109,8 +109,8 @@ public class VacationCollectTypeController : DALTATOControllerBaseController
     [HttpPost]
     public async Task<IActionResult> Post([FromBody] VacationCollectTypeDto value)
     {
-        // The add path stamps ForAdd and calls the one-argument Save.
-        value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, FillOptions.ForAdd);
+        // The add path stamps Add and calls the one-argument Save.
+        value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, FillOptions.Add);
         try
         {
             _appService.LogData = DAL.HR.LogData.CreateLogData(IPAddress, ActionBy,

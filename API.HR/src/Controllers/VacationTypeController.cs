@@ -100,9 +100,9 @@ public class VacationTypeController : DALTATOControllerBaseController
     public async Task<IActionResult> Put(byte id,
         VacationTypeDto value)
     {
-        // Stamped with ForModify before the try and before Save, so the DTO echoed by GetOk
+        // Stamped with Modify before the try and before Save, so the DTO echoed by GetOk
         // carries this caller and action date.
-        value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, FillOptions.ForModify);
+        value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, FillOptions.Modify);
         try
         {
             // Assigned before Save so the service writes with this request's IP, user, menu,
@@ -123,8 +123,8 @@ public class VacationTypeController : DALTATOControllerBaseController
     [HttpPost]
     public async Task<IActionResult> Post([FromBody] VacationTypeDto value)
     {
-        // Audit uses ForAdd, and Save without an id is the add path.
-        value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, FillOptions.ForAdd);
+        // Audit uses Add, and Save without an id is the add path.
+        value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, FillOptions.Add);
         try
         {
             _appService.LogData = DAL.HR.LogData.CreateLogData(IPAddress, ActionBy,

@@ -74,7 +74,7 @@ public class WorkQuitTypesController : DALTATOControllerBaseController
         public async Task<IActionResult> Put(byte id, WorkQuitTypesDto value)
 
         {
-            value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, FillOptions.Edit);
+            value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, FillOptions.Modify);
 
             try
             {

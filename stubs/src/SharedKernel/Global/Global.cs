@@ -1,12 +1,8 @@
 // Stands in for the maker's framework: SharedKernel.Global core enums, entity audit and common resources.
 namespace SharedKernel.Global
 {
-    /// <summary>Which audit stamp CreateModifyDto.CreateFactory fills: the values before Modify are creation stamps, Modify and after are modification stamps.</summary>
-    public enum FillOptions
-    {
-        Add, Create, Created, Save, Insertion, Post, InsertOnly, ForAdd, AddOptions, CreateOnly, Null,
-        Modify, Edit, Edition, ModifyOnly, Put, ForModify, EditOptions, Obligatory
-    }
+    /// <summary>Which audit stamp CreateModifyDto.CreateFactory fills: the creation or the modification stamp.</summary>
+    public enum FillOptions { Add, Modify }
 
     public enum Languages { Arabic, English }
 }

@@ -27,7 +27,7 @@ namespace SharedKernel.Global.Dto
 
         public static CreateModifyDto CreateFactory(int actionBy, DateTime actionDate, FillOptions fillOptions = FillOptions.Add)
         {
-            return fillOptions >= FillOptions.Modify
+            return fillOptions == FillOptions.Modify
                 ? new CreateModifyDto { ModifiedBy = actionBy, ModificationDate = actionDate }
                 : new CreateModifyDto { CreatedBy = actionBy, CreationDate = actionDate };
         }
