@@ -57,7 +57,7 @@ namespace API.HR.Controllers
             }
         }
 
-        [DALTATOPermissionAction(25005)]
+        [DALTATOPermissionAction((int)HRPrivileges.BankAccountTypeEdit)]
         [HttpGet("{id}")]
         public async Task<IActionResult> Get(int id)
         {
@@ -72,7 +72,7 @@ namespace API.HR.Controllers
             }
         }
 
-        [DALTATOPermissionAction(25007, 25005)]
+        [DALTATOPermissionAction((int)HRPrivileges.BankAccountTypeSave, (int)HRPrivileges.BankAccountTypeEdit)]
         [HttpPut("{id}")]
         public async Task<IActionResult> Put(int id, BankAccountTypeDto value)
         {
@@ -89,7 +89,7 @@ namespace API.HR.Controllers
             }
         }
 
-        [DALTATOPermissionAction(25007, 25004)]
+        [DALTATOPermissionAction((int)HRPrivileges.BankAccountTypeSave, (int)HRPrivileges.BankAccountTypeAdd)]
         [HttpPost]
         public async Task<IActionResult> Post([FromBody] BankAccountTypeDto value)
         {
@@ -106,7 +106,7 @@ namespace API.HR.Controllers
             }
         }
 
-        [DALTATOPermissionAction(25006)]
+        [DALTATOPermissionAction((int)HRPrivileges.BankAccountTypeDelete)]
         [HttpDelete("{id}")]
         public async Task<IActionResult> Delete(int id)
         {
@@ -127,7 +127,7 @@ namespace API.HR.Controllers
         /// </summary>
         /// <param name="search"></param>
         /// <returns></returns>
-        [DALTATOPermissionAction(25003)]
+        [DALTATOPermissionAction((int)HRPrivileges.BankAccountTypeView)]
         [HttpPost]
         [Route("GetBankAccountTypeSearch")]
         public async Task<IActionResult> GetBankAccountTypeSearch(QuickSearchDto search)

@@ -80,7 +80,7 @@ namespace API.HR.Controllers
         /// </summary>
         /// <param name="id">code of Bank</param>
         /// <returns>Object of type BankDto</returns>
-        [DALTATOPermissionAction(25059)]
+        [DALTATOPermissionAction((int)HRPrivileges.BankEdit)]
         [HttpGet("{id}")]
         public async Task<IActionResult> Get(byte id)
         {
@@ -104,7 +104,7 @@ namespace API.HR.Controllers
         /// <param name="id">code of Bank</param>
         /// <param name="value">Object of type BankDto</param>
         /// <returns>Object of type BankDto</returns>
-        [DALTATOPermissionAction(25059, 25061)]
+        [DALTATOPermissionAction((int)HRPrivileges.BankEdit, (int)HRPrivileges.BankSave)]
         [HttpPut("{id}")]
         public async Task<IActionResult> Put(byte id, BankDto value)
         {
@@ -135,7 +135,7 @@ namespace API.HR.Controllers
         /// </summary>
         /// <param name="value">Object of type BankDto</param>
         /// <returns>Object of type BankDto</returns>
-        [DALTATOPermissionAction(25058, 25061)]
+        [DALTATOPermissionAction((int)HRPrivileges.BankAdd, (int)HRPrivileges.BankSave)]
         [HttpPost]
         public async Task<IActionResult> Post([FromBody] BankDto value)
         {
@@ -161,7 +161,7 @@ namespace API.HR.Controllers
         /// </summary>
         /// <param name="id">Code of Bank</param>
         /// <returns>OK</returns>
-        [DALTATOPermissionAction(25060)]
+        [DALTATOPermissionAction((int)HRPrivileges.BankDelete)]
         [HttpDelete("{id}")]
         public async Task<IActionResult> Delete(byte id)
         {
@@ -178,7 +178,7 @@ namespace API.HR.Controllers
             }
         }
 
-        [DALTATOPermissionAction(25057)]
+        [DALTATOPermissionAction((int)HRPrivileges.BankView)]
         [HttpPost]
         [Route("GetBankSearch")]
         public async Task<IActionResult> GetBankSearch(QuickSearchDto search)

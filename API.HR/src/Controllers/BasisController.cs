@@ -62,7 +62,7 @@ namespace API.HR.Controllers
         /// <param name="id">Id for Basis</param>
         /// <returns>Basis object of type BasisDto</returns>
         [HttpGet("{id}")]
-        [DALTATOPermissionAction(4410)]
+        [DALTATOPermissionAction((int)HRPrivileges.BasisEdit)]
         public async Task<IActionResult> Get(Int32 id)
         {
             try
@@ -85,7 +85,7 @@ namespace API.HR.Controllers
         /// <param name="value">Basis object, fields to be update</param>
         /// <returns>Basis object of type BasisSaveDto</returns>
         [HttpPut("{id}")]
-        [DALTATOPermissionAction(4410, 4412)]
+        [DALTATOPermissionAction((int)HRPrivileges.BasisEdit, (int)HRPrivileges.BasisSave)]
         public async Task<IActionResult> Put(Int32 id, BasisSaveDto value)
         {
             // Audit is built from the acting user and time with FillOptions.Modify, replacing any
@@ -131,7 +131,7 @@ namespace API.HR.Controllers
         /// <param name="value">Basis object to add</param>
         /// <returns>Basis object of type BasisSaveDto</returns>
         [HttpPost]
-        [DALTATOPermissionAction(4409, 4412)]
+        [DALTATOPermissionAction((int)HRPrivileges.BasisAdd, (int)HRPrivileges.BasisSave)]
         public async Task<IActionResult> Post([FromBody] BasisSaveDto value)
         {
             // FillOptions.Add marks this stamp as a creation rather than a modification.
@@ -155,7 +155,7 @@ namespace API.HR.Controllers
         /// <param name="id">Id for Basis</param>
         /// <returns>returns HttpStatusCode.OK</returns>
         [HttpDelete("{id}")]
-        [DALTATOPermissionAction(4411)]
+        [DALTATOPermissionAction((int)HRPrivileges.BasisDelete)]
         public async Task<IActionResult> Delete(Int32 id)
         {
             try
@@ -180,7 +180,7 @@ namespace API.HR.Controllers
         /// <returns>Paged result of BasisGridDto</returns>           
         [HttpPost]
         [Route("GetBasisSearch")]
-        [DALTATOPermissionAction(4408)]
+        [DALTATOPermissionAction((int)HRPrivileges.BasisView)]
         public async Task<IActionResult> GetBasisSearch(BasisSearchDto search)
         {
             // SrchUserId is overwritten with ActionBy before the search. A value posted by the

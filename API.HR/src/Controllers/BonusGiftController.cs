@@ -80,7 +80,7 @@ namespace API.HR.Controllers
         /// </summary>
         /// <param name="id">Id of BonusGift</param>
         /// <returns>Object of type BonusGiftDto</returns>
-        [DALTATOPermissionAction(25017)]
+        [DALTATOPermissionAction((int)HRPrivileges.BonusGiftEdit)]
         [HttpGet("{id}")]
         public async Task<IActionResult> Get(int id)
         {
@@ -103,7 +103,7 @@ namespace API.HR.Controllers
         /// <param name="id">Id of BonusGift</param>
         /// <param name="value">Object of type BonusGiftDto</param>
         /// <returns>Object of type BonusGiftDto</returns>
-        [DALTATOPermissionAction(25017, 25019)]
+        [DALTATOPermissionAction((int)HRPrivileges.BonusGiftEdit, (int)HRPrivileges.BonusGiftSave)]
         [HttpPut("{id}")]
         public async Task<IActionResult> Put(int id, BonusGiftDto value)
         {
@@ -133,7 +133,7 @@ namespace API.HR.Controllers
         /// </summary>
         /// <param name="value">Object of type BonusGiftDto</param>
         /// <returns>Object of type BonusGiftDto</returns>
-        [DALTATOPermissionAction(25016, 25019)]
+        [DALTATOPermissionAction((int)HRPrivileges.BonusGiftAdd, (int)HRPrivileges.BonusGiftSave)]
         [HttpPost]
         public async Task<IActionResult> Post([FromBody] BonusGiftDto value)
         {
@@ -159,7 +159,7 @@ namespace API.HR.Controllers
         /// </summary>
         /// <param name="id">Id of BonusGift</param>
         /// <returns>OK</returns>
-        [DALTATOPermissionAction(25018)]
+        [DALTATOPermissionAction((int)HRPrivileges.BonusGiftDelete)]
         [HttpDelete("{id}")]
         public async Task<IActionResult> Delete(int id)
         {
@@ -177,7 +177,7 @@ namespace API.HR.Controllers
             }
         }
 
-        [DALTATOPermissionAction(25015)]
+        [DALTATOPermissionAction((int)HRPrivileges.BonusGiftView)]
         [HttpPost]
         [Route("GetBonusGiftSearch")]
         public async Task<IActionResult> GetBonusGiftSearch(QuickSearchDto search)

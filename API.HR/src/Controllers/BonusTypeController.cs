@@ -80,7 +80,7 @@ namespace API.HR.Controllers
         /// </summary>
         /// <param name="id">Id of BonusType</param>
         /// <returns>Object of type BonusTypeListDto</returns>
-        [DALTATOPermissionAction(25011)]
+        [DALTATOPermissionAction((int)HRPrivileges.BonusTypeEdit)]
         [HttpGet("{id}")]
         public async Task<IActionResult> Get(int id)
         {
@@ -102,7 +102,7 @@ namespace API.HR.Controllers
         /// <param name="id">Id of BonusType</param>
         /// <param name="value">Object of type BonusTypeDto</param>
         /// <returns>Object of type BonusTypeDto</returns>
-        [DALTATOPermissionAction(25011, 25013)]
+        [DALTATOPermissionAction((int)HRPrivileges.BonusTypeEdit, (int)HRPrivileges.BonusTypeSave)]
         [HttpPut("{id}")]
         public async Task<IActionResult> Put(int id, BonusTypeDto value)
         {
@@ -132,7 +132,7 @@ namespace API.HR.Controllers
         /// </summary>
         /// <param name="value">Object of type BonusTypeDto</param>
         /// <returns>Object of type BonusTypeDto</returns>
-        [DALTATOPermissionAction(25010, 25013)]
+        [DALTATOPermissionAction((int)HRPrivileges.BonusTypeAdd, (int)HRPrivileges.BonusTypeSave)]
         [HttpPost]
         public async Task<IActionResult> Post([FromBody] BonusTypeDto value)
         {
@@ -157,7 +157,7 @@ namespace API.HR.Controllers
         /// </summary>
         /// <param name="id">Id of BonusType</param>
         /// <returns>OK</returns>
-        [DALTATOPermissionAction(25012)]
+        [DALTATOPermissionAction((int)HRPrivileges.BonusTypeDelete)]
         [HttpDelete("{id}")]
         public async Task<IActionResult> Delete(int id)
         {
@@ -177,7 +177,7 @@ namespace API.HR.Controllers
             }
         }
 
-        [DALTATOPermissionAction(25009)]
+        [DALTATOPermissionAction((int)HRPrivileges.BonusTypeView)]
         [HttpPost]
         [Route("GetBonusTypeSearch")]
         public async Task<IActionResult> GetBonusTypeSearch(SharedKernel.Global.Dto.QuickSearchDto search)

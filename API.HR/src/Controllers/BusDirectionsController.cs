@@ -10,6 +10,7 @@ using DALTATO.Integration;
 using System;
 using System.Net;
 using System.Threading.Tasks;
+using DAL.HR;
 
 namespace API.HR.Controllers
 {
@@ -22,7 +23,7 @@ namespace API.HR.Controllers
             _appService = appService;
         }
 
-        [DALTATOPermissionAction(new int[] { 4043 })]
+        [DALTATOPermissionAction((int)HRPrivileges.BusDirectionsView)]
         [HttpGet]
         public async Task<IActionResult> GetBusDirections()
         {
@@ -52,7 +53,7 @@ namespace API.HR.Controllers
             }
         }
 
-        [DALTATOPermissionAction(new int[] { 4045 })]
+        [DALTATOPermissionAction((int)HRPrivileges.BusDirectionsEdit)]
         [HttpGet("{id}")]
         public async Task<IActionResult> Get(byte id)
         {
@@ -67,7 +68,7 @@ namespace API.HR.Controllers
             }
         }
 
-        [DALTATOPermissionAction(new int[] { 4045, 4047 })]
+        [DALTATOPermissionAction((int)HRPrivileges.BusDirectionsEdit, (int)HRPrivileges.BusDirectionsSave)]
         [HttpPut("{id}")]
         public async Task<IActionResult> Put(byte id, Models.HR.BusDirectionsDto value)
         {
@@ -85,7 +86,7 @@ namespace API.HR.Controllers
             }
         }
 
-        [DALTATOPermissionAction(new int[] { 4044, 4047 })]
+        [DALTATOPermissionAction((int)HRPrivileges.BusDirectionsAdd, (int)HRPrivileges.BusDirectionsSave)]
         [HttpPost]
         public async Task<IActionResult> Post([FromBody] Models.HR.BusDirectionsDto value)
         {
@@ -103,7 +104,7 @@ namespace API.HR.Controllers
             }
         }
 
-        [DALTATOPermissionAction(new int[] { 4046 })]
+        [DALTATOPermissionAction((int)HRPrivileges.BusDirectionsDelete)]
         [HttpDelete("{id}")]
         public async Task<IActionResult> Delete(byte id)
         {
@@ -120,7 +121,7 @@ namespace API.HR.Controllers
             }
         }
 
-        [DALTATOPermissionAction(new int[] { 4043 })]
+        [DALTATOPermissionAction((int)HRPrivileges.BusDirectionsView)]
         [HttpPost]
         [Route("GetBusDirectionsSearch")]
         public async Task<IActionResult> GetBusDirectionsSearch(QuickSearchDto search)

@@ -28,7 +28,7 @@ public class ChangeDepartmentStatusController : DALTATOControllerBaseController
         _appService = appService;
     }
 
-    [DALTATOPermissionAction(4370)]
+    [DALTATOPermissionAction((int)HRPrivileges.ChangeDepartmentStatusView)]
     [HttpGet]
     public async Task<IActionResult> GetChangeDepartmentStatus()
 
@@ -45,7 +45,7 @@ public class ChangeDepartmentStatusController : DALTATOControllerBaseController
         }
 
     }
-    [DALTATOPermissionAction(4370)]
+    [DALTATOPermissionAction((int)HRPrivileges.ChangeDepartmentStatusView)]
     [HttpGet("{id}")]
     public async Task<IActionResult> Get(int id)
     {
@@ -59,7 +59,7 @@ public class ChangeDepartmentStatusController : DALTATOControllerBaseController
             return await DALTATOException.GetException(ex);
         }
     }
-    [DALTATOPermissionAction(4372, 4374)]
+    [DALTATOPermissionAction((int)HRPrivileges.ChangeDepartmentStatusEdit, (int)HRPrivileges.ChangeDepartmentStatusSave)]
     [HttpPut("{id}")]
     public async Task<IActionResult> Put(int id, PromotionSelectDto value)
 
@@ -80,7 +80,7 @@ public class ChangeDepartmentStatusController : DALTATOControllerBaseController
         }
 
     }
-    [DALTATOPermissionAction(4371, 4374)]
+    [DALTATOPermissionAction((int)HRPrivileges.ChangeDepartmentStatusAdd, (int)HRPrivileges.ChangeDepartmentStatusSave)]
     [HttpPost]
     public async Task<IActionResult> Post([FromBody] PromotionSelectDto value)
     {
@@ -98,7 +98,7 @@ public class ChangeDepartmentStatusController : DALTATOControllerBaseController
             return await DALTATOException.GetException(ex);
         }
     }
-    [DALTATOPermissionAction(4373)]
+    [DALTATOPermissionAction((int)HRPrivileges.ChangeDepartmentStatusDelete)]
     [HttpDelete("{id}")]
     public async Task<IActionResult> Delete(int id)
     {
@@ -113,7 +113,7 @@ public class ChangeDepartmentStatusController : DALTATOControllerBaseController
             return await DALTATOException.GetException(ex);
         }
     }
-    [DALTATOPermissionAction(4370)]
+    [DALTATOPermissionAction((int)HRPrivileges.ChangeDepartmentStatusView)]
     [HttpPost("GetChangeDepartmentStatusSearch")]
     public async Task<IActionResult> GetChangeDepartmentStatusSearch(SearchPromotionModel search)
     {
@@ -129,7 +129,7 @@ public class ChangeDepartmentStatusController : DALTATOControllerBaseController
             return await DALTATOException.GetException(ex);
         }
     }
-    [DALTATOPermissionAction(4370)]
+    [DALTATOPermissionAction((int)HRPrivileges.ChangeDepartmentStatusView)]
     [HttpGet("GetChangeDepartmentStatusForNew")]
     public async Task<IActionResult> GetChangeDepartmentStatusForNew(int employeeCode)
     {
@@ -143,7 +143,7 @@ public class ChangeDepartmentStatusController : DALTATOControllerBaseController
             return await DALTATOException.GetException(ex);
         }
     }
-    [DALTATOPermissionAction(4370)]
+    [DALTATOPermissionAction((int)HRPrivileges.ChangeDepartmentStatusView)]
     [HttpGet("GetChangeDepartmentStatus")]
     public async Task<IActionResult> GetChangeDepartmentStatus(int promotionCode)
 

@@ -10,6 +10,7 @@ using Microsoft.Extensions.Configuration;
 using SharedKernel.Global.Dto;
 using SharedKernel.Global.Filters;
 using Models.HR.BasicData;
+using DAL.HR;
 
 namespace API.HR.Controllers
 {
@@ -23,7 +24,7 @@ namespace API.HR.Controllers
             _appService = appService;
         }
 
-        [SharedKernel.Global.Filters.DALTATOPermissionAction(4049)]
+        [SharedKernel.Global.Filters.DALTATOPermissionAction((int)HRPrivileges.CitiesView)]
         [HttpGet]
         public async Task<IActionResult> GetCities()
         {
@@ -55,7 +56,7 @@ namespace API.HR.Controllers
             }
         }
 
-        [SharedKernel.Global.Filters.DALTATOPermissionAction(4051)]
+        [SharedKernel.Global.Filters.DALTATOPermissionAction((int)HRPrivileges.CitiesEdit)]
         [HttpGet("{id}")]
         public async Task<IActionResult> Get(byte id)
         {
@@ -71,7 +72,7 @@ namespace API.HR.Controllers
             }
         }
 
-        [SharedKernel.Global.Filters.DALTATOPermissionAction(4051, 4053)]
+        [SharedKernel.Global.Filters.DALTATOPermissionAction((int)HRPrivileges.CitiesEdit, (int)HRPrivileges.CitiesSave)]
         [HttpPut("{id}")]
         public async Task<IActionResult> Put(int id, CitiesDto value)
         {
@@ -90,7 +91,7 @@ namespace API.HR.Controllers
             }
         }
 
-        [SharedKernel.Global.Filters.DALTATOPermissionAction(4050, 4053)]
+        [SharedKernel.Global.Filters.DALTATOPermissionAction((int)HRPrivileges.CitiesAdd, (int)HRPrivileges.CitiesSave)]
         [HttpPost]
         public async Task<IActionResult> Post([FromBody] CitiesDto value)
         {
@@ -108,7 +109,7 @@ namespace API.HR.Controllers
             }
         }
 
-        [SharedKernel.Global.Filters.DALTATOPermissionAction(4052)]
+        [SharedKernel.Global.Filters.DALTATOPermissionAction((int)HRPrivileges.CitiesDelete)]
         [HttpDelete("{id}")]
         public async Task<IActionResult> Delete(byte id)
         {
@@ -125,7 +126,7 @@ namespace API.HR.Controllers
             }
         }
 
-        [SharedKernel.Global.Filters.DALTATOPermissionAction(4049)]
+        [SharedKernel.Global.Filters.DALTATOPermissionAction((int)HRPrivileges.CitiesView)]
         [HttpPost]
         [Route("GetCitiesSearch")]
         public async Task<IActionResult> GetCitiesSearch(QuickSearchDto search)

@@ -22,7 +22,7 @@ namespace API.HR.Controllers
 			_appService = appService;
 		}
 
-        [SharedKernel.Global.Filters.DALTATOPermissionAction(4061)]
+        [SharedKernel.Global.Filters.DALTATOPermissionAction((int)HRPrivileges.ContractView)]
 		[HttpGet]
 		public async Task<IActionResult> GetContract()
 		{
@@ -59,7 +59,7 @@ namespace API.HR.Controllers
 			}
 		}
 
-        [SharedKernel.Global.Filters.DALTATOPermissionAction(4063)]
+        [SharedKernel.Global.Filters.DALTATOPermissionAction((int)HRPrivileges.ContractEdit)]
 		[HttpGet("{id}")]
 		public async Task<IActionResult> Get(byte id)
 		{
@@ -78,7 +78,7 @@ namespace API.HR.Controllers
 			}
 		}
 
-        [SharedKernel.Global.Filters.DALTATOPermissionAction(4063, 4065)]
+        [SharedKernel.Global.Filters.DALTATOPermissionAction((int)HRPrivileges.ContractEdit, (int)HRPrivileges.ContractSave)]
         [HttpPut("{id}")]
 		public async Task<IActionResult> Put(byte id, ContractDto value)
 		{
@@ -99,7 +99,7 @@ namespace API.HR.Controllers
 			}
 		}
 
-        [SharedKernel.Global.Filters.DALTATOPermissionAction(4062, 4065)]
+        [SharedKernel.Global.Filters.DALTATOPermissionAction((int)HRPrivileges.ContractAdd, (int)HRPrivileges.ContractSave)]
         [HttpPost]
 		public async Task<IActionResult> Post([FromBody] ContractDto value)
 		{
@@ -118,7 +118,7 @@ namespace API.HR.Controllers
 
 		}
 
-        [SharedKernel.Global.Filters.DALTATOPermissionAction(4064)]
+        [SharedKernel.Global.Filters.DALTATOPermissionAction((int)HRPrivileges.ContractDelete)]
         [HttpDelete("{id}")]
 		public async Task<IActionResult> Delete(byte id)
 		{
@@ -136,7 +136,7 @@ namespace API.HR.Controllers
 			}
 		}
 
-        [SharedKernel.Global.Filters.DALTATOPermissionAction(4061)]
+        [SharedKernel.Global.Filters.DALTATOPermissionAction((int)HRPrivileges.ContractView)]
 		[HttpPost]
 		[Route("GetContractSearch")]
 		public async Task<IActionResult> GetContractSearch(QuickSearchDto search)

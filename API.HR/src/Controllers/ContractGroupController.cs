@@ -8,6 +8,7 @@ using SharedKernel.Global.Dto;
 using Microsoft.Extensions.Configuration;
 using BLL.HR._IAppServices;
 using System.Net;
+using DAL.HR;
 
 namespace API.HR.Controllers
 {
@@ -21,7 +22,7 @@ namespace API.HR.Controllers
             _appService = appService;
         }
 
-        [SharedKernel.Global.Filters.DALTATOPermissionAction(4055)]
+        [SharedKernel.Global.Filters.DALTATOPermissionAction((int)HRPrivileges.ContractGroupView)]
         [HttpGet]
         public async Task<IActionResult> GetContractGroup()
         {
@@ -58,7 +59,7 @@ namespace API.HR.Controllers
             }
         }
 
-        [SharedKernel.Global.Filters.DALTATOPermissionAction(4057)]
+        [SharedKernel.Global.Filters.DALTATOPermissionAction((int)HRPrivileges.ContractGroupEdit)]
         [HttpGet("{id}")]
         public async Task<IActionResult> Get(byte id)
         {
@@ -77,7 +78,7 @@ namespace API.HR.Controllers
             }
         }
 
-        [SharedKernel.Global.Filters.DALTATOPermissionAction(4057, 4059)]
+        [SharedKernel.Global.Filters.DALTATOPermissionAction((int)HRPrivileges.ContractGroupEdit, (int)HRPrivileges.ContractGroupSave)]
         [HttpPut("{id}")]
         public async Task<IActionResult> Put(byte id, SubContractGroupsDto value)
         {
@@ -99,7 +100,7 @@ namespace API.HR.Controllers
             }
         }
 
-        [SharedKernel.Global.Filters.DALTATOPermissionAction(4056, 4059)]
+        [SharedKernel.Global.Filters.DALTATOPermissionAction((int)HRPrivileges.ContractGroupAdd, (int)HRPrivileges.ContractGroupSave)]
         [HttpPost]
 
         public async Task<IActionResult> Post([FromBody] SubContractGroupsDto value)
@@ -120,7 +121,7 @@ namespace API.HR.Controllers
 
         }
 
-        [SharedKernel.Global.Filters.DALTATOPermissionAction(4058)]
+        [SharedKernel.Global.Filters.DALTATOPermissionAction((int)HRPrivileges.ContractGroupDelete)]
         [HttpDelete("{id}")]
         public async Task<IActionResult> Delete(byte id)
         {
@@ -138,7 +139,7 @@ namespace API.HR.Controllers
             }
         }
 
-        [SharedKernel.Global.Filters.DALTATOPermissionAction(4055)]
+        [SharedKernel.Global.Filters.DALTATOPermissionAction((int)HRPrivileges.ContractGroupView)]
         [HttpPost]
         [Route("GetContractGroupSearch")]
         public async Task<IActionResult> GetContractGroupSearch(QuickSearchDto search)

@@ -7,6 +7,7 @@ using DALTATO.ApiCoreBase;
 using DALTATO.ExtensionMethods.Paging;
 using DALTATO.Integration;
 using System.Net;
+using DAL.HR;
 
 namespace API.HR.Controllers
 {
@@ -37,7 +38,7 @@ namespace API.HR.Controllers
         }
 
         [HttpGet("{id}")]
-        [DALTATOPermissionAction(new int[] { 4378 })]
+        [DALTATOPermissionAction((int)HRPrivileges.ContractsRenewalEdit)]
         public async Task<IActionResult> Get(int id)
         {
             try
@@ -53,7 +54,7 @@ namespace API.HR.Controllers
         }
 
         [HttpPut("{id}")]
-        [DALTATOPermissionAction(new int[] { 4378, 4380 })]
+        [DALTATOPermissionAction((int)HRPrivileges.ContractsRenewalEdit, (int)HRPrivileges.ContractsRenewalSave)]
         public async Task<IActionResult> Put(int id, Models.HR.ContractsRenewalSaveDto value)
         {
             value.Audit = CreateModifyDto.CreateFactory(
@@ -75,7 +76,7 @@ namespace API.HR.Controllers
         }
 
         [HttpPost]
-        [DALTATOPermissionAction(new int[] { 4377, 4380 })]
+        [DALTATOPermissionAction((int)HRPrivileges.ContractsRenewalAdd, (int)HRPrivileges.ContractsRenewalSave)]
         public async Task<IActionResult> Post([FromBody] Models.HR.ContractsRenewalSaveDto value)
         {
             value.Audit = CreateModifyDto.CreateFactory(
@@ -98,7 +99,7 @@ namespace API.HR.Controllers
 
         [HttpPost]
         [Route("SaveDocumentationDone")]
-        [DALTATOPermissionAction(new int[] { 4394 })]
+        [DALTATOPermissionAction((int)HRPrivileges.SaveContractDocumentation)]
         public async Task<IActionResult> SaveDocumentationDone(List<int> contractsRenewalCodes)
         {
             try
@@ -115,7 +116,7 @@ namespace API.HR.Controllers
         }
 
         [HttpDelete("{id}")]
-        [DALTATOPermissionAction(new int[] { 4379 })]
+        [DALTATOPermissionAction((int)HRPrivileges.ContractsRenewalDelete)]
         public async Task<IActionResult> Delete(int id)
         {
             try
@@ -133,7 +134,7 @@ namespace API.HR.Controllers
 
         [HttpPost]
         [Route("GetContractsRenewalSearch")]
-        [DALTATOPermissionAction(new int[] { 4376 })]
+        [DALTATOPermissionAction((int)HRPrivileges.ContractsRenewalView)]
         public async Task<IActionResult> GetContractsRenewalSearch(Models.HR.ContractsRenewalSearchDto search)
         {
             try

@@ -72,7 +72,7 @@ namespace API.HR.Controllers
         /// <summary>
         /// The id is a byte, so only route values from 0 to 255 can bind to it.
         /// </summary>
-        [DALTATOPermissionAction(new[] { 25041 })]
+        [DALTATOPermissionAction((int)HRPrivileges.CurrencyEdit)]
         [HttpGet("{id}")]
         public async Task<IActionResult> Get(byte id)
         {
@@ -87,7 +87,7 @@ namespace API.HR.Controllers
             }
         }
 
-        [DALTATOPermissionAction(new[] { 25041, 25043 })]
+        [DALTATOPermissionAction((int)HRPrivileges.CurrencyEdit, (int)HRPrivileges.CurrencySave)]
         [HttpPut("{id}")]
         public async Task<IActionResult> Put(byte id, CurrencyDto value)
         {
@@ -112,7 +112,7 @@ namespace API.HR.Controllers
             }
         }
 
-        [DALTATOPermissionAction(new[] { 25040, 25043 })]
+        [DALTATOPermissionAction((int)HRPrivileges.CurrencyAdd, (int)HRPrivileges.CurrencySave)]
         [HttpPost]
         public async Task<IActionResult> Post([FromBody] CurrencyDto value)
         {
@@ -132,7 +132,7 @@ namespace API.HR.Controllers
             }
         }
 
-        [DALTATOPermissionAction(new[] { 25042 })]
+        [DALTATOPermissionAction((int)HRPrivileges.CurrencyDelete)]
         [HttpDelete("{id}")]
         public async Task<IActionResult> Delete(byte id)
         {
@@ -151,7 +151,7 @@ namespace API.HR.Controllers
             }
         }
 
-        [DALTATOPermissionAction(new[] { 25039 })]
+        [DALTATOPermissionAction((int)HRPrivileges.CurrencyView)]
         [HttpPost]
         [Route("GetCurrencySearch")]
         public async Task<IActionResult> GetCurrencySearch(QuickSearchDto search)

@@ -25,7 +25,7 @@ namespace API.HR.Controllers
             this._appService = appService;
         }
 
-        [DALTATOPermissionActionAttribute(4085)]
+        [DALTATOPermissionActionAttribute((int)HRPrivileges.DocumentsTypesView)]
         [HttpGet]
         public async Task<IActionResult> GetDocumentsTypes()
         {
@@ -57,7 +57,7 @@ namespace API.HR.Controllers
             }
         }
 
-        [DALTATOPermissionActionAttribute(4087)]
+        [DALTATOPermissionActionAttribute((int)HRPrivileges.DocumentsTypesEdit)]
         [HttpGet("{id}")]
         public async Task<IActionResult> Get(byte id)
         {
@@ -74,7 +74,7 @@ namespace API.HR.Controllers
             }
         }
 
-        [DALTATOPermissionActionAttribute(4087, 4089)]
+        [DALTATOPermissionActionAttribute((int)HRPrivileges.DocumentsTypesEdit, (int)HRPrivileges.DocumentsTypesSave)]
         [HttpPut("{id}")]
         public async Task<IActionResult> Put(byte id, DocumentsTypesDto value)
         {
@@ -92,7 +92,7 @@ namespace API.HR.Controllers
             }
         }
 
-        [DALTATOPermissionActionAttribute(4086, 4089)]
+        [DALTATOPermissionActionAttribute((int)HRPrivileges.DocumentsTypesAdd, (int)HRPrivileges.DocumentsTypesSave)]
         [HttpPost]
         public async Task<IActionResult> Post([FromBody] DocumentsTypesDto value)
         {
@@ -111,7 +111,7 @@ namespace API.HR.Controllers
             }
         }
 
-        [DALTATOPermissionActionAttribute(4088)]
+        [DALTATOPermissionActionAttribute((int)HRPrivileges.DocumentsTypesDelete)]
         [HttpDelete("{id}")]
         public async Task<IActionResult> Delete(byte id)
         {
@@ -130,7 +130,7 @@ namespace API.HR.Controllers
             }
         }
 
-        [DALTATOPermissionActionAttribute(4085)]
+        [DALTATOPermissionActionAttribute((int)HRPrivileges.DocumentsTypesView)]
         [HttpPost]
         [Route("GetDocumentsTypesSearch")]
         public async Task<IActionResult> GetDocumentsTypesSearch([FromBody] QuickSearchDto search)

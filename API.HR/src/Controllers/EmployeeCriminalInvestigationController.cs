@@ -9,6 +9,7 @@ using DALTATO.Integration;
 using System.Net;
 using SharedKernel.Global.Filters;
 using SharedKernel.Global.Dto;
+using DAL.HR;
 
 namespace API.HR.Controllers
 {
@@ -24,7 +25,7 @@ namespace API.HR.Controllers
         }
 
         [HttpGet]
-        [DALTATOPermissionAction(new int[] { 4402 })]
+        [DALTATOPermissionAction((int)HRPrivileges.EmployeeCriminalInvestigationView)]
         public async Task<IActionResult> GetEmployeeCriminalInvestigation()
         {
             try
@@ -40,7 +41,7 @@ namespace API.HR.Controllers
         }
 
         [HttpGet("{id}")]
-        [DALTATOPermissionAction(new int[] { 4404 })]
+        [DALTATOPermissionAction((int)HRPrivileges.EmployeeCriminalInvestigationEdit)]
         public async Task<IActionResult> Get(int id)
         {
             try
@@ -56,7 +57,7 @@ namespace API.HR.Controllers
         }
 
         [HttpPut("{id}")]
-        [DALTATOPermissionAction(new int[] { 4404, 4406 })]
+        [DALTATOPermissionAction((int)HRPrivileges.EmployeeCriminalInvestigationEdit, (int)HRPrivileges.EmployeeCriminalInvestigationSave)]
         public async Task<IActionResult> Put(int id, Models.HR.EmployeeCriminalInvestigationSaveDto value)
         {
             value.Audit = CreateModifyDto.CreateFactory(
@@ -78,7 +79,7 @@ namespace API.HR.Controllers
         }
 
         [HttpPost]
-        [DALTATOPermissionAction(new int[] { 4403, 4406 })]        
+        [DALTATOPermissionAction((int)HRPrivileges.EmployeeCriminalInvestigationAdd, (int)HRPrivileges.EmployeeCriminalInvestigationSave)]        
         public async Task<IActionResult> Post([FromBody] Models.HR.EmployeeCriminalInvestigationSaveDto value)
         {
             value.Audit = CreateModifyDto.CreateFactory(
@@ -100,7 +101,7 @@ namespace API.HR.Controllers
         }
 
         [HttpDelete("{id}")]
-        [DALTATOPermissionAction(new int[] { 4405 })]
+        [DALTATOPermissionAction((int)HRPrivileges.EmployeeCriminalInvestigationDelete)]
         public async Task<IActionResult> Delete(int id)
         {
             try
@@ -118,7 +119,7 @@ namespace API.HR.Controllers
 
         [HttpPost]
         [Route("GetEmployeeCriminalInvestigationSearch")]
-        [DALTATOPermissionAction(new int[] { 4402 })]
+        [DALTATOPermissionAction((int)HRPrivileges.EmployeeCriminalInvestigationView)]
         public async Task<IActionResult> GetEmployeeCriminalInvestigationSearch(Models.HR.EmployeeCriminalInvestigationSearchDto search)
         {
             try

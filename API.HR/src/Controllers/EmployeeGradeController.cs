@@ -25,7 +25,7 @@ namespace API.HR.Controllers
             this._appService = appService;
         }
 
-        [DALTATOPermissionActionAttribute(4414)]
+        [DALTATOPermissionActionAttribute((int)HRPrivileges.EmployeeGradeView)]
         [HttpGet]
         public async Task<IActionResult> GetEmployeeGrade()
         {
@@ -56,7 +56,7 @@ namespace API.HR.Controllers
                 return result;
             }
         }
-        [DALTATOPermissionActionAttribute(4416)]
+        [DALTATOPermissionActionAttribute((int)HRPrivileges.EmployeeGradeEdit)]
         [HttpGet("{id}")]
         public async Task<IActionResult> Get(int id)
         {
@@ -73,7 +73,7 @@ namespace API.HR.Controllers
             }
         }
 
-        [DALTATOPermissionActionAttribute(4416, 4418)]
+        [DALTATOPermissionActionAttribute((int)HRPrivileges.EmployeeGradeEdit, (int)HRPrivileges.EmployeeGradeSave)]
         [HttpPut("{id}")]
         public async Task<IActionResult> Put(int id, EmployeeGradeDto value)
         {
@@ -91,7 +91,7 @@ namespace API.HR.Controllers
             }
         }
 
-        [DALTATOPermissionActionAttribute(4415, 4418)]
+        [DALTATOPermissionActionAttribute((int)HRPrivileges.EmployeeGradeAdd, (int)HRPrivileges.EmployeeGradeSave)]
         [HttpPost]
         public async Task<IActionResult> Post([FromBody] EmployeeGradeDto value)
         {
@@ -110,7 +110,7 @@ namespace API.HR.Controllers
             }
         }
 
-        [DALTATOPermissionActionAttribute(4417)]
+        [DALTATOPermissionActionAttribute((int)HRPrivileges.EmployeeGradeDelete)]
         [HttpDelete("{id}")]
         public async Task<IActionResult> Delete(byte id)
         {
@@ -129,7 +129,7 @@ namespace API.HR.Controllers
             }
         }
 
-        [DALTATOPermissionActionAttribute(4414)]
+        [DALTATOPermissionActionAttribute((int)HRPrivileges.EmployeeGradeView)]
         [HttpPost]
         [Route("GetEmployeeGradeSearch")]
         public async Task<IActionResult> GetEmployeeGradeSearch(QuickSearchDto search)

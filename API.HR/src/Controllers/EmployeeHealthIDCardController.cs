@@ -11,6 +11,7 @@ using DALTATO.ExtensionMethods.Paging;
 using DALTATO.Integration;
 using System.Net;
 using Models.HR.Personal;
+using DAL.HR;
 
 namespace API.HR.Controllers
 {
@@ -26,7 +27,7 @@ namespace API.HR.Controllers
         }
 
         [HttpGet]        
-        [DALTATOPermissionAction(new int[] { 4388 })]
+        [DALTATOPermissionAction((int)HRPrivileges.EmployeeHealthIDCardView)]
         public async Task<IActionResult> GetEmployeeHealthIDCard()
         {
             try
@@ -42,7 +43,7 @@ namespace API.HR.Controllers
         }       
 
         [HttpGet("{id}")]
-        [DALTATOPermissionAction(new int[] { 4390 })]
+        [DALTATOPermissionAction((int)HRPrivileges.EmployeeHealthIDCardEdit)]
         public async Task<IActionResult> Get(int id)
         {
             try
@@ -58,7 +59,7 @@ namespace API.HR.Controllers
         }
 
         [HttpPut("{id}")]
-        [DALTATOPermissionAction(new int[] { 4390, 4392 })]
+        [DALTATOPermissionAction((int)HRPrivileges.EmployeeHealthIDCardEdit, (int)HRPrivileges.EmployeeHealthIDCardSave)]
         public async Task<IActionResult> Put(int id, Models.HR.EmployeeHealthIDCardSaveDto value)
         {
             value.Audit = CreateModifyDto.CreateFactory(
@@ -80,7 +81,7 @@ namespace API.HR.Controllers
         }
 
         [HttpPost]
-        [DALTATOPermissionAction(new int[] { 4389, 4392 })]
+        [DALTATOPermissionAction((int)HRPrivileges.EmployeeHealthIDCardAdd, (int)HRPrivileges.EmployeeHealthIDCardSave)]
 
         public async Task<IActionResult> Post([FromBody] Models.HR.EmployeeHealthIDCardSaveDto value)
         {
@@ -103,7 +104,7 @@ namespace API.HR.Controllers
         }
 
         [HttpDelete("{id}")]
-        [DALTATOPermissionAction(new int[] { 4391 })]
+        [DALTATOPermissionAction((int)HRPrivileges.EmployeeHealthIDCardDelete)]
         public async Task<IActionResult> Delete(int id)
         {
             try
@@ -121,7 +122,7 @@ namespace API.HR.Controllers
 
         [HttpPost]
         [Route("GetEmployeeHealthIDCardSearch")]
-        [DALTATOPermissionAction(new int[] { 4388 })]
+        [DALTATOPermissionAction((int)HRPrivileges.EmployeeHealthIDCardView)]
         public async Task<IActionResult> GetEmployeeHealthIDCardSearch(Models.HR.EmployeeHealthIDCardSearchDto search)
         {
             try

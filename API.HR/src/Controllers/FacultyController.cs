@@ -33,7 +33,7 @@ namespace API.HR.Controllers
             _appService = appService;
         }
         
-        [DALTATOPermissionAction(4139)]
+        [DALTATOPermissionAction((int)HRPrivileges.FacultyView)]
         [HttpGet]
         public async Task<IActionResult> GetFaculty()
         {
@@ -67,7 +67,7 @@ namespace API.HR.Controllers
             }
         }
 
-        [DALTATOPermissionAction(4141)]
+        [DALTATOPermissionAction((int)HRPrivileges.FacultyEdit)]
         [HttpGet("{id}")]
         public async Task<IActionResult> Get(short id)
         {
@@ -85,7 +85,7 @@ namespace API.HR.Controllers
             }
         }
         
-        [DALTATOPermissionAction(4141, 4143)]
+        [DALTATOPermissionAction((int)HRPrivileges.FacultyEdit, (int)HRPrivileges.FacultySave)]
         [HttpPut("{id}")]
         public async Task<IActionResult> Put(short id, FacultyDto value)
         {
@@ -109,7 +109,7 @@ namespace API.HR.Controllers
             }
         }
 
-        [DALTATOPermissionAction(4140, 4143)]
+        [DALTATOPermissionAction((int)HRPrivileges.FacultyAdd, (int)HRPrivileges.FacultySave)]
         [HttpPost]
         public async Task<IActionResult> Post([FromBody] FacultyDto value)
         {
@@ -130,7 +130,7 @@ namespace API.HR.Controllers
             }
         }
 
-        [DALTATOPermissionAction(4142)]
+        [DALTATOPermissionAction((int)HRPrivileges.FacultyDelete)]
         [HttpDelete("{id}")]
         public async Task<IActionResult> Delete(short id)
         {
@@ -148,7 +148,7 @@ namespace API.HR.Controllers
             }
         }
         
-        [DALTATOPermissionAction(4139)]
+        [DALTATOPermissionAction((int)HRPrivileges.FacultyView)]
         [HttpPost]
         [Route("GetFacultySearch")]
         public async Task<IActionResult> GetFacultySearch(QuickSearchDto search)

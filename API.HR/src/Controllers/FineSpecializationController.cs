@@ -19,6 +19,7 @@ using DALTATO.Integration;
 using System;
 using System.Net;
 using System.Threading.Tasks;
+using DAL.HR;
 
 namespace API.HR.Controllers
 {
@@ -49,7 +50,7 @@ namespace API.HR.Controllers
         /// Returns GetAll's result unfiltered. The service call is synchronous, and the only await
         /// in any action is on the exception path.
         /// </summary>
-        [DALTATOPermissionAction(4183)]
+        [DALTATOPermissionAction((int)HRPrivileges.FineSpecializationView)]
         [HttpGet]
         public async Task<IActionResult> GetFineSpecialization()
         {
@@ -83,7 +84,7 @@ namespace API.HR.Controllers
         /// Looks up one record by the int id bound from the route. What comes back for an unknown
         /// id depends on GetById.
         /// </summary>
-        [DALTATOPermissionAction(4185)]
+        [DALTATOPermissionAction((int)HRPrivileges.FineSpecializationEdit)]
         [HttpGet("{id}")]
         public async Task<IActionResult> Get(int id)
         {
@@ -102,7 +103,7 @@ namespace API.HR.Controllers
         /// The route id is passed to the two-argument Save alongside the body DTO. It is not copied
         /// into the DTO here.
         /// </summary>
-        [DALTATOPermissionAction(4185, 4187)]
+        [DALTATOPermissionAction((int)HRPrivileges.FineSpecializationEdit, (int)HRPrivileges.FineSpecializationSave)]
         [HttpPut("{id}")]
         public async Task<IActionResult> Put(int id, FineSpecializationDto value)
         {
@@ -125,7 +126,7 @@ namespace API.HR.Controllers
                 return await DALTATOException.GetException(ex);
             }
         }
-        [DALTATOPermissionAction(4184, 4187)]
+        [DALTATOPermissionAction((int)HRPrivileges.FineSpecializationAdd, (int)HRPrivileges.FineSpecializationSave)]
         [HttpPost]
         public async Task<IActionResult> Post([FromBody] FineSpecializationDto value)
         {
@@ -147,7 +148,7 @@ namespace API.HR.Controllers
         /// <summary>
         /// Deleting also sets LogData first, so Remove receives the same caller details as Save.
         /// </summary>
-        [DALTATOPermissionAction(4186)]
+        [DALTATOPermissionAction((int)HRPrivileges.FineSpecializationDelete)]
         [HttpDelete("{id}")]
         public async Task<IActionResult> Delete(int id)
         {
@@ -167,7 +168,7 @@ namespace API.HR.Controllers
         /// The QuickSearchDto is passed unchanged to GetAllSearch. This action carries code 4183,
         /// the same as GetFineSpecialization.
         /// </summary>
-        [DALTATOPermissionAction(4183)]
+        [DALTATOPermissionAction((int)HRPrivileges.FineSpecializationView)]
         [HttpPost]
         [Route("GetFineSpecializationSearch")]
         public async Task<IActionResult> GetFineSpecializationSearch(QuickSearchDto search)

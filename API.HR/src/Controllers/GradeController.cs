@@ -19,6 +19,7 @@ using DALTATO.Integration;
 using System;
 using System.Net;
 using System.Threading.Tasks;
+using DAL.HR;
 
 namespace API.HR.Controllers
 {
@@ -49,7 +50,7 @@ namespace API.HR.Controllers
         /// Returns everything GetAll yields. Despite the async signature, the service is called
         /// synchronously.
         /// </summary>
-        [DALTATOPermissionAction(4177)]
+        [DALTATOPermissionAction((int)HRPrivileges.GradesView)]
         [HttpGet]
         public async Task<IActionResult> GetGrade()
         {
@@ -82,7 +83,7 @@ namespace API.HR.Controllers
         /// <summary>
         /// The int id comes from the route segment. GetById decides what an unknown id returns.
         /// </summary>
-        [DALTATOPermissionAction(4179)]
+        [DALTATOPermissionAction((int)HRPrivileges.GradesEdit)]
         [HttpGet("{id}")]
         public async Task<IActionResult> Get(int id)
         {
@@ -100,7 +101,7 @@ namespace API.HR.Controllers
         /// <summary>
         /// Put shares code 4179 with Get and code 4181 with Post.
         /// </summary>
-        [DALTATOPermissionAction(4179, 4181)]
+        [DALTATOPermissionAction((int)HRPrivileges.GradesEdit, (int)HRPrivileges.GradesSave)]
         [HttpPut("{id}")]
         public async Task<IActionResult> Put(int id, GradeDto value)
         {
@@ -125,7 +126,7 @@ namespace API.HR.Controllers
         /// <summary>
         /// Post takes the DTO from the body explicitly and has no route id to pass.
         /// </summary>
-        [DALTATOPermissionAction(4178, 4181)]
+        [DALTATOPermissionAction((int)HRPrivileges.GradesAdd, (int)HRPrivileges.GradesSave)]
         [HttpPost]
         public async Task<IActionResult> Post([FromBody] GradeDto value)
         {
@@ -147,7 +148,7 @@ namespace API.HR.Controllers
         /// <summary>
         /// Remove runs only after LogData is set, keeping deletes recorded like saves.
         /// </summary>
-        [DALTATOPermissionAction(4180)]
+        [DALTATOPermissionAction((int)HRPrivileges.GradesDelete)]
         [HttpDelete("{id}")]
         public async Task<IActionResult> Delete(int id)
         {
@@ -168,7 +169,7 @@ namespace API.HR.Controllers
         /// The search criteria arrive as a QuickSearchDto in a POST and go to GetAllSearch
         /// untouched. The permission code is the same as GetGrade's.
         /// </summary>
-        [DALTATOPermissionAction(4177)]
+        [DALTATOPermissionAction((int)HRPrivileges.GradesView)]
         [HttpPost]
         [Route("GetGradeSearch")]
         public async Task<IActionResult> GetGradeSearch(QuickSearchDto search)

@@ -25,7 +25,7 @@ namespace API.HR.Controllers
             this._appService = appService;
         }
 
-        [DALTATOPermissionActionAttribute(4025)]
+        [DALTATOPermissionActionAttribute((int)HRPrivileges.GuestView)]
         [HttpGet]
         public async Task<IActionResult> GetGuest()
         {
@@ -57,7 +57,7 @@ namespace API.HR.Controllers
             }
         }
 
-        [DALTATOPermissionActionAttribute(4027)]
+        [DALTATOPermissionActionAttribute((int)HRPrivileges.GuestEdit)]
         [HttpGet("{id}")]
         public async Task<IActionResult> Get(byte id)
         {
@@ -74,7 +74,7 @@ namespace API.HR.Controllers
             }
         }
 
-        [DALTATOPermissionActionAttribute(4027, 4029)]
+        [DALTATOPermissionActionAttribute((int)HRPrivileges.GuestEdit, (int)HRPrivileges.GuestSave)]
         [HttpPut("{id}")]
         public async Task<IActionResult> Put(byte id, GuestDto value)
         {
@@ -92,7 +92,7 @@ namespace API.HR.Controllers
             }
         }
 
-        [DALTATOPermissionActionAttribute(4026, 4029)]
+        [DALTATOPermissionActionAttribute((int)HRPrivileges.GuestAdd, (int)HRPrivileges.GuestSave)]
         [HttpPost]
         public async Task<IActionResult> Post([FromBody] GuestDto value)
         {
@@ -111,7 +111,7 @@ namespace API.HR.Controllers
             }
         }
 
-        [DALTATOPermissionActionAttribute(4028)]
+        [DALTATOPermissionActionAttribute((int)HRPrivileges.GuestDelete)]
         [HttpDelete("{id}")]
         public async Task<IActionResult> Delete(byte id)
         {
@@ -130,7 +130,7 @@ namespace API.HR.Controllers
             }
         }
 
-        [DALTATOPermissionActionAttribute(4025)]
+        [DALTATOPermissionActionAttribute((int)HRPrivileges.GuestView)]
         [HttpPost]
         [Route("GetGuestSearch")]
         public async Task<IActionResult> GetGuestSearch(QuickSearchDto search)

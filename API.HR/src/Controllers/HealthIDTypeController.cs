@@ -25,7 +25,7 @@ namespace API.HR.Controllers
             this._appService = appService;
         }
 
-        [DALTATOPermissionActionAttribute(4189)]
+        [DALTATOPermissionActionAttribute((int)HRPrivileges.HealthIDTypeView)]
         [HttpGet]
         public async Task<IActionResult> GetHealthIDType()
         {
@@ -57,7 +57,7 @@ namespace API.HR.Controllers
             }
         }
 
-        [DALTATOPermissionActionAttribute(4191)]
+        [DALTATOPermissionActionAttribute((int)HRPrivileges.HealthIDTypeEdit)]
         [HttpGet("{id}")]
         public async Task<IActionResult> Get(int id)
         {
@@ -74,7 +74,7 @@ namespace API.HR.Controllers
             }
         }
 
-        [DALTATOPermissionActionAttribute(4191, 4193)]
+        [DALTATOPermissionActionAttribute((int)HRPrivileges.HealthIDTypeEdit, (int)HRPrivileges.HealthIDTypeSave)]
         [HttpPut("{id}")]
         public async Task<IActionResult> Put(int id, HealthIDTypeDto value)
         {
@@ -92,7 +92,7 @@ namespace API.HR.Controllers
             }
         }
 
-        [DALTATOPermissionActionAttribute(4190, 4193)]
+        [DALTATOPermissionActionAttribute((int)HRPrivileges.HealthIDTypeAdd, (int)HRPrivileges.HealthIDTypeSave)]
         [HttpPost]
         public async Task<IActionResult> Post([FromBody] HealthIDTypeDto value)
         {
@@ -111,7 +111,7 @@ namespace API.HR.Controllers
             }
         }
 
-        [DALTATOPermissionActionAttribute(4192)]
+        [DALTATOPermissionActionAttribute((int)HRPrivileges.HealthIDTypeDelete)]
         [HttpDelete("{id}")]
         public async Task<IActionResult> Delete(int id)
         {
@@ -130,7 +130,7 @@ namespace API.HR.Controllers
             }
         }
 
-        [DALTATOPermissionActionAttribute(4189)]
+        [DALTATOPermissionActionAttribute((int)HRPrivileges.HealthIDTypeView)]
         [HttpPost]
         [Route("GetHealthIDTypeSearch")]
         public async Task<IActionResult> GetHealthIDTypeSearch(QuickSearchDto search)

@@ -23,6 +23,7 @@ using DALTATO.ExtensionMethods.Paging;
 using DALTATO.Integration;
 
 using System.Net;
+using DAL.HR;
 
 namespace API.HR.Controllers
 {
@@ -46,7 +47,7 @@ namespace API.HR.Controllers
         /// Returns the full GetAll result and requires the same permission code, 4079, as the
         /// search action below.
         /// </summary>
-        [DALTATOPermissionAction(4079)]
+        [DALTATOPermissionAction((int)HRPrivileges.HealthInsuranceTypeView)]
         [HttpGet]
         public async Task<IActionResult> GetHealthInsuranceType()
         {
@@ -83,7 +84,7 @@ namespace API.HR.Controllers
         }
 
 
-        [DALTATOPermissionAction(4081)]
+        [DALTATOPermissionAction((int)HRPrivileges.HealthInsuranceTypeEdit)]
         [HttpGet("{id}")]
         public async Task<IActionResult> Get(int id)
         {
@@ -102,7 +103,7 @@ namespace API.HR.Controllers
         /// <summary>
         /// Lists 4081, the same code as Get by id, and 4083, which Post also lists.
         /// </summary>
-        [DALTATOPermissionAction(4081, 4083)]
+        [DALTATOPermissionAction((int)HRPrivileges.HealthInsuranceTypeEdit, (int)HRPrivileges.HealthInsuranceTypeSave)]
         [HttpPut("{id}")]
         public async Task<IActionResult> Put(int id, HealthInsuranceTypeDto value)
         {
@@ -126,7 +127,7 @@ namespace API.HR.Controllers
         }
 
 
-        [DALTATOPermissionAction(4080, 4083)]
+        [DALTATOPermissionAction((int)HRPrivileges.HealthInsuranceTypeAdd, (int)HRPrivileges.HealthInsuranceTypeSave)]
         [HttpPost]
         public async Task<IActionResult> Post([FromBody] HealthInsuranceTypeDto value)
         {
@@ -145,7 +146,7 @@ namespace API.HR.Controllers
         }
 
 
-        [DALTATOPermissionAction(4082)]
+        [DALTATOPermissionAction((int)HRPrivileges.HealthInsuranceTypeDelete)]
         [HttpDelete("{id}")]
         public async Task<IActionResult> Delete(int id)
         {
@@ -162,7 +163,7 @@ namespace API.HR.Controllers
             }
         }
 
-        [DALTATOPermissionAction(4079)]
+        [DALTATOPermissionAction((int)HRPrivileges.HealthInsuranceTypeView)]
         [HttpPost]
         [Route("GetHealthInsuranceTypeSearch")]
         public async Task<IActionResult> GetHealthInsuranceTypeSearch(QuickSearchDto search)

@@ -41,7 +41,7 @@ namespace API.HR.Controllers
         /// Binds HRSearchDto from the request body and requires 4018, the same code as the
         /// unfiltered GetHolidaysMap list.
         /// </summary>
-        [DALTATOPermissionAction(4018)]
+        [DALTATOPermissionAction((int)HRPrivileges.HolidaysMapView)]
         [HttpPost]
         [Route("GetHolidaysMapSearch")]
         public async Task<IActionResult> GetHolidaysMapSearch([FromBody] HRSearchDto search)
@@ -59,7 +59,7 @@ namespace API.HR.Controllers
         }
 
 
-        [DALTATOPermissionAction(4018)]
+        [DALTATOPermissionAction((int)HRPrivileges.HolidaysMapView)]
         [HttpGet]
         public async Task<IActionResult> GetHolidaysMap()
         {
@@ -95,7 +95,7 @@ namespace API.HR.Controllers
         }
 
 
-        [DALTATOPermissionAction(4020)]
+        [DALTATOPermissionAction((int)HRPrivileges.HolidaysMapEdit)]
         [HttpGet("{id}")]
         public async Task<IActionResult> Get(long id)
         {
@@ -114,7 +114,7 @@ namespace API.HR.Controllers
         /// <summary>
         /// Requires 4020, the code Get by id also uses, together with 4022, which Post also lists.
         /// </summary>
-        [DALTATOPermissionAction(4020, 4022)]
+        [DALTATOPermissionAction((int)HRPrivileges.HolidaysMapEdit, (int)HRPrivileges.HolidaysMapSave)]
         [HttpPut("{id}")]
         public async Task<IActionResult> Put(long id, HolidaysMapDto value)
         {
@@ -135,7 +135,7 @@ namespace API.HR.Controllers
         }
 
 
-        [DALTATOPermissionAction(4019, 4022)]
+        [DALTATOPermissionAction((int)HRPrivileges.HolidaysMapAdd, (int)HRPrivileges.HolidaysMapSave)]
         [HttpPost]
         public async Task<IActionResult> Post([FromBody] HolidaysMapDto value)
         {
@@ -158,7 +158,7 @@ namespace API.HR.Controllers
         }
 
 
-        [DALTATOPermissionAction(4021)]
+        [DALTATOPermissionAction((int)HRPrivileges.HolidaysMapDelete)]
         [HttpDelete("{id}")]
         public async Task<IActionResult> Delete(long id)
         {

@@ -70,7 +70,7 @@ namespace API.HR.Controllers
             }
         }
 
-        [DALTATOPermissionAction(new[] { 4309 })]
+        [DALTATOPermissionAction((int)HRPrivileges.InsuranceTypeEdit)]
         [HttpGet("{id}")]
         public async Task<IActionResult> Get(int id)
         {
@@ -85,7 +85,7 @@ namespace API.HR.Controllers
             }
         }
 
-        [DALTATOPermissionAction(new[] { 4309 })]
+        [DALTATOPermissionAction((int)HRPrivileges.InsuranceTypeEdit)]
         [HttpPut("{id}")]
         public async Task<IActionResult> Put(int id, InstallmentTypeDto value)
         {
@@ -109,7 +109,7 @@ namespace API.HR.Controllers
             }
         }
 
-        [DALTATOPermissionAction(new[] { 4311 })]
+        [DALTATOPermissionAction((int)HRPrivileges.InsuranceTypeSave)]
         [HttpPost]
         public async Task<IActionResult> Post([FromBody] InstallmentTypeDto value)
         {
@@ -130,7 +130,7 @@ namespace API.HR.Controllers
             }
         }
 
-        [DALTATOPermissionAction(new[] { 4310 })]
+        [DALTATOPermissionAction((int)HRPrivileges.InsuranceTypeDelete)]
         [HttpDelete("{id}")]
         public async Task<IActionResult> Delete(int id)
         {
@@ -150,7 +150,7 @@ namespace API.HR.Controllers
             }
         }
 
-        [DALTATOPermissionAction(new[] { 4307 })]
+        [DALTATOPermissionAction((int)HRPrivileges.InsuranceTypeView)]
         [HttpPost]
         [Route("GetInstallmentTypeSearch")]
         public async Task<IActionResult> GetInstallmentTypeSearch(QuickSearchDto search)

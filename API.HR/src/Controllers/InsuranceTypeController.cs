@@ -67,7 +67,7 @@ namespace API.HR.Controllers
             }
         }
 
-        [DALTATOPermissionAction(new[] { 4309 })]
+        [DALTATOPermissionAction((int)HRPrivileges.InsuranceTypeEdit)]
         [HttpGet("{id}")]
         public async Task<IActionResult> Get(byte id)
         {
@@ -82,7 +82,7 @@ namespace API.HR.Controllers
             }
         }
 
-        [DALTATOPermissionAction(new[] { 4309, 4311 })]
+        [DALTATOPermissionAction((int)HRPrivileges.InsuranceTypeEdit, (int)HRPrivileges.InsuranceTypeSave)]
         [HttpPut("{id}")]
         public async Task<IActionResult> Put(byte id, InsuranceTypeDto value)
         {
@@ -106,7 +106,7 @@ namespace API.HR.Controllers
             }
         }
 
-        [DALTATOPermissionAction(new[] { 4308, 4311 })]
+        [DALTATOPermissionAction((int)HRPrivileges.InsuranceTypeAdd, (int)HRPrivileges.InsuranceTypeSave)]
         [HttpPost]
         public async Task<IActionResult> Post([FromBody] InsuranceTypeDto value)
         {
@@ -126,7 +126,7 @@ namespace API.HR.Controllers
             }
         }
 
-        [DALTATOPermissionAction(new[] { 4310 })]
+        [DALTATOPermissionAction((int)HRPrivileges.InsuranceTypeDelete)]
         [HttpDelete("{id}")]
         public async Task<IActionResult> Delete(byte id)
         {
@@ -146,7 +146,7 @@ namespace API.HR.Controllers
             }
         }
 
-        [DALTATOPermissionAction(new[] { 4307 })]
+        [DALTATOPermissionAction((int)HRPrivileges.InsuranceTypeView)]
         [HttpPost]
         [Route("GetInsuranceTypeSearch")]
         public async Task<IActionResult> GetInsuranceTypeSearch(InsuranceTypeAPiSearchDto search)

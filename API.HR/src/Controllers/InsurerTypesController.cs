@@ -42,7 +42,7 @@ namespace API.HR.Controllers
         /// Requires 4073, the same code as GetInsurerTypesSearch, and returns the unfiltered GetAll
         /// result.
         /// </summary>
-        [DALTATOPermissionAction(4073)]
+        [DALTATOPermissionAction((int)HRPrivileges.InsurerTypeView)]
         [HttpGet]
         public async Task<IActionResult> GetInsurer()
         {
@@ -79,7 +79,7 @@ namespace API.HR.Controllers
         }
 
 
-        [DALTATOPermissionAction(4075)]
+        [DALTATOPermissionAction((int)HRPrivileges.InsurerTypeEdit)]
         [HttpGet("{id}")]
         public async Task<IActionResult> Get(byte id)
         {
@@ -98,7 +98,7 @@ namespace API.HR.Controllers
         /// <summary>
         /// Lists 4075, also used by Get by id, and 4077, which Post shares.
         /// </summary>
-        [DALTATOPermissionAction(4075, 4077)]
+        [DALTATOPermissionAction((int)HRPrivileges.InsurerTypeEdit, (int)HRPrivileges.InsurerTypeSave)]
         [HttpPut("{id}")]
         public async Task<IActionResult> Put(byte id, InsurerDto value)
         {
@@ -119,7 +119,7 @@ namespace API.HR.Controllers
         }
 
 
-        [DALTATOPermissionAction(4074, 4077)]
+        [DALTATOPermissionAction((int)HRPrivileges.InsurerTypeAdd, (int)HRPrivileges.InsurerTypeSave)]
         [HttpPost]
         public async Task<IActionResult> Post([FromBody] InsurerDto value)
         {
@@ -140,7 +140,7 @@ namespace API.HR.Controllers
         }
 
 
-        [DALTATOPermissionAction(4076)]
+        [DALTATOPermissionAction((int)HRPrivileges.InsurerTypeDelete)]
         [HttpDelete("{id}")]
         public async Task<IActionResult> Delete(byte id)
         {
@@ -156,7 +156,7 @@ namespace API.HR.Controllers
             }
         }
 
-        [DALTATOPermissionAction(4073)]
+        [DALTATOPermissionAction((int)HRPrivileges.InsurerTypeView)]
         [HttpPost]
         [Route("GetInsurerTypesSearch")]
         public async Task<IActionResult> GetInsurerTypesSearch([FromBody] QuickSearchDto search)

@@ -20,6 +20,7 @@ using DALTATO.ExtensionMethods.Paging;
 using DALTATO.Integration;
 
 using System.Net;
+using DAL.HR;
 
 namespace API.HR.Controllers
 {
@@ -41,7 +42,7 @@ namespace API.HR.Controllers
         /// <summary>
         /// Returns the whole GetAll result and requires 4091, the same code as the search action.
         /// </summary>
-        [DALTATOPermissionAction(4091)]
+        [DALTATOPermissionAction((int)HRPrivileges.InvestigationRelatedTypeView)]
         [HttpGet]
         public async Task<IActionResult> GetInvestigationRelatedType()
         {
@@ -77,7 +78,7 @@ namespace API.HR.Controllers
         }
 
 
-        [DALTATOPermissionAction(4093)]
+        [DALTATOPermissionAction((int)HRPrivileges.InvestigationRelatedTypeEdit)]
         [HttpGet("{id}")]
         public async Task<IActionResult> Get(int id)
         {
@@ -96,7 +97,7 @@ namespace API.HR.Controllers
         /// <summary>
         /// Requires 4093, the same code as Get by id, plus 4095, which Post also lists.
         /// </summary>
-        [DALTATOPermissionAction(4093, 4095)]
+        [DALTATOPermissionAction((int)HRPrivileges.InvestigationRelatedTypeEdit, (int)HRPrivileges.InvestigationRelatedTypeSave)]
         [HttpPut("{id}")]
         public async Task<IActionResult> Put(int id, Models.HR.InvestigationRelatedTypeDto value)
         {
@@ -120,7 +121,7 @@ namespace API.HR.Controllers
         }
 
 
-        [DALTATOPermissionAction(4092, 4095)]
+        [DALTATOPermissionAction((int)HRPrivileges.InvestigationRelatedTypeAdd, (int)HRPrivileges.InvestigationRelatedTypeSave)]
         [HttpPost]
         public async Task<IActionResult> Post([FromBody] Models.HR.InvestigationRelatedTypeDto value)
         {
@@ -139,7 +140,7 @@ namespace API.HR.Controllers
         }
 
 
-        [DALTATOPermissionAction(4094)]
+        [DALTATOPermissionAction((int)HRPrivileges.InvestigationRelatedTypeDelete)]
         [HttpDelete("{id}")]
         public async Task<IActionResult> Delete(int id)
         {
@@ -157,7 +158,7 @@ namespace API.HR.Controllers
         }
 
 
-        [DALTATOPermissionAction(4091)]
+        [DALTATOPermissionAction((int)HRPrivileges.InvestigationRelatedTypeView)]
         [HttpPost]
         [Route("GetInvestigationRelatedTypeSearch")]
         public async Task<IActionResult> GetInvestigationRelatedTypeSearch(QuickSearchDto search)

@@ -21,6 +21,7 @@ using DALTATO.ExtensionMethods.Paging;
 using DALTATO.Integration;
 
 using System.Net;
+using DAL.HR;
 
 namespace API.HR.Controllers
 {
@@ -80,7 +81,7 @@ namespace API.HR.Controllers
         /// Attribute order has no effect: permission 4342 applies together with the GET route.
         /// </summary>
         [HttpGet("{id}")]
-        [DALTATOPermissionAction(4342)]
+        [DALTATOPermissionAction((int)HRPrivileges.KeepingTypeEdit)]
         public async Task<IActionResult> Get(int id)
         {
             try
@@ -99,7 +100,7 @@ namespace API.HR.Controllers
         /// Requires 4342, as Get by id does, plus 4344; Post takes the add code 4341 with 4344.
         /// </summary>
         [HttpPut("{id}")]
-        [DALTATOPermissionAction(4342, 4344)]
+        [DALTATOPermissionAction((int)HRPrivileges.KeepingTypeEdit, (int)HRPrivileges.KeepingTypeSave)]
         public async Task<IActionResult> Put(int id, Models.HR.KeepingTypeDto value)
         {
             // Modify here against Add in Post is the only difference between the two audit
@@ -122,7 +123,7 @@ namespace API.HR.Controllers
 
 
         [HttpPost]
-        [DALTATOPermissionAction(4341, 4344)]
+        [DALTATOPermissionAction((int)HRPrivileges.KeepingTypeAdd, (int)HRPrivileges.KeepingTypeSave)]
         public async Task<IActionResult> Post([FromBody] Models.HR.KeepingTypeDto value)
         {
             value.Audit = SharedKernel.Global.Dto.CreateModifyDto.CreateFactory(ActionBy, ActionDate, SharedKernel.Global.FillOptions.Add);
@@ -141,7 +142,7 @@ namespace API.HR.Controllers
 
 
         [HttpDelete("{id}")]
-        [DALTATOPermissionAction(4343)]
+        [DALTATOPermissionAction((int)HRPrivileges.KeepingTypeDelete)]
         public async Task<IActionResult> Delete(int id)
         {
             try
@@ -164,7 +165,7 @@ namespace API.HR.Controllers
         /// </summary>
         [HttpPost]
         [Route("GetKeepingTypeSearch")]
-        [DALTATOPermissionAction(4340)]
+        [DALTATOPermissionAction((int)HRPrivileges.KeepingTypeView)]
         public async Task<IActionResult> GetKeepingTypeSearch(QuickSearchDto search)
         {
 

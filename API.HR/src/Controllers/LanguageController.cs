@@ -19,6 +19,7 @@ using DALTATO.Integration;
 using System;
 using System.Net;
 using System.Threading.Tasks;
+using DAL.HR;
 
 namespace API.HR.Controllers
 {
@@ -49,7 +50,7 @@ namespace API.HR.Controllers
         /// Passes GetAll's result straight back. The call is synchronous even though the method is
         /// async.
         /// </summary>
-        [DALTATOPermissionAction(4153)]
+        [DALTATOPermissionAction((int)HRPrivileges.LanguagesView)]
         [HttpGet]
         public async Task<IActionResult> GetLanguage()
         {
@@ -83,7 +84,7 @@ namespace API.HR.Controllers
         /// Fetches one language by the int id from the route. The outcome for a missing id is up to
         /// GetById.
         /// </summary>
-        [DALTATOPermissionAction(4155)]
+        [DALTATOPermissionAction((int)HRPrivileges.LanguagesEdit)]
         [HttpGet("{id}")]
         public async Task<IActionResult> Get(int id)
         {
@@ -102,7 +103,7 @@ namespace API.HR.Controllers
         /// Put lists codes 4154 and 4157, and it passes the route id and the DTO separately to the
         /// two-argument Save.
         /// </summary>
-        [DALTATOPermissionAction(4154, 4157)]
+        [DALTATOPermissionAction((int)HRPrivileges.LanguagesAdd, (int)HRPrivileges.LanguagesSave)]
         [HttpPut("{id}")]
         public async Task<IActionResult> Put(int id, LanguageDto value)
         {
@@ -127,7 +128,7 @@ namespace API.HR.Controllers
         /// <summary>
         /// Post lists codes 4155 and 4157. Code 4155 also appears on Get.
         /// </summary>
-        [DALTATOPermissionAction(4155, 4157)]
+        [DALTATOPermissionAction((int)HRPrivileges.LanguagesEdit, (int)HRPrivileges.LanguagesSave)]
         [HttpPost]
         public async Task<IActionResult> Post([FromBody] LanguageDto value)
         {
@@ -150,7 +151,7 @@ namespace API.HR.Controllers
         /// <summary>
         /// Delete sets LogData before Remove, in the same order the write actions use.
         /// </summary>
-        [DALTATOPermissionAction(4156)]
+        [DALTATOPermissionAction((int)HRPrivileges.LanguagesDelete)]
         [HttpDelete("{id}")]
         public async Task<IActionResult> Delete(int id)
         {
@@ -170,7 +171,7 @@ namespace API.HR.Controllers
         /// Runs the QuickSearchDto through GetAllSearch as received. It uses the same permission
         /// code as GetLanguage.
         /// </summary>
-        [DALTATOPermissionAction(4153)]
+        [DALTATOPermissionAction((int)HRPrivileges.LanguagesView)]
         [HttpPost]
         [Route("GetLanguageSearch")]
         public async Task<IActionResult> GetLanguageSearch(QuickSearchDto search)

@@ -69,7 +69,7 @@ namespace API.HR.Controllers
             }
         }
 
-        [DALTATOPermissionAction(new[] { 25029 })]
+        [DALTATOPermissionAction((int)HRPrivileges.MaritalStatusEdit)]
         [HttpGet("{id}")]
         public async Task<IActionResult> Get(byte id)
         {
@@ -84,7 +84,7 @@ namespace API.HR.Controllers
             }
         }
 
-        [DALTATOPermissionAction(new[] { 25029, 25031 })]
+        [DALTATOPermissionAction((int)HRPrivileges.MaritalStatusEdit, (int)HRPrivileges.MaritalStatusSave)]
         [HttpPut("{id}")]
         public async Task<IActionResult> Put(byte id, MaritalStatusDto value)
         {
@@ -109,7 +109,7 @@ namespace API.HR.Controllers
             }
         }
 
-        [DALTATOPermissionAction(new[] { 25028, 25031 })]
+        [DALTATOPermissionAction((int)HRPrivileges.MaritalStatusAdd, (int)HRPrivileges.MaritalStatusSave)]
         [HttpPost]
         public async Task<IActionResult> Post([FromBody] MaritalStatusDto value)
         {
@@ -129,7 +129,7 @@ namespace API.HR.Controllers
             }
         }
 
-        [DALTATOPermissionAction(new[] { 25030 })]
+        [DALTATOPermissionAction((int)HRPrivileges.MaritalStatusDelete)]
         [HttpDelete("{id}")]
         public async Task<IActionResult> Delete(byte id)
         {
@@ -150,7 +150,7 @@ namespace API.HR.Controllers
             }
         }
 
-        [DALTATOPermissionAction(new[] { 4307 })]
+        [DALTATOPermissionAction((int)HRPrivileges.InsuranceTypeView)]
         [HttpPost]
         [Route("GetMaritalStatusSearch")]
         public async Task<IActionResult> GetMaritalStatusSearch(QuickSearchDto search)

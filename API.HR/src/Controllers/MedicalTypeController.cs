@@ -40,7 +40,7 @@ namespace API.HR.Controllers
             _appService = appService;
         }
 
-        [DALTATOPermissionAction(new[] { 4121 })]
+        [DALTATOPermissionAction((int)HRPrivileges.MedicalTypeView)]
         [HttpGet]
         public async Task<IActionResult> GetMedicalType()
         {
@@ -76,7 +76,7 @@ namespace API.HR.Controllers
             }
         }
 
-        [DALTATOPermissionAction(new[] { 4123 })]
+        [DALTATOPermissionAction((int)HRPrivileges.MedicalTypeEdit)]
         [HttpGet("{id}")]
         public async Task<IActionResult> Get(int id)
         {
@@ -97,7 +97,7 @@ namespace API.HR.Controllers
         /// This permission list repeats the single-record read code and adds a second code that
         /// Post also lists.
         /// </summary>
-        [DALTATOPermissionAction(new[] { 4123, 4125 })]
+        [DALTATOPermissionAction((int)HRPrivileges.MedicalTypeEdit, (int)HRPrivileges.MedicalTypeSave)]
         [HttpPut("{id}")]
         public async Task<IActionResult> Put(int id, MedicalTypeDto value)
         {
@@ -126,7 +126,7 @@ namespace API.HR.Controllers
             }
         }
 
-        [DALTATOPermissionAction(new[] { 4122, 4125 })]
+        [DALTATOPermissionAction((int)HRPrivileges.MedicalTypeAdd, (int)HRPrivileges.MedicalTypeSave)]
         [HttpPost]
         public async Task<IActionResult> Post([FromBody] MedicalTypeDto value)
         {
@@ -147,7 +147,7 @@ namespace API.HR.Controllers
             }
         }
 
-        [DALTATOPermissionAction(new[] { 4124 })]
+        [DALTATOPermissionAction((int)HRPrivileges.MedicalTypeDelete)]
         [HttpDelete("{id}")]
         public async Task<IActionResult> Delete(int id)
         {
@@ -172,7 +172,7 @@ namespace API.HR.Controllers
         /// Carries the same permission code as GetMedicalType, so whatever allows the full list
         /// also allows searching it.
         /// </summary>
-        [DALTATOPermissionAction(new[] { 4121 })]
+        [DALTATOPermissionAction((int)HRPrivileges.MedicalTypeView)]
         [HttpPost]
         [Route("GetMedicalTypeSearch")]
         public async Task<IActionResult> GetMedicalTypeSearch(QuickSearchDto search)

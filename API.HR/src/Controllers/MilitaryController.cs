@@ -40,7 +40,7 @@ namespace API.HR.Controllers
             _appService = appService;
         }
 
-        [DALTATOPermissionAction(new[] { 4103 })]
+        [DALTATOPermissionAction((int)HRPrivileges.MilitaryView)]
         [HttpGet]
         public async Task<IActionResult> GetMilitary()
         {
@@ -76,7 +76,7 @@ namespace API.HR.Controllers
             }
         }
 
-        [DALTATOPermissionAction(new[] { 4105 })]
+        [DALTATOPermissionAction((int)HRPrivileges.MilitaryEdit)]
         [HttpGet("{id}")]
         public async Task<IActionResult> Get(byte id)
         {
@@ -93,7 +93,7 @@ namespace API.HR.Controllers
             }
         }
 
-        [DALTATOPermissionAction(new[] { 4105, 4107 })]
+        [DALTATOPermissionAction((int)HRPrivileges.MilitaryEdit, (int)HRPrivileges.MilitarySave)]
         [HttpPut("{id}")]
         public async Task<IActionResult> Put(byte id, MilitaryDto value)
         {
@@ -123,7 +123,7 @@ namespace API.HR.Controllers
             }
         }
 
-        [DALTATOPermissionAction(new[] { 4104, 4107 })]
+        [DALTATOPermissionAction((int)HRPrivileges.MilitaryAdd, (int)HRPrivileges.MilitarySave)]
         [HttpPost]
         public async Task<IActionResult> Post([FromBody] MilitaryDto value)
         {
@@ -144,7 +144,7 @@ namespace API.HR.Controllers
             }
         }
 
-        [DALTATOPermissionAction(new[] { 4106 })]
+        [DALTATOPermissionAction((int)HRPrivileges.MilitaryDelete)]
         [HttpDelete("{id}")]
         public async Task<IActionResult> Delete(byte id)
         {
@@ -170,7 +170,7 @@ namespace API.HR.Controllers
         /// Shares its permission code with GetMilitary, so the right to view the full list also
         /// allows searching it.
         /// </summary>
-        [DALTATOPermissionAction(new[] { 4103 })]
+        [DALTATOPermissionAction((int)HRPrivileges.MilitaryView)]
         [HttpPost]
         [Route("GetMilitarySearch")]
         public async Task<IActionResult> GetMilitarySearch(QuickSearchDto search)

@@ -41,7 +41,7 @@ namespace API.HR.Controllers
             _appService = appService;
         }
 
-        [DALTATOPermissionAction(new[] { 4109 })]
+        [DALTATOPermissionAction((int)HRPrivileges.NationalityView)]
         [HttpGet]
         public async Task<IActionResult> GetNationality()
         {
@@ -76,7 +76,7 @@ namespace API.HR.Controllers
             }
         }
 
-        [DALTATOPermissionAction(new[] { 4111 })]
+        [DALTATOPermissionAction((int)HRPrivileges.NationalityEdit)]
         [HttpGet("{id}")]
         public async Task<IActionResult> Get(byte id)
         {
@@ -97,7 +97,7 @@ namespace API.HR.Controllers
         /// This permission list repeats the single-record read code and adds one more code, which
         /// Post's list shares.
         /// </summary>
-        [DALTATOPermissionAction(new[] { 4111, 4113 })]
+        [DALTATOPermissionAction((int)HRPrivileges.NationalityEdit, (int)HRPrivileges.NationalitySave)]
         [HttpPut("{id}")]
         public async Task<IActionResult> Put(byte id, NationalityDto value)
         {
@@ -125,7 +125,7 @@ namespace API.HR.Controllers
             }
         }
 
-        [DALTATOPermissionAction(new[] { 4110, 4113 })]
+        [DALTATOPermissionAction((int)HRPrivileges.NationalityAdd, (int)HRPrivileges.NationalitySave)]
         [HttpPost]
         public async Task<IActionResult> Post([FromBody] NationalityDto value)
         {
@@ -146,7 +146,7 @@ namespace API.HR.Controllers
             }
         }
 
-        [DALTATOPermissionAction(new[] { 4112 })]
+        [DALTATOPermissionAction((int)HRPrivileges.NationalityDelete)]
         [HttpDelete("{id}")]
         public async Task<IActionResult> Delete(byte id)
         {
@@ -170,7 +170,7 @@ namespace API.HR.Controllers
         /// <summary>
         /// Guarded by the same code as GetNationality, so list access also grants search access.
         /// </summary>
-        [DALTATOPermissionAction(new[] { 4109 })]
+        [DALTATOPermissionAction((int)HRPrivileges.NationalityView)]
         [HttpPost]
         [Route("GetNationalitySearch")]
         public async Task<IActionResult> GetNationalitySearch(QuickSearchDto search)

@@ -68,7 +68,7 @@ namespace API.HR.Controllers
             }
         }
 
-        [DALTATOPermissionAction(25035)]
+        [DALTATOPermissionAction((int)HRPrivileges.PayrollGroupEdit)]
         [HttpGet("{id}")]
         public async Task<IActionResult> Get(int id)
         {
@@ -84,7 +84,7 @@ namespace API.HR.Controllers
             }
         }
         
-        [DALTATOPermissionAction(25035, 25037)]
+        [DALTATOPermissionAction((int)HRPrivileges.PayrollGroupEdit, (int)HRPrivileges.PayrollGroupSave)]
         [HttpPut("{id}")]
         public async Task<IActionResult> Put(int id, PayrollGroupDto value)
         {
@@ -110,7 +110,7 @@ namespace API.HR.Controllers
             }
         }
 
-        [DALTATOPermissionAction(25034, 25037)]
+        [DALTATOPermissionAction((int)HRPrivileges.PayrollGroupAdd, (int)HRPrivileges.PayrollGroupSave)]
         [HttpPost]
         public async Task<IActionResult> Post([FromBody] PayrollGroupDto value)
         {
@@ -130,7 +130,7 @@ namespace API.HR.Controllers
             }
         }
 
-        [DALTATOPermissionAction(25036)]
+        [DALTATOPermissionAction((int)HRPrivileges.PayrollGroupDelete)]
         [HttpDelete("{id}")]
         public async Task<IActionResult> Delete(int id)
         {
@@ -149,7 +149,7 @@ namespace API.HR.Controllers
             }
         }
         
-        [DALTATOPermissionAction(25033)]
+        [DALTATOPermissionAction((int)HRPrivileges.PayrollGroupView)]
         [HttpPost]
         [Route("GetPayrollGroupSearch")]
         public async Task<IActionResult> GetPayrollGroupSearch(QuickSearchDto search)

@@ -40,7 +40,7 @@ namespace API.HR.Controllers
             _appService = appService;
         }
 
-        [DALTATOPermissionAction(new[] { 4037 })]
+        [DALTATOPermissionAction((int)HRPrivileges.PenaltiesListView)]
         [HttpGet]
         public async Task<IActionResult> GetPenaltiesList()
         {
@@ -76,7 +76,7 @@ namespace API.HR.Controllers
             }
         }
 
-        [DALTATOPermissionAction(new[] { 4039 })]
+        [DALTATOPermissionAction((int)HRPrivileges.PenaltiesListEdit)]
         [HttpGet("{id}")]
         public async Task<IActionResult> Get(byte id)
         {
@@ -95,7 +95,7 @@ namespace API.HR.Controllers
         /// <summary>
         /// Lists the lookup permission code together with a second code that also appears on Post.
         /// </summary>
-        [DALTATOPermissionAction(new[] { 4039, 4041 })]
+        [DALTATOPermissionAction((int)HRPrivileges.PenaltiesListEdit, (int)HRPrivileges.PenaltiesListSave)]
         [HttpPut("{id}")]
         public async Task<IActionResult> Put(byte id, PenaltiesListDto value)
         {
@@ -124,7 +124,7 @@ namespace API.HR.Controllers
             }
         }
 
-        [DALTATOPermissionAction(new[] { 4038, 4041 })]
+        [DALTATOPermissionAction((int)HRPrivileges.PenaltiesListAdd, (int)HRPrivileges.PenaltiesListSave)]
         [HttpPost]
         public async Task<IActionResult> Post([FromBody] PenaltiesListDto value)
         {
@@ -145,7 +145,7 @@ namespace API.HR.Controllers
             }
         }
 
-        [DALTATOPermissionAction(new[] { 4040 })]
+        [DALTATOPermissionAction((int)HRPrivileges.PenaltiesListDelete)]
         [HttpDelete("{id}")]
         public async Task<IActionResult> Delete(byte id)
         {
@@ -169,7 +169,7 @@ namespace API.HR.Controllers
         /// Uses the same permission code as GetPenaltiesList, so anyone allowed to list entries may
         /// also search them.
         /// </summary>
-        [DALTATOPermissionAction(new[] { 4037 })]
+        [DALTATOPermissionAction((int)HRPrivileges.PenaltiesListView)]
         [HttpPost]
         [Route("GetPenaltiesListSearch")]
         public async Task<IActionResult> GetPenaltiesListSearch(QuickSearchDto search)

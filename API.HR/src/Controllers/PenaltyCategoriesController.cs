@@ -46,7 +46,7 @@ namespace API.HR.Controllers
         /// وظيفة تقوم بجلب جميع فئات العقوبات للعرض في صفحات العرض والشاشات الرئيسية
         /// </summary>
         /// <returns>قائمة بيانات فئات العقوبات للعرض في الجدول</returns>
-        [DALTATOPermissionAction(4031)]
+        [DALTATOPermissionAction((int)HRPrivileges.PenaltyCategoriesView)]
         [HttpGet]
         public async Task<IActionResult> GetPenaltyCategories()
         {
@@ -98,7 +98,7 @@ namespace API.HR.Controllers
         /// </summary>
         /// <param name="id">معرف فئة العقوبة المطلوب جلبها</param>
         /// <returns>بيانات فئة العقوبة</returns>
-        [DALTATOPermissionAction(4033)]
+        [DALTATOPermissionAction((int)HRPrivileges.PenaltyCategoriesEdit)]
         [HttpGet("{id}")]
         public async Task<IActionResult> Get(int id)
         {
@@ -124,7 +124,7 @@ namespace API.HR.Controllers
         /// <param name="id">معرف فئة العقوبة المطلوب تحديثها</param>
         /// <param name="value">البيانات المحدثة لفئة العقوبة</param>
         /// <returns>حالة التحديث (نجاح أو فشل)</returns>
-        [DALTATOPermissionAction(4033, 4035)]
+        [DALTATOPermissionAction((int)HRPrivileges.PenaltyCategoriesEdit, (int)HRPrivileges.PenaltyCategoriesSave)]
         [HttpPut("{id}")]
         public async Task<IActionResult> Put(int id, PenaltyCategoriesDto value)
         {
@@ -160,7 +160,7 @@ namespace API.HR.Controllers
         /// </summary>
         /// <param name="value">بيانات فئة العقوبة المراد إضافتها</param>
         /// <returns>حالة الإضافة (نجاح أو فشل)</returns>
-        [DALTATOPermissionAction(4032, 4035)]
+        [DALTATOPermissionAction((int)HRPrivileges.PenaltyCategoriesAdd, (int)HRPrivileges.PenaltyCategoriesSave)]
         [HttpPost]
         public async Task<IActionResult> Post([FromBody] PenaltyCategoriesDto value)
         {
@@ -191,7 +191,7 @@ namespace API.HR.Controllers
         /// </summary>
         /// <param name="id">معرف فئة العقوبة المطلوب حذفها</param>
         /// <returns>حالة الحذف (نجاح أو فشل)</returns>
-        [DALTATOPermissionAction(4034)]
+        [DALTATOPermissionAction((int)HRPrivileges.PenaltyCategoriesDelete)]
         [HttpDelete("{id}")]
         public async Task<IActionResult> Delete(int id)
         {          
@@ -218,7 +218,7 @@ namespace API.HR.Controllers
         /// </summary>
         /// <param name="search">معايير البحث مع معلومات الترقيم</param>
         /// <returns>نتائج البحث مع معلومات الترقيم</returns>
-        [DALTATOPermissionAction(4031)]
+        [DALTATOPermissionAction((int)HRPrivileges.PenaltyCategoriesView)]
         [HttpPost]
         [Route("GetPenaltyCategoriesSearch")]
         public async Task<IActionResult> GetPenaltyCategoriesSearch(QuickSearchDto search)

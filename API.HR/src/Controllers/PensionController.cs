@@ -66,7 +66,7 @@ namespace API.HR.Controllers
             }
         }
 
-        [DALTATOPermissionAction(25047)]
+        [DALTATOPermissionAction((int)HRPrivileges.PensionEdit)]
         [HttpGet("{id}")]
         public async Task<IActionResult> Get(int id)
         {
@@ -84,7 +84,7 @@ namespace API.HR.Controllers
             }
         }
         
-        [DALTATOPermissionAction(25047, 25049)]
+        [DALTATOPermissionAction((int)HRPrivileges.PensionEdit, (int)HRPrivileges.PensionSave)]
         [HttpPut("{id}")]
         public async Task<IActionResult> Put(int id, PensionDto value)
         {
@@ -107,7 +107,7 @@ namespace API.HR.Controllers
             }
         }
 
-        [DALTATOPermissionAction(25046, 25049)]
+        [DALTATOPermissionAction((int)HRPrivileges.PensionAdd, (int)HRPrivileges.PensionSave)]
         [HttpPost]
         public async Task<IActionResult> Post([FromBody] PensionDto value)
         {
@@ -128,7 +128,7 @@ namespace API.HR.Controllers
             }
         }
 
-        [DALTATOPermissionAction(25048)]
+        [DALTATOPermissionAction((int)HRPrivileges.PensionDelete)]
         [HttpDelete("{id}")]
         public async Task<IActionResult> Delete(int id)
         {
@@ -147,7 +147,7 @@ namespace API.HR.Controllers
             }
         }
         
-        [DALTATOPermissionAction(25045)]
+        [DALTATOPermissionAction((int)HRPrivileges.PensionView)]
         [HttpPost]
         [Route("GetPensionSearch")]
         public async Task<IActionResult> GetPensionSearch(QuickSearchDto search)

@@ -45,7 +45,7 @@ namespace API.HR.Controllers
         /// وظيفة تقوم بجلب جميع أسباب الترقية للعرض في صفحات العرض والشاشات الرئيسية
         /// </summary>
         /// <returns>قائمة بيانات أسباب الترقية للعرض في الجدول</returns>
-        [DALTATOPermissionAction(4097)]
+        [DALTATOPermissionAction((int)HRPrivileges.PromotionReasonView)]
         [HttpGet]
         public async Task<IActionResult> GetPromotionReason()
         {
@@ -97,7 +97,7 @@ namespace API.HR.Controllers
         /// </summary>
         /// <param name="id">معرف سبب الترقية المطلوب جلبه</param>
         /// <returns>بيانات سبب الترقية</returns>
-        [DALTATOPermissionAction(4099)]
+        [DALTATOPermissionAction((int)HRPrivileges.PromotionReasonEdit)]
         [HttpGet("{id}")]
         public async Task<IActionResult> Get(byte id)
         {
@@ -125,7 +125,7 @@ namespace API.HR.Controllers
         /// <param name="id">معرف سبب الترقية المطلوب تحديثه</param>
         /// <param name="value">البيانات المحدثة لسبب الترقية</param>
         /// <returns>حالة التحديث (نجاح أو فشل)</returns>
-        [DALTATOPermissionAction(4099, 4101)]
+        [DALTATOPermissionAction((int)HRPrivileges.PromotionReasonEdit, (int)HRPrivileges.PromotionReasonSave)]
         [HttpPut("{id}")]
         public async Task<IActionResult> Put(byte id, PromotionReasonDto value)
         {
@@ -159,7 +159,7 @@ namespace API.HR.Controllers
         /// </summary>
         /// <param name="value">بيانات سبب الترقية المراد إضافتها</param>
         /// <returns>حالة الإضافة (نجاح أو فشل)</returns>
-        [DALTATOPermissionAction(4098, 4101)]
+        [DALTATOPermissionAction((int)HRPrivileges.PromotionReasonAdd, (int)HRPrivileges.PromotionReasonSave)]
         [HttpPost]
         public async Task<IActionResult> Post([FromBody] PromotionReasonDto value)
         {
@@ -191,7 +191,7 @@ namespace API.HR.Controllers
         /// </summary>
         /// <param name="id">معرف سبب الترقية المطلوب حذفه</param>
         /// <returns>حالة الحذف (نجاح أو فشل)</returns>
-        [DALTATOPermissionAction(4100)]
+        [DALTATOPermissionAction((int)HRPrivileges.PromotionReasonDelete)]
         [HttpDelete("{id}")]
         public async Task<IActionResult> Delete(byte id)
         {          
@@ -218,7 +218,7 @@ namespace API.HR.Controllers
         /// </summary>
         /// <param name="search">معايير البحث مع معلومات الترقيم</param>
         /// <returns>نتائج البحث مع معلومات الترقيم</returns>
-        [DALTATOPermissionAction(4097)]
+        [DALTATOPermissionAction((int)HRPrivileges.PromotionReasonView)]
         [HttpPost]
         [Route("GetPromotionReasonSearch")]
         public async Task<IActionResult> GetPromotionReasonSearch(QuickSearchDto search)

@@ -18,6 +18,7 @@ using DALTATO.Integration;
 using System;
 using System.Net;
 using System.Threading.Tasks;
+using DAL.HR;
 
 namespace API.HR.Controllers
 {
@@ -48,7 +49,7 @@ namespace API.HR.Controllers
         /// Returns GetAll's result unchanged. The service runs synchronously inside this async
         /// method.
         /// </summary>
-        [DALTATOPermissionAction(4159)]
+        [DALTATOPermissionAction((int)HRPrivileges.QualificationView)]
         [HttpGet]
         public async Task<IActionResult> GetQualification()
         {
@@ -81,7 +82,7 @@ namespace API.HR.Controllers
         /// <summary>
         /// The route id binds to a short, so GetById receives a short rather than an int.
         /// </summary>
-        [DALTATOPermissionAction(4161)]
+        [DALTATOPermissionAction((int)HRPrivileges.QualificationEdit)]
         [HttpGet("{id}")]
         public async Task<IActionResult> Get(short id)
         {
@@ -100,7 +101,7 @@ namespace API.HR.Controllers
         /// The short route id and the body DTO go separately to the two-argument Save. Codes 4161
         /// and 4163 are required here. Code 4161 is also on Get.
         /// </summary>
-        [DALTATOPermissionAction(4161, 4163)]
+        [DALTATOPermissionAction((int)HRPrivileges.QualificationEdit, (int)HRPrivileges.QualificationSave)]
         [HttpPut("{id}")]
         public async Task<IActionResult> Put(short id, QualificationDto value)
         {
@@ -125,7 +126,7 @@ namespace API.HR.Controllers
         /// <summary>
         /// Post lists codes 4160 and 4163.
         /// </summary>
-        [DALTATOPermissionAction(4160, 4163)]
+        [DALTATOPermissionAction((int)HRPrivileges.QualificationAdd, (int)HRPrivileges.QualificationSave)]
         [HttpPost]
         public async Task<IActionResult> Post([FromBody] QualificationDto value)
         {
@@ -148,7 +149,7 @@ namespace API.HR.Controllers
         /// Delete takes a short id as well, and sets LogData before Remove just like the save
         /// paths.
         /// </summary>
-        [DALTATOPermissionAction(4162)]
+        [DALTATOPermissionAction((int)HRPrivileges.QualificationDelete)]
         [HttpDelete("{id}")]
         public async Task<IActionResult> Delete(short id)
         {
@@ -169,7 +170,7 @@ namespace API.HR.Controllers
         /// Sends the posted QuickSearchDto unchanged to GetAllSearch, under the same code as
         /// GetQualification.
         /// </summary>
-        [DALTATOPermissionAction(4159)]
+        [DALTATOPermissionAction((int)HRPrivileges.QualificationView)]
         [HttpPost]
         [Route("GetQualificationSearch")]
         public async Task<IActionResult> GetQualificationSearch(QuickSearchDto search)

@@ -45,7 +45,7 @@ namespace API.HR.Controllers
         /// وظيفة تقوم بجلب جميع أنواع الصلة للعرض في صفحات العرض والشاشات الرئيسية
         /// </summary>
         /// <returns>قائمة بيانات أنواع الصلة للعرض في الجدول</returns>
-        [DALTATOPermissionAction(4133)]
+        [DALTATOPermissionAction((int)HRPrivileges.RelativeTypesView)]
         [HttpGet]
         public async Task<IActionResult> GetRelativeTypes()
         {
@@ -96,7 +96,7 @@ namespace API.HR.Controllers
         /// </summary>
         /// <param name="id">معرف نوع الصلة المطلوب جلبه</param>
         /// <returns>بيانات نوع الصلة</returns>
-        [DALTATOPermissionAction(4135)]
+        [DALTATOPermissionAction((int)HRPrivileges.RelativeTypesEdit)]
         [HttpGet("{id}")]
         public async Task<IActionResult> Get(byte id)
         {
@@ -124,7 +124,7 @@ namespace API.HR.Controllers
         /// <param name="id">معرف نوع الصلة المطلوب تحديثه</param>
         /// <param name="value">البيانات المحدثة لنوع الصلة</param>
         /// <returns>حالة التحديث (نجاح أو فشل)</returns>
-        [DALTATOPermissionAction(4135, 4137)]
+        [DALTATOPermissionAction((int)HRPrivileges.RelativeTypesEdit, (int)HRPrivileges.RelativeTypesSave)]
         [HttpPut("{id}")]
         public async Task<IActionResult> Put(byte id, RelativeTypesDto value)
         {
@@ -158,7 +158,7 @@ namespace API.HR.Controllers
         /// </summary>
         /// <param name="value">بيانات نوع الصلة المراد إضافتها</param>
         /// <returns>حالة الإضافة (نجاح أو فشل)</returns>
-        [DALTATOPermissionAction(4134, 4137)]
+        [DALTATOPermissionAction((int)HRPrivileges.RelativeTypesAdd, (int)HRPrivileges.RelativeTypesSave)]
         [HttpPost]
         public async Task<IActionResult> Post([FromBody] RelativeTypesDto value)
         {
@@ -189,7 +189,7 @@ namespace API.HR.Controllers
         /// </summary>
         /// <param name="id">معرف نوع الصلة المطلوب حذفه</param>
         /// <returns>حالة الحذف (نجاح أو فشل)</returns>
-        [DALTATOPermissionAction(4136)]
+        [DALTATOPermissionAction((int)HRPrivileges.RelativeTypesDelete)]
         [HttpDelete("{id}")]
         public async Task<IActionResult> Delete(byte id)
         {          
@@ -215,7 +215,7 @@ namespace API.HR.Controllers
         /// </summary>
         /// <param name="search">معايير البحث مع معلومات الترقيم</param>
         /// <returns>نتائج البحث مع معلومات الترقيم</returns>
-        [DALTATOPermissionAction(4133)]
+        [DALTATOPermissionAction((int)HRPrivileges.RelativeTypesView)]
         [HttpPost]
         [Route("GetRelativeTypesSearch")]
         public async Task<IActionResult> GetRelativeTypesSearch(QuickSearchDto search)

@@ -44,7 +44,7 @@ namespace API.HR.Controllers
         /// وظيفة تقوم بجلب جميع الديانات للعرض في صفحات العرض والشاشات الرئيسية
         /// </summary>
         /// <returns>قائمة بيانات الديانات للعرض في الجدول</returns>
-        [DALTATOPermissionAction(4011)]
+        [DALTATOPermissionAction((int)HRPrivileges.ReligionView)]
         [HttpGet]
         public async Task<IActionResult> GetReligions()
         {
@@ -94,7 +94,7 @@ namespace API.HR.Controllers
         /// </summary>
         /// <param name="id">معرف الديانة المطلوب جلبها</param>
         /// <returns>بيانات الديانة</returns>
-        [DALTATOPermissionAction(4013)]
+        [DALTATOPermissionAction((int)HRPrivileges.ReligionEdit)]
         [HttpGet("{id}")]
         public async Task<IActionResult> Get(byte id)
         {
@@ -121,7 +121,7 @@ namespace API.HR.Controllers
         /// <param name="id">معرف الديانة المطلوب تحديثها</param>
         /// <param name="value">البيانات المحدثة للديانة</param>
         /// <returns>حالة التحديث (نجاح أو فشل)</returns>
-        [DALTATOPermissionAction(4013, 4015)]
+        [DALTATOPermissionAction((int)HRPrivileges.ReligionEdit, (int)HRPrivileges.ReligionSave)]
         [HttpPut("{id}")]
         public async Task<IActionResult> Put(byte id, ReligionDto value)
         {
@@ -154,7 +154,7 @@ namespace API.HR.Controllers
         /// </summary>
         /// <param name="value">بيانات الديانة المراد إضافتها</param>
         /// <returns>حالة الإضافة (نجاح أو فشل)</returns>
-        [DALTATOPermissionAction(4012, 4015)]
+        [DALTATOPermissionAction((int)HRPrivileges.ReligionAdd, (int)HRPrivileges.ReligionSave)]
         [HttpPost]
         public async Task<IActionResult> Post([FromBody] ReligionDto value)
         {
@@ -184,7 +184,7 @@ namespace API.HR.Controllers
         /// </summary>
         /// <param name="id">معرف الديانة المطلوب حذفها</param>
         /// <returns>حالة الحذف (نجاح أو فشل)</returns>
-        [DALTATOPermissionAction(4014)]
+        [DALTATOPermissionAction((int)HRPrivileges.ReligionDelete)]
         [HttpDelete("{id}")]
         public async Task<IActionResult> Delete(byte id)
         {          
@@ -211,7 +211,7 @@ namespace API.HR.Controllers
         /// </summary>
         /// <param name="search">معايير البحث مع معلومات الترقيم</param>
         /// <returns>نتائج البحث مع معلومات الترقيم</returns>
-        [DALTATOPermissionAction(4011)]
+        [DALTATOPermissionAction((int)HRPrivileges.ReligionView)]
         [HttpPost]
         [Route("GetReligionsSearch")]
         public async Task<IActionResult> GetReligionsSearch(QuickSearchDto search)

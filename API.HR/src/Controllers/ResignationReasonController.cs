@@ -17,6 +17,7 @@ using SharedKernel.Global.Exceptions;
 using SharedKernel.Global.Filters;
 using DALTATO.ApiCoreBase;
 using DALTATO.Integration;
+using DAL.HR;
 
 namespace API.HR.Controllers;
 
@@ -40,7 +41,7 @@ public class ResignationReasonController : DALTATOControllerBaseController
     /// <summary>
     /// Permission code 4352 guards this full read and also GetResignationReasonSearch.
     /// </summary>
-    [DALTATOPermissionAction([4352])]
+    [DALTATOPermissionAction((int)HRPrivileges.ResignationReasonView)]
     [HttpGet]
     public async Task<IActionResult> GetResignationReason()
     {
@@ -78,7 +79,7 @@ public class ResignationReasonController : DALTATOControllerBaseController
     /// <summary>
     /// The route id binds to a byte, so a value outside 0 to 255, such as 300, cannot bind.
     /// </summary>
-    [DALTATOPermissionAction([4354])]
+    [DALTATOPermissionAction((int)HRPrivileges.ResignationReasonEdit)]
 
     [HttpGet("{id}")]
     public async Task<IActionResult> Get(byte id)
@@ -100,7 +101,7 @@ public class ResignationReasonController : DALTATOControllerBaseController
     /// Shares code 4354 with Get by id and code 4356 with Post; the route id goes to Save
     /// separately from the body.
     /// </summary>
-    [DALTATOPermissionAction([4354, 4356])]
+    [DALTATOPermissionAction((int)HRPrivileges.ResignationReasonEdit, (int)HRPrivileges.ResignationReasonSave)]
 
     [HttpPut("{id}")]
     public async Task<IActionResult> Put(byte id,
@@ -129,7 +130,7 @@ public class ResignationReasonController : DALTATOControllerBaseController
     /// Lists code 4353 with the shared 4356; the one-argument Save is the add path, stamped Add
     /// instead of Modify.
     /// </summary>
-    [DALTATOPermissionAction([4353, 4356])]
+    [DALTATOPermissionAction((int)HRPrivileges.ResignationReasonAdd, (int)HRPrivileges.ResignationReasonSave)]
 
     [HttpPost]
     public async Task<IActionResult> Post([FromBody] ResignationReasonSaveDto value)
@@ -152,7 +153,7 @@ public class ResignationReasonController : DALTATOControllerBaseController
         }
     }
 
-    [DALTATOPermissionAction([4355])]
+    [DALTATOPermissionAction((int)HRPrivileges.ResignationReasonDelete)]
 
     [HttpDelete("{id}")]
     public async Task<IActionResult> Delete(byte id)
@@ -170,7 +171,7 @@ public class ResignationReasonController : DALTATOControllerBaseController
             return await DALTATOException.GetException(ex);
         }
     }
-    [DALTATOPermissionAction([4352])]
+    [DALTATOPermissionAction((int)HRPrivileges.ResignationReasonView)]
 
     [HttpPost]
     [Route("GetResignationReasonSearch")]

@@ -15,6 +15,7 @@ using DALTATO.ApiCoreBase;
 using BLL.HR._IAppServices;
 using Models.HR;
 using DALTATO.Integration;
+using DAL.HR;
 
 namespace API.HR.Controllers;
 
@@ -37,7 +38,7 @@ public class RestaurantController : DALTATOControllerBaseController
     /// <summary>
     /// Permission code 4115 guards both this full read and GetRestaurantSearch.
     /// </summary>
-    [DALTATOPermissionAction([4115])]
+    [DALTATOPermissionAction((int)HRPrivileges.RestaurantView)]
     [HttpGet]
     public async Task<IActionResult> GetRestaurant()
     {
@@ -74,7 +75,7 @@ public class RestaurantController : DALTATOControllerBaseController
     /// <summary>
     /// The id is an int here, so any 32-bit integer route value binds.
     /// </summary>
-    [DALTATOPermissionAction([4117])]
+    [DALTATOPermissionAction((int)HRPrivileges.RestaurantEdit)]
     [HttpGet("{id}")]
     public async Task<IActionResult> Get(int id)
     {
@@ -92,7 +93,7 @@ public class RestaurantController : DALTATOControllerBaseController
     /// <summary>
     /// Shares code 4117 with Get by id and code 4119 with Post.
     /// </summary>
-    [DALTATOPermissionAction([4117, 4119])]
+    [DALTATOPermissionAction((int)HRPrivileges.RestaurantEdit, (int)HRPrivileges.RestaurantSave)]
     [HttpPut("{id}")]
     public async Task<IActionResult> Put(int id, RestaurantDto value)
     {
@@ -115,7 +116,7 @@ public class RestaurantController : DALTATOControllerBaseController
         }
     }
 
-    [DALTATOPermissionAction([4116, 4119])]
+    [DALTATOPermissionAction((int)HRPrivileges.RestaurantAdd, (int)HRPrivileges.RestaurantSave)]
     [HttpPost]
     public async Task<IActionResult> Post([FromBody] RestaurantDto value)
     {
@@ -134,7 +135,7 @@ public class RestaurantController : DALTATOControllerBaseController
             return await DALTATOException.GetException(ex);
         }
     }
-    [DALTATOPermissionAction([4118])]
+    [DALTATOPermissionAction((int)HRPrivileges.RestaurantDelete)]
 
     [HttpDelete("{id}")]
     public async Task<IActionResult> Delete(int id)
@@ -154,7 +155,7 @@ public class RestaurantController : DALTATOControllerBaseController
         }
     }
 
-    [DALTATOPermissionAction([4115])]
+    [DALTATOPermissionAction((int)HRPrivileges.RestaurantView)]
     [HttpPost]
     [Route("GetRestaurantSearch")]
     public async Task<IActionResult> GetRestaurantSearch(QuickSearchDto search)

@@ -10,6 +10,7 @@ using DALTATO.Integration;
 using System;
 using System.Net;
 using System.Threading.Tasks;
+using DAL.HR;
 
 namespace API.HR.Controllers
 {
@@ -21,7 +22,7 @@ namespace API.HR.Controllers
             _appService = appService;
         }
 
-        [DALTATOPermissionAction(new int[] { 4165 })]
+        [DALTATOPermissionAction((int)HRPrivileges.SpecializationsView)]
         [HttpGet]
         public async Task<IActionResult> GetSpecialization()
         {
@@ -51,7 +52,7 @@ namespace API.HR.Controllers
             }
         }
 
-        [DALTATOPermissionAction(new int[] { 4167 })]
+        [DALTATOPermissionAction((int)HRPrivileges.SpecializationsEdit)]
         [HttpGet("{id}")]
         public async Task<IActionResult> Get(int id)
         {
@@ -66,7 +67,7 @@ namespace API.HR.Controllers
             }
         }
 
-        [DALTATOPermissionAction(new int[] { 4167, 4169 })]
+        [DALTATOPermissionAction((int)HRPrivileges.SpecializationsEdit, (int)HRPrivileges.SpecializationsSave)]
         [HttpPut("{id}")]
         public async Task<IActionResult> Put(int id, Models.HR.SpecializationDto value)
         {
@@ -84,7 +85,7 @@ namespace API.HR.Controllers
             }
         }
 
-        [DALTATOPermissionAction(new int[] { 4166, 4169 })]
+        [DALTATOPermissionAction((int)HRPrivileges.SpecializationsAdd, (int)HRPrivileges.SpecializationsSave)]
         [HttpPost]
         public async Task<IActionResult> Post([FromBody] Models.HR.SpecializationDto value)
         {
@@ -102,7 +103,7 @@ namespace API.HR.Controllers
             }
         }
 
-        [DALTATOPermissionAction(new int[] { 4168 })]
+        [DALTATOPermissionAction((int)HRPrivileges.SpecializationsDelete)]
         [HttpDelete("{id}")]
         public async Task<IActionResult> Delete(int id)
         {
@@ -119,7 +120,7 @@ namespace API.HR.Controllers
             }
         }
 
-        [DALTATOPermissionAction(new int[] { 4165 })]
+        [DALTATOPermissionAction((int)HRPrivileges.SpecializationsView)]
         [HttpPost]
         [Route("GetSpecializationSearch")]
         public async Task<IActionResult> GetSpecializationSearch(QuickSearchDto search)

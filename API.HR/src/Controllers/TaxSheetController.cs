@@ -67,7 +67,7 @@ namespace API.HR.Controllers
             }
         }
 
-        [DALTATOPermissionAction(25053)]
+        [DALTATOPermissionAction((int)HRPrivileges.TaxSheetEdit)]
         [HttpGet("{id}")]
         public async Task<IActionResult> Get(int id)
         {
@@ -85,7 +85,7 @@ namespace API.HR.Controllers
             }
         }
         
-        [DALTATOPermissionAction(25053, 25055)]
+        [DALTATOPermissionAction((int)HRPrivileges.TaxSheetEdit, (int)HRPrivileges.TaxSheetSave)]
         [HttpPut("{id}")]
         public async Task<IActionResult> Put(int id, TaxSheetDto value)
         {
@@ -109,7 +109,7 @@ namespace API.HR.Controllers
             }
         }
 
-        [DALTATOPermissionAction(25052, 25055)]
+        [DALTATOPermissionAction((int)HRPrivileges.TaxSheetAdd, (int)HRPrivileges.TaxSheetSave)]
         [HttpPost]
         public async Task<IActionResult> Post([FromBody] TaxSheetDto value)
         {
@@ -129,7 +129,7 @@ namespace API.HR.Controllers
             }
         }
 
-        [DALTATOPermissionAction(25054)]
+        [DALTATOPermissionAction((int)HRPrivileges.TaxSheetDelete)]
         [HttpDelete("{id}")]
         public async Task<IActionResult> Delete(int id)
         {
@@ -148,7 +148,7 @@ namespace API.HR.Controllers
             }
         }
         
-        [DALTATOPermissionAction(25051)]
+        [DALTATOPermissionAction((int)HRPrivileges.TaxSheetView)]
         [HttpPost]
         [Route("GetTaxSheetSearch")]
         public async Task<IActionResult> GetTaxSheetSearch(QuickSearchDto search)

@@ -10,6 +10,7 @@ using DALTATO.Integration;
 using System;
 using System.Net;
 using System.Threading.Tasks;
+using DAL.HR;
 
 namespace API.HR.Controllers
 {
@@ -21,7 +22,7 @@ namespace API.HR.Controllers
             _appService = appService;
         }
 
-        [DALTATOPermissionAction(new int[] { 4171, })]
+        [DALTATOPermissionAction((int)HRPrivileges.UniversitiesView)]
         [HttpGet]
         public async Task<IActionResult> GetUniversity()
         {
@@ -51,7 +52,7 @@ namespace API.HR.Controllers
             }
         }
 
-        [DALTATOPermissionAction(new int[] { 4173 })]
+        [DALTATOPermissionAction((int)HRPrivileges.UniversitiesEdit)]
         [HttpGet("{id}")]
         public async Task<IActionResult> Get(int id)
         {
@@ -66,7 +67,7 @@ namespace API.HR.Controllers
             }
         }
 
-        [DALTATOPermissionAction(new int[] { 4173, 4175 })]
+        [DALTATOPermissionAction((int)HRPrivileges.UniversitiesEdit, (int)HRPrivileges.UniversitiesSave)]
         [HttpPut("{id}")]
         public async Task<IActionResult> Put(int id, Models.HR.UniversityDto value)
         {
@@ -84,7 +85,7 @@ namespace API.HR.Controllers
             }
         }
 
-        [DALTATOPermissionAction(new int[] { 4172, 4175 })]
+        [DALTATOPermissionAction((int)HRPrivileges.UniversitiesAdd, (int)HRPrivileges.UniversitiesSave)]
         [HttpPost]
         public async Task<IActionResult> Post([FromBody] Models.HR.UniversityDto value)
         {
@@ -102,7 +103,7 @@ namespace API.HR.Controllers
             }
         }
 
-        [DALTATOPermissionAction(new int[] { 4174 })]
+        [DALTATOPermissionAction((int)HRPrivileges.UniversitiesDelete)]
         [HttpDelete("{id}")]
         public async Task<IActionResult> Delete(int id)
         {
@@ -119,7 +120,7 @@ namespace API.HR.Controllers
             }
         }
 
-        [DALTATOPermissionAction(new int[] { 4171, })]
+        [DALTATOPermissionAction((int)HRPrivileges.UniversitiesView)]
         [HttpPost]
         [Route("GetUniversitySearch")]
         public async Task<IActionResult> GetUniversitySearch(QuickSearchDto search)

@@ -25,7 +25,7 @@ public class VacationCalculationMethodsController : DALTATOControllerBaseControl
         _appService = appService;
     }
 
-    [DALTATOPermissionAction(4201)]
+    [DALTATOPermissionAction((int)HRPrivileges.VacationCalculationMethodsView)]
     [HttpGet]
     public async Task<IActionResult> GetVacationCalculationMethods()
     {
@@ -54,7 +54,7 @@ public class VacationCalculationMethodsController : DALTATOControllerBaseControl
         }
     }
 
-    [DALTATOPermissionAction(4201,4203)]
+    [DALTATOPermissionAction((int)HRPrivileges.VacationCalculationMethodsView, (int)HRPrivileges.VacationCalculationMethodsEdit)]
     [HttpGet("{id}")]
     public async Task<IActionResult> Get(byte id)
     {
@@ -69,7 +69,7 @@ public class VacationCalculationMethodsController : DALTATOControllerBaseControl
         }
     }
 
-    [DALTATOPermissionAction(4203)]
+    [DALTATOPermissionAction((int)HRPrivileges.VacationCalculationMethodsEdit)]
         [HttpPut("{id}")]
         public async Task<IActionResult> Put(byte id, VacationCalculationMethodsDto value)
 
@@ -90,7 +90,7 @@ public class VacationCalculationMethodsController : DALTATOControllerBaseControl
         }
     
 
-    [DALTATOPermissionAction(4202)]
+    [DALTATOPermissionAction((int)HRPrivileges.VacationCalculationMethodsAdd)]
         [HttpPost]
         public async Task<IActionResult> Post([FromBody]VacationCalculationMethodsDto value)
         {
@@ -108,7 +108,7 @@ public class VacationCalculationMethodsController : DALTATOControllerBaseControl
         }
     
 
-    [DALTATOPermissionAction(4204)]
+    [DALTATOPermissionAction((int)HRPrivileges.VacationCalculationMethodsDelete)]
         [HttpDelete("{id}")]
         public async Task<IActionResult> Delete(byte id)
         {
@@ -125,7 +125,7 @@ public class VacationCalculationMethodsController : DALTATOControllerBaseControl
         }
     
 
-    [DALTATOPermissionAction(4201)]
+    [DALTATOPermissionAction((int)HRPrivileges.VacationCalculationMethodsView)]
     [HttpPost("GetVacationCalculationMethodsSearch")]
     public async Task<IActionResult> GetVacationCalculationMethodsSearch(QuickSearchDto search)
     {

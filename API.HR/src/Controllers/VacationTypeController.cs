@@ -16,6 +16,7 @@ using DALTATO.ApiCoreBase;
 using BLL.HR._IAppServices;
 using Models.HR;
 using DALTATO.Integration;
+using DAL.HR;
 
 namespace API.HR.Controllers;
 
@@ -38,7 +39,7 @@ public class VacationTypeController : DALTATOControllerBaseController
     /// <summary>
     /// Permission code 4195 guards both this full read and GetVacationTypeSearch.
     /// </summary>
-    [DALTATOPermissionAction([4195])]
+    [DALTATOPermissionAction((int)HRPrivileges.VacationTypeView)]
 
     [HttpGet]
     public async Task<IActionResult> GetVacationType()
@@ -76,7 +77,7 @@ public class VacationTypeController : DALTATOControllerBaseController
     /// <summary>
     /// The id binds to a byte, so route values outside 0 to 255 cannot bind.
     /// </summary>
-    [DALTATOPermissionAction([4197])]
+    [DALTATOPermissionAction((int)HRPrivileges.VacationTypeEdit)]
     [HttpGet("{id}")]
     public async Task<IActionResult> Get(byte id)
     {
@@ -95,7 +96,7 @@ public class VacationTypeController : DALTATOControllerBaseController
     /// <summary>
     /// Shares code 4197 with Get by id and code 4199 with Post.
     /// </summary>
-    [DALTATOPermissionAction([4197, 4199])]
+    [DALTATOPermissionAction((int)HRPrivileges.VacationTypeEdit, (int)HRPrivileges.VacationTypeSave)]
     [HttpPut("{id}")]
     public async Task<IActionResult> Put(byte id,
         VacationTypeDto value)
@@ -119,7 +120,7 @@ public class VacationTypeController : DALTATOControllerBaseController
         }
     }
 
-    [DALTATOPermissionAction([4196, 4199])]
+    [DALTATOPermissionAction((int)HRPrivileges.VacationTypeAdd, (int)HRPrivileges.VacationTypeSave)]
     [HttpPost]
     public async Task<IActionResult> Post([FromBody] VacationTypeDto value)
     {
@@ -139,7 +140,7 @@ public class VacationTypeController : DALTATOControllerBaseController
         }
     }
 
-    [DALTATOPermissionAction([4198])]
+    [DALTATOPermissionAction((int)HRPrivileges.VacationTypeDelete)]
     [HttpDelete("{id}")]
     public async Task<IActionResult> Delete(byte id)
     {
@@ -158,7 +159,7 @@ public class VacationTypeController : DALTATOControllerBaseController
         }
     }
 
-    [DALTATOPermissionAction([4195])]
+    [DALTATOPermissionAction((int)HRPrivileges.VacationTypeView)]
     [HttpPost]
     [Route("GetVacationTypeSearch")]
     public async Task<IActionResult> GetVacationTypeSearch(QuickSearchDto search)

@@ -25,7 +25,7 @@ public class WorkQuitTypesController : DALTATOControllerBaseController
         _appService = appService;
     }
 
-    [DALTATOPermissionAction(4127)]
+    [DALTATOPermissionAction((int)HRPrivileges.WorkQuitTypesView)]
     [HttpGet]
     public async Task<IActionResult> GetWorkQuitTypes()
     {
@@ -54,7 +54,7 @@ public class WorkQuitTypesController : DALTATOControllerBaseController
         }
     }
 
-    [DALTATOPermissionAction(4129)]
+    [DALTATOPermissionAction((int)HRPrivileges.WorkQuitTypesEdit)]
     [HttpGet("{id}")]
     public async Task<IActionResult> Get(byte id)
     {
@@ -69,7 +69,7 @@ public class WorkQuitTypesController : DALTATOControllerBaseController
         }
     }
 
-    [DALTATOPermissionAction(4129, 4131)]
+    [DALTATOPermissionAction((int)HRPrivileges.WorkQuitTypesEdit, (int)HRPrivileges.WorkQuitTypesSave)]
         [HttpPut("{id}")]
         public async Task<IActionResult> Put(byte id, WorkQuitTypesDto value)
 
@@ -90,7 +90,7 @@ public class WorkQuitTypesController : DALTATOControllerBaseController
         }
     
 
-    [DALTATOPermissionAction(4128, 4131)]
+    [DALTATOPermissionAction((int)HRPrivileges.WorkQuitTypesAdd, (int)HRPrivileges.WorkQuitTypesSave)]
         [HttpPost]
         public async Task<IActionResult> Post([FromBody]WorkQuitTypesDto value)
         {
@@ -108,7 +108,7 @@ public class WorkQuitTypesController : DALTATOControllerBaseController
         }
     
 
-    [DALTATOPermissionAction(4130)]
+    [DALTATOPermissionAction((int)HRPrivileges.WorkQuitTypesDelete)]
         [HttpDelete("{id}")]
         public async Task<IActionResult> Delete(byte id)
         {
@@ -125,7 +125,7 @@ public class WorkQuitTypesController : DALTATOControllerBaseController
         }
     
 
-    [DALTATOPermissionAction(4127)]
+    [DALTATOPermissionAction((int)HRPrivileges.WorkQuitTypesView)]
     [HttpPost("GetWorkQuitTypesSearch")]
     public async Task<IActionResult> GetWorkQuitTypesSearch(QuickSearchDto search)
     {

@@ -12,6 +12,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
+using DAL.HR;
 
 namespace API.HR.Controllers.Attendance
 {
@@ -25,7 +26,7 @@ namespace API.HR.Controllers.Attendance
             _appService = appService;
         }
 
-        [DALTATOPermissionAction(13069)]
+        [DALTATOPermissionAction((int)HRPrivileges.AttendanceSheetSave)]
         [HttpPost]
         public async Task<IActionResult> Post([FromBody] IEnumerable<TimeSheetDto> values)
         {
@@ -43,7 +44,7 @@ namespace API.HR.Controllers.Attendance
 
         }
 
-        [DALTATOPermissionAction(13076)]
+        [DALTATOPermissionAction((int)HRPrivileges.PrivilegeModifyAttendanceSave)]
         [HttpPost("SaveUserModifyAttendance")]
         public async Task<IActionResult> SaveUserModifyAttendance([FromBody] List<UserModifyAttendanceDto> values)
         {
@@ -61,7 +62,7 @@ namespace API.HR.Controllers.Attendance
 
         }
 
-        [DALTATOPermissionAction(13068)]
+        [DALTATOPermissionAction((int)HRPrivileges.AttendanceSheetView)]
         [HttpPost("GetTimeSheet")]
         public async Task<IActionResult> GetTimeSheet([FromBody] SearchTimeSheetModel search)
         {
@@ -108,7 +109,7 @@ namespace API.HR.Controllers.Attendance
             }
         }
 
-        [DALTATOPermissionAction(13075)]
+        [DALTATOPermissionAction((int)HRPrivileges.PrivilegeModifyAttendanceView)]
         [HttpPost("GetUserModifyAttendance")]
         public async Task<IActionResult> GetUserModifyAttendance([FromBody] List<int> SecurityUserCodes)
         {
@@ -125,7 +126,7 @@ namespace API.HR.Controllers.Attendance
         }
 
         //reopen attendance
-        [DALTATOPermissionAction(13073)]
+        [DALTATOPermissionAction((int)HRPrivileges.ReOpenAttendanceSave)]
         [HttpPost("ReOpenAttendance")]
         public async Task<IActionResult> ReOpenAttendance([FromBody] SearchTimeSheetModel search)
         {
@@ -141,7 +142,7 @@ namespace API.HR.Controllers.Attendance
         }
 
         //close attendance
-        [DALTATOPermissionAction(13070)]
+        [DALTATOPermissionAction((int)HRPrivileges.AttendanceSheetClose)]
         [HttpPost("CloseAttendances")]
         public async Task<IActionResult> CloseAttendances([FromBody] SearchTimeSheetModel search)
         {
